@@ -1,0 +1,35 @@
+using LitJson;
+using UnityEngine;
+using System.Collections;
+using EldaTor;
+
+public class CardUpgradeReply : NetReplyBase
+{	
+	public override void OnNetReply(JsonData obj)
+	{
+		// Success carries no data; listeners only need the completion signal.
+		int status = (int)obj["status"];
+		MainBaseBehaviour.procMgr.HideLoadingCircle();
+		if (status != 0)
+		{	
+			string str = string.Empty;
+			switch (status)
+			{
+				case 309004:
+					str = DefConst.DefString.GoldNotEnough;
+					break;
+				default:
+					str = DefConst.DefString.ErrorCode + status;
+					break;
+			}
+			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, str,
+			                                     new string[] { DefConst.DefString.Confirm }, null);
+			return;
+		}
+		
+		eSubjectKind e_kind						= eSubjectKind.ON_CARD_UPGRAGE_REPLY;
+		ArrayList arrayList						= new ArrayList();
+		arrayList.Add(null);
+		SubjectNotify(e_kind, arrayList);
+	}
+}

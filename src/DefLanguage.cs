@@ -1,0 +1,12 @@
+using EldaTor;
+using UjPlugin;
+
+public class DefLanguage
+{
+    /// <summary>
+    /// Empty constructor; the class holds no state.
+    /// </summary>
+    public DefLanguage()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for FightDramaRow entries, keyed by numeric design id.
+/// </summary>
+public class FightDramaTable : StaticTable<FightDramaRow>
+{
+}

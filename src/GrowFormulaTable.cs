@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// 战士属性法则。
+/// </summary>
+public class GrowFormulaTable : StaticTable<GrowFormulaRow>
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for ItemRarityBagRow entries, keyed by numeric design id.
+/// </summary>
+public class ItemRarityBagTable : StaticTable<ItemRarityBagRow>
+{
+}

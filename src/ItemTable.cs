@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for ItemRow entries, keyed by numeric design id.
+/// </summary>
+public class ItemTable : StaticTable<ItemRow>
+{
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using EldaTor;
+using Holoville.HOTween;
+using Holoville.HOTween.Core;
+
+/// <summary>
+/// Main_Top_CatSay
+/// </summary>
+public class MainCatSayTopWnd : WndBase 
+{
+    //========
+    // Define
+    //========
+    private ProcMain _parentProc;
+
+    //==========
+    // Public
+    //==========
+    public MainCatSayTopWnd(ProcBase proc) :
+        base(proc)
+    {
+        _prefabName = "Main_Top_CatSay";
+        _bUIRoot = false;
+        _pixelPerfect = false;
+
+        _parentProc = _proc as ProcMain;
+    }
+
+    protected override void V_Create()
+    {
+        // Created hidden; shown and hidden only through TransformSceneIn and TransformSceneOut,
+        // with no animation.
+        _panelGameObj.SetActive(false);
+        
+    }
+    protected override void V_Create_End()
+    {
+
+    }
+    protected override void V_Destroy()
+    {
+
+    }
+    protected override void V_postVisible(bool bVisible)
+    {
+
+    }
+
+    public void TransformSceneIn()
+    {
+        _panelGameObj.SetActive(true);
+    }
+    public void TransformSceneOut()
+    {
+        _panelGameObj.SetActive(false);
+    }
+
+}

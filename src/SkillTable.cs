@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// 技能配置表。
+/// </summary>
+public class SkillTable : StaticTable<SkillRow>
+{
+}

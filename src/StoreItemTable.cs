@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for StoreItemRow entries, keyed by numeric design id.
+/// </summary>
+public class StoreItemTable : StaticTable<StoreItemRow>
+{
+}

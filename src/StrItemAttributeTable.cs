@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for StrItemAttributeRow text entries, keyed by design id.
+/// </summary>
+public class StrItemAttributeTable : StaticTable<StrItemAttributeRow>
+{
+}

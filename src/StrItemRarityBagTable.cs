@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for StrItemRarityBagRow text entries, keyed by design id.
+/// </summary>
+public class StrItemRarityBagTable : StaticTable<StrItemRarityBagRow>
+{
+}

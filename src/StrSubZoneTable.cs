@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for StrSubZoneRow text entries, keyed by design id.
+/// </summary>
+public class StrSubZoneTable : StaticTable<StrSubZoneRow>
+{
+}

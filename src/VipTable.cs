@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for VipRow entries, keyed by numeric design id.
+/// </summary>
+public class VipTable : StaticTable<VipRow>
+{
+}
