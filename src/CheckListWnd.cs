@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using EldaTor;
-using DefConst;
+using static DefConst;
 using UnityEngine;
 
 /// <summary>

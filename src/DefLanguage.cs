@@ -1,5 +1,4 @@
 using EldaTor;
-using UjPlugin;
 
 public class DefLanguage
 {

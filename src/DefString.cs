@@ -1,4 +1,3 @@
-using Dcat;
 using UnityEngine;
 /// <summary>
 /// 定義一些常用値

@@ -1,7 +1,7 @@
 using System;
-using CyriNo;
 using System.Collections.Generic;
 using UnityEngine;
+using UjAb;
 
 /// <summary>
 /// Base asset for one design table. Rows are serialized as two parallel lists and rebuilt into an

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using EldaTor;
-using UjRes;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using EldaTor;
-using Engine;
 
 /**
     用於保存一個specific scene裏边實例化的對象，並實現對象的池回機制。

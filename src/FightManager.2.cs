@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using ProtoBuf;
 using System;
-using ProtoBuf.Meta;
-using Raindrop;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using EldaTor;
-using gDefines;
+using static gDefines;
 
 public partial class FightManager {
 	public System.Collections.IEnumerator FightProcess() {

@@ -6,7 +6,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Holoville.HOTween.Plugins;
 using Holoville.HOTween.Plugins.Core;
-using gDefines;
+using static gDefines;
 using EldaTor;
 
 public partial class FightManager : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using gDefines = FightSceneDefines;
 using Holoville.HOTween;
 
 public partial class FightManager

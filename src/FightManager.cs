@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DataTable;
-using DefConst.ENUM;
-using Module.Log;
 using EldaTor;
 
 public partial class FightManager

@@ -3,13 +3,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using NetLibS;
 
 using EldaTor;
 
-using DefConst;
+using static DefConst;
 
-using NetLib;
 
 public class GameProcMgr : GameProcMgrBase
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using DefConst;
+using static DefConst;
 using EldaTor;
 
 /// <summary>

@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using EldaTor;
-using DefConst;
+using static DefConst;
 using UnityEngine;
-using Thrift.Protocol;
-using Thrift.Transport;
 using Holoville.HOTween;
 
 public partial class ProcCardInfo : ProcBase

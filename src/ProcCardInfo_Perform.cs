@@ -1,5 +1,5 @@
 using EldaTor;
-using DefConst;
+using static DefConst;
 using UnityEngine;
 using Holoville.HOTween;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 using EldaTor;
 
-using DefConst;
+using static DefConst;
 
 
 /// <summary>

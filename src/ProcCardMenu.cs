@@ -5,7 +5,7 @@ using UnityEngine;
 
 using EldaTor;
 
-using DefConst;
+using static DefConst;
 
 /// <summary>
 /// Cards menu; each entry leads to a card screen, most of them through the check list.

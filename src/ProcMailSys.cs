@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 using EldaTor;
 using System;
-using DefConst;
-using DesignTableData;
+using static DefConst;
 
 /// <summary>
 /// Mail screen process: lists mail, opens one mail in a comment window, and claims its item or

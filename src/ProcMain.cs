@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using EldaTor;
-using DefConst;
+using static DefConst;
 
 /// <summary>
 /// Main screen process: owns the stats bar, buttons, title bar, shared scroll list, side masks and

@@ -1,9 +1,8 @@
 using System.Collections;
 using LitJson;
 using UnityEngine;
-using UjSDCCLib;
 using EldaTor;
-using DefConst;
+using static DefConst;
 
 /// <summary>
 /// 檢視地圖流程類別_DCat

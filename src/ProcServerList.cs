@@ -1,9 +1,8 @@
 using System.Collections;
 using LitJson;
 using UnityEngine;
-using UjSDCCLib;
 using EldaTor;
-using DefConst;
+using static DefConst;
 
 public sealed class ProcServerList : ProcBase {
     private ServerListWnd _serverListWnd;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using EldaTor;
-using UjList;
-using UjTable;
 using System.Collections.Generic;
 using System;
 

@@ -1,4 +1,3 @@
-using Bunny2d;
 using System.Collections;
 using System.Collections.Generic;
 using EldaTor;

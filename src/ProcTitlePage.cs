@@ -1,5 +1,4 @@
 using System.Collections;
-using DataTable;
 using EldaTor;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using LitJson;
 using EldaTor;
-using Utilities;
 
 /// <summary>
 /// Shows the result of sending a friend invitation and notifies listeners after the dialog is

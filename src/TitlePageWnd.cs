@@ -1,9 +1,6 @@
-using GameDefinition;
-using GameProcedure.UjMJ;
 using Prime31;
 using System;
 using System.Collections.Generic;
-using UjEnum;
 using EldaTor;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 using EldaTor;
-using Utilities;
 
 /// <summary>
 /// Sets gold from "params" and notifies listeners.
