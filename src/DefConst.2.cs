@@ -502,6 +502,7 @@ public static partial class DefConst
         ADD = 0,//新增
         REMOVE = 1, //刪除
         UPDATE = 2, //更新
+        ADD_NEW = ADD,
     }
     /// <summary>
     /// 傳送資訊的種類
@@ -510,6 +511,7 @@ public static partial class DefConst
     {
         TEAMDEPLOY_NORMAL = 0,   // 正常出擊的資訊
         TEAMDEPLOY_ACTIVITY = 1, // 活動戰鬥的資訊
+        TEAMDEPLOY_BATTLE = TEAMDEPLOY_NORMAL,
     }
     /// <summary>
     ///	玩家資料的更新種類
@@ -536,7 +538,10 @@ public static partial class DefConst
         BTN3,
         BTN4,
         BTN5,
-        BTN6
+        BTN6,
+        BTN_1 = BTN1,
+        BTN_OK = BTN1,
+        LEFT = BTN1
     }
     public enum AchievementType
     {
@@ -574,6 +579,7 @@ public static partial class DefConst
         /// <summary>
         /// Numbers match the action column of Achievement.txt.
         /// </summary>
+        BEGIN = 0,
         KEY_SET = 1,// 直接設定
         KEY_ADD = 2,// 加上指定數量的值
     }

@@ -39,6 +39,7 @@ public class ProcShop : ProcBase
     public enum ShopFunction
     {
         NONE = 0,
+        none = NONE,
         BUY_RUBY = 1,               //購買寶石
         GET_CARD_BY_BEAN = 2,       //豆子抽卡
         GET_CARD_BY_RUBY = 3,       //寶石抽卡

@@ -54,4 +54,5 @@ public enum eProcID
     CardInfo_CardSkillLearn, // 卡牌详情下的卡牌技能学习界面
     CardInfo_IconLongPress, // 卡牌详情下的卡牌图标的长按界面(卡牌属性解释)
     Achievement,// 成就界面
+    RedeemCodeInput = CodeInput,
 }

@@ -248,7 +248,8 @@ public sealed class gDefines
         Pos_Anchor_Middle,	//锚点：II排
         Pos_Anchor_Back,	//锚点：III排
         Pos_Anchor_InfightCenter,	//锚点：IV排
-        Pos_Max
+        Pos_Max,
+        Pos_Original = Pos_Anchor_From
     }
 
     public enum FightRule
