@@ -1,0 +1,134 @@
+// Stand-in for NGUI: anchors, grids, tables, draggable panels and cameras, NGUITools.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Keeps its object at a side of the screen; the screen is not drawn, so it only keeps its camera.
+/// </summary>
+
+public class UIAnchor : MonoBehaviour
+{
+	public enum Side
+	{
+		BottomLeft,
+		Bottom,
+		BottomRight,
+		Center,
+		TopLeft,
+		Top,
+		TopRight,
+	}
+
+	public Camera uiCamera;
+}
+
+/// <summary>
+/// Lays out its active children in cells of cellWidth by cellHeight, maxPerLine to a line (0: one
+/// line), in name order when sorted.
+/// </summary>
+
+public class UIGrid : MonoBehaviour
+{
+	public enum Arrangement
+	{
+		Horizontal,
+		Vertical,
+	}
+
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public int maxPerLine = 0;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	public bool sorted = false;
+	public bool repositionNow = false;
+
+	void Start () { Reposition(); }
+
+	void Update ()
+	{
+		if (repositionNow)
+		{
+			repositionNow = false;
+			Reposition();
+		}
+	}
+
+	public void Reposition ()
+	{
+		List<Transform> children = new List<Transform>();
+		for (int i = 0; i < transform.childCount; ++i)
+		{
+			Transform t = transform.GetChild(i);
+			if (t.gameObject.activeSelf) children.Add(t);
+		}
+		if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+
+		int x = 0;
+		int y = 0;
+		foreach (Transform t in children)
+		{
+			float depth = t.localPosition.z;
+			t.localPosition = (arrangement == Arrangement.Horizontal) ?
+				new Vector3(cellWidth * x, -cellHeight * y, depth) :
+				new Vector3(cellWidth * y, -cellHeight * x, depth);
+
+			if (++x >= maxPerLine && maxPerLine > 0)
+			{
+				x = 0;
+				++y;
+			}
+		}
+	}
+}
+
+public class UITable : MonoBehaviour
+{
+	public Vector2 padding = Vector2.zero;
+}
+
+/// <summary>
+/// Panel whose content is dragged inside its clipping; nothing is dragged without a screen, so it
+/// keeps what it is told.
+/// </summary>
+
+public class UIDraggablePanel : IgnoreTimeScale
+{
+	public bool repositionClipping = false;
+
+	Vector2 mDragAmount;
+
+	public bool RestrictWithinBounds (bool instant) { return false; }
+
+	public void SetDragAmount (float x, float y, bool updateScrollbars) { mDragAmount = new Vector2(x, y); }
+}
+
+/// <summary>
+/// Camera dragged to scroll a view; Press starts or ends a drag.
+/// </summary>
+
+public class UIDraggableCamera : IgnoreTimeScale
+{
+	public Vector2 scale = new Vector2(1f, 1f);
+
+	bool mPressed;
+
+	public void Press (bool isPressed) { mPressed = isPressed; }
+}
+
+/// <summary>
+/// Hands drags on its object to a draggable camera.
+/// </summary>
+
+public class UIDragCamera : MonoBehaviour
+{
+	public UIDraggableCamera draggableCamera;
+}
+
+static public class NGUITools
+{
+	/// <summary>
+	/// Tells the widgets under the object that their parent changed; widgets here do not depend
+	/// on their panel, so there is nothing to update.
+	/// </summary>
+	static public void MarkParentAsChanged (GameObject go) { }
+}

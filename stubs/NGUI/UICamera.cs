@@ -1,0 +1,38 @@
+// Stand-in for NGUI: the UI event camera; events are delivered through Notify (no raycasts).
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	/// <summary>
+	/// Touch or button of the event being handled: -1 is the left mouse button, -2 and -3 the
+	/// others, 0 and up are touches.
+	/// </summary>
+	static public int currentTouchID = -1;
+
+	/// <summary>
+	/// What the last touch hit; taps delivered through Notify leave it as it was.
+	/// </summary>
+	static public RaycastHit lastHit;
+
+	/// <summary>
+	/// Gets a copy of every event sent to any object.
+	/// </summary>
+	static public GameObject genericEventHandler;
+
+	/// <summary>
+	/// Layers whose objects take events; 0 takes none (input locked).
+	/// </summary>
+	public int eventReceiverMask = -1;
+
+	/// <summary>
+	/// Sends the event to every component of an active object by message (UIEventListener and
+	/// UIButton among them), and a copy to the generic event handler.
+	/// </summary>
+	static public void Notify (GameObject go, string funcName, object obj)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		if (genericEventHandler != null && genericEventHandler != go)
+			genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+}
