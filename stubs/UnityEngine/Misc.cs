@@ -95,7 +95,6 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		static LogCallback registered;
-		public static event LogCallback logMessageReceived;
 		static bool raising;
 
 		public static bool isEditor { get { return false; } }
@@ -124,13 +123,11 @@ namespace UnityEngine
 			raising = true;
 			try {
 				registered?.Invoke(condition, stackTrace, type);
-				logMessageReceived?.Invoke(condition, stackTrace, type);
 			}
 			finally { raising = false; }
 		}
 		internal static void Reset() {
 			registered = null;
-			logMessageReceived = null;
 			runInBackground = false;
 			targetFrameRate = -1;
 			backgroundLoadingPriority = ThreadPriority.BelowNormal;

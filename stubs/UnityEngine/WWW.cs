@@ -68,6 +68,7 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
+		public AssetBundle assetBundle { get { return null; } }
 		public void Dispose() { if (!done) cancel.Cancel(); }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
