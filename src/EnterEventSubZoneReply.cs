@@ -43,7 +43,7 @@ public class EnterEventSubZoneReply : NetReplyBase
 		// The zone id and type are stored before requesting the battle script so the battle scene
 		// knows where it came from.
 		GlobalData.instance.enterSubzoneID					= eventSubZoneId;
-		GlobalData.instance.enterSubzoneType				= CacheSceneBackData.SubZoneType.EVENT;
+		GlobalData.instance.enterSubzoneType				= (int)CacheSceneBackData.SubZoneType.EVENT;
 		
 		NetRequest.instance.requestBattleScript(eventSubZoneId, GlobalData.instance.useDeckID);
 	}

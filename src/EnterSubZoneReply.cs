@@ -25,7 +25,7 @@ public class EnterSubZoneReply : NetReplyBase
 
 		// Saved before the battle script request, which uses the current deck.
 		GlobalData.instance.enterSubzoneID					= subZoneId;
-		GlobalData.instance.enterSubzoneType				= CacheSceneBackData.SubZoneType.NORMAL;
+		GlobalData.instance.enterSubzoneType				= (int)CacheSceneBackData.SubZoneType.NORMAL;
 		
 		NetRequest.instance.requestBattleScript(subZoneId, GlobalData.instance.useDeckID);
 	}

@@ -96,7 +96,7 @@ namespace EldaTor
 		}
 
 		private void OnApplicationQuit() {
-			UjAb.onApplicationQuit();
+			UjAb.abFetcher.onApplicationQuit();
 		}
 
 		private void Awake() {

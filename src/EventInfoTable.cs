@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookup table for EventInfoRow entries, keyed by design id.
+/// </summary>
+public class EventInfoTable : StaticTable<EventInfoRow>
+{
+}

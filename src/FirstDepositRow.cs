@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One row of FirstDepositTable.
+/// </summary>
+[Serializable]
+public class FirstDepositRow
+{
+    public int id;
+    public int infoId; // StrFirstDepositTable id
+}

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// One row of ItemEquipmentEffectTypeTable.
+/// </summary>
+[Serializable]
+public class ItemEquipmentEffectTypeRow
+{
+    public int id;
+}

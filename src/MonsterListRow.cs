@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// One row of MonsterListTable.
+/// </summary>
+[Serializable]
+public class MonsterListRow
+{
+    public int id;
+}

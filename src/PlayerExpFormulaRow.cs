@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// One row of PlayerExpFormulaTable.
+/// </summary>
+[Serializable]
+public class PlayerExpFormulaRow
+{
+    public int id;
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One row of StrAchievementTable.
+/// </summary>
+[Serializable]
+public class StrAchievementRow
+{
+    public int id;
+    public string stringName;
+}

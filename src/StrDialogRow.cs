@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One row of StrDialogTable.
+/// </summary>
+[Serializable]
+public class StrDialogRow
+{
+    public int id;
+    public string dialogContent;
+}

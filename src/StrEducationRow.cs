@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One row of StrEducationTable.
+/// </summary>
+[Serializable]
+public class StrEducationRow
+{
+    public int id;
+    public string info;
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One row of StrEventSubZoneTable.
+/// </summary>
+[Serializable]
+public class StrEventSubZoneRow
+{
+    public int id;
+    public string name;
+}

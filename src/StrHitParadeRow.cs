@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One row of StrHitParadeTable.
+/// </summary>
+[Serializable]
+public class StrHitParadeRow
+{
+    public int id;
+    public string name;
+}
