@@ -32,13 +32,18 @@ public class Host
 
 	public void Settle()
 	{
-		for (int i = 0; i < FramesPerSecond * 30 && UnityHost.PendingRequests > 0; i++)
+		for (int i = 0; i < FramesPerSecond * 30 && InFlight(); i++)
 		{
 			UnityHost.RunFrame();
-			if (UnityHost.PendingRequests > 0)
+			if (InFlight())
 				System.Threading.Thread.Sleep(2);
 		}
 		Frames(FramesPerSecond * 2);
+	}
+
+	static bool InFlight()
+	{
+		return UnityHost.PendingRequests > 0 || (EldaTor.MainBaseBehaviour.netMgr != null && EldaTor.MainBaseBehaviour.netMgr.IsRequesting);
 	}
 
 	public string Do(string line)

@@ -1883,4 +1883,30 @@ public class CheckListWnd : WndBase, IScrillListCB
         }
     }
     #endregion 可捲動式勾選介面有關設定的物件
+
+    /// <summary>
+    /// Bottom panel with the "owned/limit" card count.
+    /// </summary>
+    private class aAmountWnd : WndBase
+    {
+        private UILabel _cardAmount;
+
+        public aAmountWnd(ProcBase proc) : base(proc)
+        {
+            _prefabName = "CheckList_Top_AmountPanel";
+            _anchor = UIAnchor.Side.Bottom;
+            _bUIRoot = false;
+            _pixelPerfect = false;
+        }
+
+        protected override void V_Create()
+        {
+            _cardAmount = _panelGameObj.transform.Find("Label_CardAmount/Text").gameObject.GetComponent<UILabel>();
+        }
+
+        public void setData(string cardAmountText)
+        {
+            _cardAmount.text = cardAmountText;
+        }
+    }
 }

@@ -114,7 +114,7 @@ public class CollectionEquipmentWnd : WndBase
         else
         {
             this.label_CardName.text = "NO NAME";
-            NetRequest.instance.requestErrorLog("get cardName Error : cardName="+cardName, string.Empty);
+            NetRequest.instance.requestErrorLog("get cardName Error : cardName="+cardName, string.Empty, LogType.Error);
         }
         this.sprite_StarNum.spriteName = "1";
     }

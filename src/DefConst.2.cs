@@ -167,6 +167,15 @@ public static partial class DefConst
         CHEST = 7,//神器發射器
         LUCKYBAG = 8,//幸運袋
         FRAGMENT = 9,//碎片
+        /// <summary>
+        /// Gems come as attribute items, so a gem bonus has the attribute type.
+        /// </summary>
+        RUBY = ATTRIBUTE,
+        /// <summary>
+        /// Types the backpack refuses to use; no item data uses them.
+        /// </summary>
+        USE_SKILL = 10,
+        USE_ACTION = 11,
     }
     /// <summary>
     /// 包包道具檢查是否可以使用
@@ -485,6 +494,7 @@ public static partial class DefConst
     {
         TEAMDEPLOY_MAINPANEL = 0, // 由小隊部屬主介面開啟
         TEAMDEPLOY_FRIENDLIST = 1, // 由好友名單開啟
+        TEAMDEPLOY_CARDLIST = TEAMDEPLOY_MAINPANEL, // 由卡片選單開啟
     }
     /// <summary>
     /// 好友名單的開啟方式
@@ -618,6 +628,76 @@ public static partial class DefConst
     {
         COLLECTION_BOOK_BACKFROM_TYPE_REPLY = 1,//返回原視窗
         COLLECTION_BOOK_BACKFROM_TYPE_INFO = 2,//返回info視窗
+    }
+    /// <summary>
+    /// 背包一頁的格數
+    /// </summary>
+    public enum BackpackMax
+    {
+        EQUIPMENT_PAGELIMIT = MAX_ITEM_NUMBER_IN_BACKPACK_ONE_PAGE,
+        ITEM_PAGELIMIT = MAX_ITEM_NUMBER_IN_BACKPACK_ONE_PAGE,
+    }
+    /// <summary>
+    /// 背包選單的項目; the values are the keys ProcBackpack.OnSelectChooseObject reads.
+    /// </summary>
+    public enum BackpackType
+    {
+        ITEM_LIST = 1, // 道具
+        EQUIPMENT_LIST = 2, // 裝備
+        SELL_LIST = 3, // 出售裝備
+        TYPE_MAX,
+    }
+    /// <summary>
+    /// 圖鑑種類; ProcCollectionBook reads 1 as ids 1-1000 and 2 as ids 1001-9000.
+    /// </summary>
+    public enum CollectionBookType
+    {
+        BUBBLE = 1, // 泡泡
+        GOOD_FRIEND = 2, // 好友泡泡
+    }
+    /// <summary>
+    /// 裝備效果種類; numbers match the effect types in the equipment data.
+    /// </summary>
+    public enum EquipmentEffectType
+    {
+        SKILL = 10, // 技能
+    }
+    /// <summary>
+    /// 訊息視窗層級, passed as the box's close time: TOP stays until a button is pressed.
+    /// </summary>
+    public enum MsgBoxLv
+    {
+        TOP = 0,
+    }
+    /// <summary>
+    /// 戰鬥種類; numbers match the server's battleType.
+    /// </summary>
+    public enum eBattleType
+    {
+        BATTLE_TYPE_EVENT = 3, // 試煉
+    }
+    /// <summary>
+    /// 關卡種類, as GlobalData.enterSubzoneType holds it.
+    /// </summary>
+    public enum eSubZoneType
+    {
+        NORMAL = 1, // 冒險
+        ACTIVITY = 2, // 活動
+    }
+    /// <summary>
+    /// 主選單的按鈕; the activity screen reads the value as its ZoneOpenType, so Btn_Activity
+    /// opens the zone list.
+    /// </summary>
+    public enum eTabBtn
+    {
+        Btn_Activity = 1,
+    }
+    /// <summary>
+    /// 登入方式, as saved under "_dev/loginType"; 9 is a guest login.
+    /// </summary>
+    public enum LoginType
+    {
+        MANUAL = 9,
     }
     public enum NewEducation
     {

@@ -68,6 +68,7 @@ public static partial class DefConst
 
     // 時間、遊戲運行值類
     public const int SHOW_PASSBY_NUMBER = 5;    // 要顯示擦身而過的卡片數量
+    public const int FriendBattleFriendAmount = 24; // 出擊時能選的好友數量上限
     public const int DAILY_GET_BEAN_TIMES = 100; // 每天能gatcha 到豆子的次數
     public const int MAX_GET_BEAN_AMOUNT = 10; // 每 每天gatcha 到豆子的次數 限定10
     public const int RELOAD_PASSBY_TIME = 1; // 秒 ; 重新整理擦身而過時間的頻率

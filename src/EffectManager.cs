@@ -124,7 +124,7 @@ public class EffectManager
     /// over Duration; on arrival either callback or TweenComplete gets the clone and the destroy
     /// time.
     /// </summary>
-    public static void CastEffectToTarget( int nEffectID, GameObject parent, GameObject target, float Duration, bool bRotation, float fDestroyTime, GameObject Reference = null, TweenDelegate.TweenCallbackWParms callback = null, object objArg = null, int nDepthRef = EFFECT_DEPTH_TOP )
+    public static void CastEffectToTarget( int nEffectID, GameObject parent, GameObject target, float Duration, bool bRotation, float fDestroyTime = 0, GameObject Reference = null, TweenDelegate.TweenCallbackWParms callback = null, object objArg = null, int nDepthRef = EFFECT_DEPTH_TOP )
     {
         
         Transform tfReferenceObj = null;

@@ -125,7 +125,7 @@ public partial class FightManager {
 			// index 9 shows round 9/4 + 1 = 3.
 			iTopPanelRoundNum = nRound/_iActionCount + 1;
 			
-			_roundLabel.text = gDefines.DefConst.DefString.Round + " " + iTopPanelRoundNum.ToString() + "/30";
+			_roundLabel.text = DefConst.DefString.Round + " " + iTopPanelRoundNum.ToString() + "/30";
 
 			nAttTag = (int)data.AttTag;
 			// AttTag indexes six-slot arrays, so anything outside 0 to 5 skips the action rather

@@ -1248,7 +1248,7 @@ public class GameProcMgr : GameProcMgrBase
             argu.Add(DefConst.ZoneOpenType.ZONE_OPEN_TYPE_ZONE_LIST);
             switchToProc(eProcID.Map, null);
 
-            ProcSelectZone_JaltaLor procSelectZone = MainBaseBehaviour.procMgr.getCurProc() as ProcSelectZone_JaltaLor;
+            ProcSelectZone_DCat procSelectZone = MainBaseBehaviour.procMgr.getCurProc() as ProcSelectZone_DCat;
             procSelectZone.tmpZoneID = GlobalData.instance.enterZoneID;
             procSelectZone._zone.setZoneData(GlobalData.instance.enterZoneID);
         }
@@ -1266,7 +1266,7 @@ public class GameProcMgr : GameProcMgrBase
                 argu.Add(DefConst.ZoneOpenType.ZONE_OPEN_TYPE_ZONE_LIST);
                 switchToProc(eProcID.Activity, null);
 
-                ProcSelectActivity_JaltaLor procSelectZone = MainBaseBehaviour.procMgr.getCurProc() as ProcSelectActivity_JaltaLor;
+                ProcSelectActivity_DCat procSelectZone = MainBaseBehaviour.procMgr.getCurProc() as ProcSelectActivity_DCat;
                 procSelectZone._zone.setZoneData(GlobalData.instance.enterZoneID);
             }
         }
@@ -1402,8 +1402,8 @@ public class GameProcMgr : GameProcMgrBase
             case eProcID.DevTeamDeploy:            procObj = new ProcTeamDeploy();			break;
 
 			case eProcID.Main:                     procObj = new ProcMain();                break;
-            case eProcID.Map:                      procObj = new ProcSelectZone_JaltaLor();     break;
-            case eProcID.Activity:                 procObj = new ProcSelectActivity_JaltaLor(); break;
+            case eProcID.Map:                      procObj = new ProcSelectZone_DCat();     break;
+            case eProcID.Activity:                 procObj = new ProcSelectActivity_DCat(); break;
             case eProcID.MailSys:                  procObj = new ProcMailSys();             break;
 			case eProcID.Fight:                    procObj = new ProcFight();               break;
 			case eProcID.FightEffectPlay:          procObj = new ProcFight();               break;
@@ -2025,7 +2025,7 @@ public class GameProcMgr : GameProcMgrBase
         mainWnd.HideCatSay();
     }
 
-    public JaltaLorScrollViewUI GetScrollViewUI(int maxItemAmount = 30)
+    public DCatScrollViewUI GetScrollViewUI(int maxItemAmount = 30)
     {
         return mainWnd.GetScrollViewUI(maxItemAmount);
     }

@@ -67,9 +67,9 @@ public class LoadEquipmentReply : NetReplyBase
 					// The slot comes from equipment.position, which is set after EquipmentID is
 					// assigned; a position outside the three cases attaches nothing.
 					switch(equipment.position){
-					case DefConst.EquipmentPosition.Weapon: pc.weaponEquipment = equipment; break;
-					case DefConst.EquipmentPosition.Armor: pc.armorEquipment = equipment;  break;
-					case DefConst.EquipmentPosition.Accessory: pc.accessoryEquipment = equipment;  break;
+					case DefConst.EquipmentPositionType.Weapon: pc.weaponEquipment = equipment; break;
+					case DefConst.EquipmentPositionType.Armor: pc.armorEquipment = equipment;  break;
+					case DefConst.EquipmentPositionType.Accessory: pc.accessoryEquipment = equipment;  break;
 					}
 
 				}

@@ -89,9 +89,9 @@ public class LoadFriendInfoReply : NetReplyBase
                     equipment.WearingCardUid = (uint)(int)equipmentData["wearingCardUid"];
                     switch (equipment.position)
                     {
-                        case DefConst.EquipmentPosition.Weapon: helpCard.weaponEquipment = equipment; break;
-                        case DefConst.EquipmentPosition.Armor: helpCard.armorEquipment = equipment; break;
-                        case DefConst.EquipmentPosition.Accessory: helpCard.accessoryEquipment = equipment; break;
+                        case DefConst.EquipmentPositionType.Weapon: helpCard.weaponEquipment = equipment; break;
+                        case DefConst.EquipmentPositionType.Armor: helpCard.armorEquipment = equipment; break;
+                        case DefConst.EquipmentPositionType.Accessory: helpCard.accessoryEquipment = equipment; break;
                     }
 				}
 				

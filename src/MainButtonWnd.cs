@@ -155,7 +155,7 @@ public class MainButtonWnd : WndBase
                 {
                     ProcShop thisProc;
                     thisProc = (ProcShop)MainBaseBehaviour.procMgr.getCurProc();
-                    if (thisProc.now_WindowType == ProcShop.ShopWndType.ShopMainWindow)
+                    if (thisProc.now_WindowType == ProcShop.WindowOpenType.SHOP_FUNCTION_WINDOW)
                         return false;
                     else
                         thisProc.SwitchToFunctionWindow();
@@ -171,7 +171,7 @@ public class MainButtonWnd : WndBase
                 {
                     ProcConfig thisProc;
                     thisProc = (ProcConfig)MainBaseBehaviour.procMgr.getCurProc();
-                    if (thisProc._now_WindowType == ProcConfig.ConfigWndType.ConfigGridWindow)
+                    if (thisProc._now_WindowType == ProcConfig.WindowType.CHOOSE)
                         return false;
                     else
                         thisProc.switchToChooseWindow();

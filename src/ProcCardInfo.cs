@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using EldaTor;
+using MainProcBase = EldaTor.MainBaseBehaviour;
 using static DefConst;
 using UnityEngine;
 using Holoville.HOTween;

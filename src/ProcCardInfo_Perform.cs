@@ -1,4 +1,5 @@
 using EldaTor;
+using MainProcBase = EldaTor.MainBaseBehaviour;
 using static DefConst;
 using UnityEngine;
 using Holoville.HOTween;

@@ -177,7 +177,7 @@ public class WndCardMenu : WndBase
         _CardMenuScrollView.UnlockInput();
     }
 
-    JaltaLorScrollViewUI _CardMenuScrollView;
+    DCatScrollViewUI _CardMenuScrollView;
 
     public void SetEducationButton(string name)
     {

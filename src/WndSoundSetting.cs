@@ -36,7 +36,7 @@ public class WndSoundSetting : WndBase  {
 
     bool draggableItemAmountFlag = false;
 
-    JaltaLorScrollViewUI _SoundScrollView;
+    DCatScrollViewUI _SoundScrollView;
 
     public WndSoundSetting(ProcBase proc) : base(proc)
     {

@@ -34,6 +34,7 @@ public sealed class gDefines
     public const int ADDITIONAL_Effect_MIN = -100;
     public const int RESISTANCE_MAX = 100;
     public const int RESISTANCE_MIN = -400;
+    public const int FIGHTCARDMAX = 6;
 
     #region 预留
 
