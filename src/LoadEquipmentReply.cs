@@ -66,7 +66,7 @@ public class LoadEquipmentReply : NetReplyBase
 
 					// The slot comes from equipment.position, which is set after EquipmentID is
 					// assigned; a position outside the three cases attaches nothing.
-					switch(equipment.position){
+					switch((DefConst.EquipmentPositionType)equipment.position){
 					case DefConst.EquipmentPositionType.Weapon: pc.weaponEquipment = equipment; break;
 					case DefConst.EquipmentPositionType.Armor: pc.armorEquipment = equipment;  break;
 					case DefConst.EquipmentPositionType.Accessory: pc.accessoryEquipment = equipment;  break;

@@ -87,7 +87,7 @@ public class LoadFriendInfoReply : NetReplyBase
                     equipment.UID = (uint)Convert.ToInt32(key);
                     equipment.EquipmentID = (uint)(int)equipmentData["equipmentId"];
                     equipment.WearingCardUid = (uint)(int)equipmentData["wearingCardUid"];
-                    switch (equipment.position)
+                    switch ((DefConst.EquipmentPositionType)equipment.position)
                     {
                         case DefConst.EquipmentPositionType.Weapon: helpCard.weaponEquipment = equipment; break;
                         case DefConst.EquipmentPositionType.Armor: helpCard.armorEquipment = equipment; break;
