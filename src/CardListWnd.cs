@@ -57,7 +57,6 @@ public class CardListWnd : WndBase
 		public GameObject gameObj;
 		public UISprite _icon;
 		public UISprite _rare;
-		public UILabel _name;
 		public UILabel _level;
 		public UISprite _lockIcon;
 		public UISprite _inUseIcon;
@@ -67,7 +66,6 @@ public class CardListWnd : WndBase
 			gameObj = _gameObj;
 			_icon = gameObj.transform.Find("Card_Icon/Icon").GetComponent<UISprite>();
 			_rare = gameObj.transform.Find("Card_Star/Card_Text_Star").GetComponent<UISprite>();
-			_name = gameObj.transform.Find("NameText").GetComponent<UILabel>();
 			_level = gameObj.transform.Find("LevelText").GetComponent<UILabel>();
 			_lockIcon = gameObj.transform.Find("LockIcon").GetComponent<UISprite>();
 			_inUseIcon = gameObj.transform.Find("InUseIcon").GetComponent<UISprite>();
@@ -468,7 +466,6 @@ public class CardListWnd : WndBase
 		CardItem cardItem = new CardItem(gameObj);
 
 		cardItem._rare.spriteName = "small_red_num" + dData.nowRare.ToString();
-		cardItem._name.text = dData.name;
 		cardItem._level.text = DefString.LV + dData.level.ToString();
 		cardItem._lockIcon.enabled = dData.isLock;
 		cardItem._inUseIcon.enabled = dData.isInUse;

@@ -98,7 +98,7 @@ public class CodeInputWnd : WndBase
                                                          DefConst.TitleBtnType.RETURN,
                                                          DefConst.TitleBtnType.NONE,
                                                          _parentProc.onClickBack);
-        _hintLabel.text = DesignTableMgr.Instance.GetOthersStrData(665).stringName;
+        _hintLabel.text = DefConst.DefString.InputInvitationFriendUID;
         _infoLabel.text = DefConst.DefString.YourUID + " " + PlayerData.instance.UID;
         StrInputCode = string.Empty;
     }

@@ -372,8 +372,10 @@ public class ProcMessageBox : ProcBase
 		protected override void V_Create()
 		{
 			_panelGameObj.GetComponent<UIRoot>().manualHeight = GameProcMgrBase.nCurrentManualHeight;
-			// The layer's own event camera.
-			_panelGameObj.transform.Find("Camera").GetComponent<UICamera>();
+			// The layer's own camera, with its event camera.
+			GameObject layerCamera = _panelGameObj.transform.Find("Camera").gameObject;
+			layerCamera.GetComponent<Camera>();
+			layerCamera.GetComponent<UICamera>();
 
 			_blackMask = _panelGameObj.transform.Find("BlackMask").GetComponent<UISprite>();
 			_blackMask.alpha = 0f;

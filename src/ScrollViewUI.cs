@@ -134,10 +134,11 @@ public class ScrollViewUI : WndBase
 	}
 
 	/// <summary>
-	/// Adds a copy of itemObj, named "A_Item" and its place in the list, under the offset node.
-	/// Returns null when the list already holds MaxItemAmount items.
+	/// Adds a copy of itemObj, named "A_Item" and its place in the list, under the offset node; the
+	/// key goes on the copy's KeyDataScript, which the list's click handlers read, and getItem finds
+	/// the copy by the key's text. Returns null when the list already holds MaxItemAmount items.
 	/// </summary>
-	public GameObject addItemWithKey(GameObject itemObj, string key, bool bReposition = true)
+	public GameObject addItemWithKey(GameObject itemObj, int key, bool bReposition = true)
 	{
 		if (MaxItemAmount > 0 && _itemList.Count >= MaxItemAmount)
 		{
@@ -151,19 +152,22 @@ public class ScrollViewUI : WndBase
 		item.transform.localScale = Vector3.one;
 		item.SetActive(true);
 
+		KeyDataScript keyData = item.GetComponent<KeyDataScript>();
+		if (keyData == null)
+		{
+			keyData = item.AddComponent<KeyDataScript>();
+		}
+		keyData.key = key;
+		keyData.stringKey = key.ToString();
+
 		_itemList.Add(item);
-		_itemDic[key] = item;
+		_itemDic[keyData.stringKey] = item;
 
 		if (bReposition)
 		{
 			reposition();
 		}
 		return item;
-	}
-
-	public GameObject addItemWithKey(GameObject itemObj, int key, bool bReposition = true)
-	{
-		return addItemWithKey(itemObj, key.ToString(), bReposition);
 	}
 
 	public GameObject getItem(string key)

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// One server stand-in for all game tests; the engine is one per process, so they run one at a time.
+public class ServerFixture : IDisposable
+{
+	public const int Port = 18080;
+	public readonly GameServer.Server Server = new GameServer.Server(Port);
+
+	public ServerFixture() { Server.Start(); }
+
+	public void Dispose() { Server.Dispose(); }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<ServerFixture> { }
+
+[Collection("game")]
+public abstract class GameTest : IDisposable
+{
+	public const string Title = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/TitlePage_Center_Main(Clone)";
+	protected readonly ServerFixture Fixture;
+	protected readonly Host Host = new Host();
+	readonly string _prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json");
+
+	protected GameTest(ServerFixture fixture)
+	{
+		Fixture = fixture;
+		UnityHost.PlayerPrefsPath = _prefs;
+	}
+
+	/// Starts the game and waits on the title page.
+	protected void StartToTitle()
+	{
+		Host.Start();
+		Host.Do("wait 5");
+	}
+
+	/// A new player's quick login, from the start to the main page.
+	protected void QuickLogin()
+	{
+		StartToTitle();
+		Host.Do("click " + Title + "/Main_Page");
+		Host.Do("click " + Title + "/Popup/BtnArea/LoginTypeOption0");
+	}
+
+	protected string Screen { get { return Host.Show(); } }
+
+	public void Dispose()
+	{
+		UnityHost.Reset();
+		File.Delete(_prefs);
+	}
+}
