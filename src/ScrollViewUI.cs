@@ -135,10 +135,29 @@ public class ScrollViewUI : WndBase
 
 	/// <summary>
 	/// Adds a copy of itemObj, named "A_Item" and its place in the list, under the offset node; the
-	/// key goes on the copy's KeyDataScript, which the list's click handlers read, and getItem finds
-	/// the copy by the key's text. Returns null when the list already holds MaxItemAmount items.
+	/// key goes on the copy's KeyDataScript (key, and its text as stringKey), which the lists' click
+	/// handlers read, and getItem finds the copy by the key's text. Returns null when the list
+	/// already holds MaxItemAmount items.
 	/// </summary>
 	public GameObject addItemWithKey(GameObject itemObj, int key, bool bReposition = true)
+	{
+		GameObject item = AddItem(itemObj, key.ToString(), bReposition);
+		if (item != null)
+		{
+			item.GetComponent<KeyDataScript>().key = key;
+		}
+		return item;
+	}
+
+	/// <summary>
+	/// As the int form, for items known by a text key (stringKey only).
+	/// </summary>
+	public GameObject addItemWithKey(GameObject itemObj, string key, bool bReposition = true)
+	{
+		return AddItem(itemObj, key, bReposition);
+	}
+
+	private GameObject AddItem(GameObject itemObj, string key, bool bReposition)
 	{
 		if (MaxItemAmount > 0 && _itemList.Count >= MaxItemAmount)
 		{
@@ -157,11 +176,10 @@ public class ScrollViewUI : WndBase
 		{
 			keyData = item.AddComponent<KeyDataScript>();
 		}
-		keyData.key = key;
-		keyData.stringKey = key.ToString();
+		keyData.stringKey = key;
 
 		_itemList.Add(item);
-		_itemDic[keyData.stringKey] = item;
+		_itemDic[key] = item;
 
 		if (bReposition)
 		{
