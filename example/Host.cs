@@ -5,6 +5,7 @@
 //   key <KeyCode>        a key press
 //   wait <seconds>       runs that much game time
 //   show                 prints each active label's path and text, and each active sprite's name
+// Its one argument, if given, is the file that keeps PlayerPrefs.
 // After each command it runs frames until no server request is in flight, then two seconds of game time.
 using System;
 using System.Collections.Generic;
@@ -81,7 +82,7 @@ public class Host
 	{
 		GameObject go = GameObject.Find(path);
 		if (go == null || !go.activeInHierarchy) return "not found: " + path;
-		foreach (UICamera cam in UnityEngine.Object.FindObjectsOfType<UICamera>())
+		foreach (UICamera cam in go.transform.root.GetComponentsInChildren<UICamera>())
 			if (cam.eventReceiverMask == 0) return "input locked";
 		Collider collider = go.GetComponent<Collider>();
 		if (collider != null && !collider.enabled) return "disabled: " + path;
@@ -112,6 +113,7 @@ public class Host
 	public static void Main(string[] args)
 	{
 		Host host = new Host();
+		if (args.Length > 0) UnityHost.PlayerPrefsPath = args[0];
 		host.Start();
 		string line;
 		while ((line = Console.ReadLine()) != null && !UnityHost.QuitRequested)

@@ -106,11 +106,6 @@ public class ScrollViewUI : WndBase
 		_draggableCamera = _panelGameObj.transform.Find(_strCameraName).GetComponent<UIDraggableCamera>();
 		_topCameraLocalPosition = _draggableCamera.transform.localPosition;
 
-		if (_itemPrefab == null && !string.IsNullOrEmpty(_itemPrefabName))
-		{
-			_itemPrefab = FindObjectDynamic(_itemPrefabName, _itemPrefabPath);
-		}
-
 		if (_targetPanelGameObj != null)
 		{
 			UjAddon_ForwardEvents addon = _offsetObj.GetComponent<UjAddon_ForwardEvents>();

@@ -186,6 +186,7 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string name) {
+			if (string.IsNullOrEmpty(name)) return null;
 			if (name.IndexOf('/') < 0) {
 				foreach (GameObject go in UnityHost.AllObjects())
 					if (go.name == name && go.activeInHierarchy) return go;
