@@ -1,7 +1,11 @@
 // Stand-in for the game's server: not a rebuilt server and no game rules. It listens on 127.0.0.1 and
 // answers each command with the reply file of that command number, replies/<command>.json, a JSON
-// array of reply objects. A value written "$name" in a reply file takes the request's own data.name.
+// array of reply objects. A value written "$name" in a reply file takes the request's own data.name
+// ("$a.b" takes data.a.b). Where replies/<command>.<n>.json exists, it answers the n-th request of that
+// command in a row (no other command between). A batch (command 50) is answered with the answers of
+// the commands it holds, in order.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -46,6 +50,9 @@ namespace GameServer
 			}
 		}
 
+		const int BatchCommand = 50;
+		int _lastCmd, _inARow;
+
 		void Answer(HttpListenerContext ctx)
 		{
 			string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
@@ -53,19 +60,52 @@ namespace GameServer
 			JsonElement root = request.RootElement.Clone();
 			Requests.Enqueue(root);
 			int cmd = root.GetProperty("cmd").GetInt32();
-			string file = Path.Combine(_replyDir, cmd + ".json");
-			if (!File.Exists(file))
+			JsonElement data = root.TryGetProperty("data", out JsonElement d) ? d : default;
+			List<string> answers = new List<string>();
+			if (cmd == BatchCommand)
 			{
-				Console.Error.WriteLine("GameServer: no reply file for command " + cmd);
+				foreach (JsonProperty inner in data.EnumerateObject())
+					answers.Add(ReplyOf(inner.Value.GetProperty("cmd").GetInt32(), inner.Value.TryGetProperty("data", out JsonElement id) ? id : default));
+			}
+			else
+			{
+				answers.Add(ReplyOf(cmd, data));
+			}
+			if (answers.Contains(null))
+			{
 				ctx.Response.StatusCode = 404;
 				return;
 			}
-			JsonElement data = root.TryGetProperty("data", out JsonElement d) ? d : default;
-			string answer = Regex.Replace(File.ReadAllText(file), "\"\\$(\\w+)\"", m =>
-				data.ValueKind == JsonValueKind.Object && data.TryGetProperty(m.Groups[1].Value, out JsonElement v) ? v.GetRawText() : m.Value);
-			byte[] bytes = Encoding.UTF8.GetBytes(answer);
+			byte[] bytes = Encoding.UTF8.GetBytes("[" + string.Join(",", answers.FindAll(a => a.Length > 0)) + "]");
 			ctx.Response.ContentType = "application/json";
 			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+		}
+
+		/// The reply objects for one command, without the array's brackets; null when it has no reply file.
+		string ReplyOf(int cmd, JsonElement data)
+		{
+			_inARow = cmd == _lastCmd ? _inARow + 1 : 1;
+			_lastCmd = cmd;
+			string file = Path.Combine(_replyDir, cmd + "." + _inARow + ".json");
+			if (_inARow == 1 || !File.Exists(file))
+				file = Path.Combine(_replyDir, cmd + ".json");
+			if (!File.Exists(file))
+			{
+				Console.Error.WriteLine("GameServer: no reply file for command " + cmd);
+				return null;
+			}
+			string answer = Regex.Replace(File.ReadAllText(file), "\"\\$([\\w.]+)\"", m => Lookup(data, m.Groups[1].Value) ?? m.Value).Trim();
+			return answer.Substring(1, answer.Length - 2).Trim();
+		}
+
+		static string Lookup(JsonElement data, string path)
+		{
+			foreach (string key in path.Split('.'))
+			{
+				if (data.ValueKind != JsonValueKind.Object || !data.TryGetProperty(key, out data))
+					return null;
+			}
+			return data.GetRawText();
 		}
 
 		public void Dispose()
