@@ -121,5 +121,7 @@ public class Host
 			string output = host.Do(line);
 			if (output.Length > 0) Console.WriteLine(output.TrimEnd());
 		}
+		// The app closes: its objects go and PlayerPrefs are written, as when Unity quits.
+		UnityHost.Reset();
 	}
 }
