@@ -128,7 +128,7 @@ public class BottomWnd : WndBase
             case CheckListOpenType.CHECK_LIST_OPEN_TYPE_SELECT_SELL:
                 _coinObj.SetActive(true);
                 _coinLabel.color = COLOR_COIN;
-                _coinLabel.text = DefString.SalePrice + " " + _coinNum.ToString();
+                _coinLabel.text = DefString.SalePrice + _coinNum.ToString();
                 break;
             case CheckListOpenType.CHECK_LIST_OPEN_TYPE_SELECT_CARD_UPGRADE_MATERIAL:
             case CheckListOpenType.CHECK_LIST_OPEN_TYPE_SELECT_SKILL_UPGRADE_MATERIAL:

@@ -558,7 +558,13 @@ public class CardInfoCenterWnd : WndBase
                     return true;
                 }
             }
-            
+            // An equipment slot opens the backpack's choice of pieces for that slot.
+            if (e.fromGameObj.Equals(btn_Weapon))
+                _parentProc.Open_SelectEquipment(DefConst.EquipmentPositionType.Weapon, showData.weaponEquipment);
+            else if (e.fromGameObj.Equals(btn_Armor))
+                _parentProc.Open_SelectEquipment(DefConst.EquipmentPositionType.Armor, showData.armorEquipment);
+            else if (e.fromGameObj.Equals(btn_Accessory))
+                _parentProc.Open_SelectEquipment(DefConst.EquipmentPositionType.Accessory, showData.accessoryEquipment);
         }
         return false;
     }

@@ -86,13 +86,13 @@ public class DrawLotsWnd : WndBase
     }
 
     /// <summary>
-    /// Opens the draw with every lot face down and today's reward table.
+    /// Opens the draw with every lot face down and today's reward table. It can be closed before
+    /// a pick (also after a failed one); it opens again with the main page while the draw is due.
     /// </summary>
     public void ShowDrawLots()
     {
         _selectSlot = -1;
         _titleLabel.text = DefConst.DefString.DrawAnyOneLots;
-        _closeBtn.SetActive(false);
 
         for (int i = 0; i < LOTS_AMOUNT; i++)
         {
@@ -113,7 +113,7 @@ public class DrawLotsWnd : WndBase
     }
 
     /// <summary>
-    /// Turns the picked lot over to show the reward got; the close button then appears.
+    /// Turns the picked lot over to show the reward got.
     /// </summary>
     public void ShowReward(Item item, bool isBigReward)
     {
@@ -125,8 +125,6 @@ public class DrawLotsWnd : WndBase
         GameObject reward = lots.transform.FindChild("Reward").gameObject;
         reward.SetActive(true);
         setRewardInfo(reward, item, isBigReward);
-
-        _closeBtn.SetActive(true);
     }
 
     public void HideDrawLots()

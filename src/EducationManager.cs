@@ -231,6 +231,9 @@ public class EducationManager
 		string button = StepButton[(int)step];
 		if (button != null)
 		{
+			// The shop hands the end of its slide-in to the tutorial (WndShop.transformSceneIn).
+			if (step == Step.SHOP_DRAW)
+				MainBaseBehaviour.procMgr.finishTransformSceneIn();
 			_step = step + 1;
 			MainBaseBehaviour.procMgr.curProc.SetEducationButton(button);
 			return;
@@ -256,6 +259,10 @@ public class EducationManager
 			case Step.TEAM_MENU:
 			case Step.LVUP_MENU:
 			case Step.EVOLVE_MENU:
+				// The tutorial fight and the draw locked input when they began
+				// (FightManager.InitFightEducation, the key dropped on the box in WndShopPerformance).
+				if (step != Step.TEAM_MENU)
+					MainBaseBehaviour.procMgr.UnLockInput("defaultKey");
 				_step = step + 1;
 				MainBaseBehaviour.procMgr.mainWnd.Show();
 				MainBaseBehaviour.procMgr.switchToProc(eProcID.CardMenu, new ArrayList());
@@ -268,6 +275,8 @@ public class EducationManager
 				break;
 
 			case Step.SHOP_BTN:
+				// The level-up locked input when it began (ProcCardInfo.Edu_PerformUpgrade).
+				MainBaseBehaviour.procMgr.UnLockInput("defaultKey");
 				_step = step + 1;
 				MainBaseBehaviour.procMgr.switchToProc(eProcID.MainPage, new ArrayList());
 				MainBaseBehaviour.procMgr.mainWnd.Show();
@@ -275,11 +284,14 @@ public class EducationManager
 				break;
 
 			case Step.SHOP_OPEN:
+				// The shop opens as its tab opens it: with the store's answer.
 				_step = step + 1;
-				MainBaseBehaviour.procMgr.switchToProc(eProcID.Shop, new ArrayList());
+				NetRequest.instance.requestLoadStoreInfo();
 				break;
 
 			case Step.NAME:
+				// The evolution locked input when it began (ProcCardInfo.Edu_PerformEvolve).
+				MainBaseBehaviour.procMgr.UnLockInput("defaultKey");
 				_step = step + 1;
 				SwitchToEducation(ProcEducation.WndType.TYPE_NAME);
 				break;

@@ -232,7 +232,7 @@ public class EffectManager
     }
 
     // obj effect move to target position.
-    public static void MoveObjToTarget( GameObject objEffect, GameObject EndTag, float fDuration, TweenDelegate.TweenCallbackWParms callback = null, float fDestroyTime = 0.0f, GameObject StartTag = null, int nDepthRef = EFFECT_DEPTH_TOP )
+    public static void MoveObjToTarget( GameObject objEffect, GameObject EndTag, float fDuration, TweenDelegate.TweenCallbackWParms callback = null, float fDestroyTime = -1.0f, GameObject StartTag = null, int nDepthRef = EFFECT_DEPTH_TOP )
     {
         if ( objEffect == null || EndTag == null ) {
             return;

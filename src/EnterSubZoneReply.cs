@@ -26,6 +26,7 @@ public class EnterSubZoneReply : NetReplyBase
 		// Saved before the battle script request, which uses the current deck.
 		GlobalData.instance.enterSubzoneID					= subZoneId;
 		GlobalData.instance.enterSubzoneType				= (int)CacheSceneBackData.SubZoneType.NORMAL;
+		Main.Instance.zoneDataController.userEnterSubZone((uint)subZoneId);
 		
 		NetRequest.instance.requestBattleScript(subZoneId, GlobalData.instance.useDeckID);
 	}

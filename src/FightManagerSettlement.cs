@@ -76,18 +76,15 @@ public partial class FightManager
 	}
 
 	/// <summary>
-	/// The helper who fought along. A friend's closeness rises by one for the battle, up to 100;
-	/// the beans shown are the beans won.
+	/// The helper who fought along: the use is applied (today's beans, a friend's closeness) and
+	/// the closeness before and after it is shown; the beans shown are the beans won.
 	/// </summary>
 	void SetFightFriendData()
 	{
 		BattleFriendData helper = PlayerData.instance.battleFriendDataManager.GetBattleFriendData(GlobalData.instance.battleHelperUID);
-		uint nextCloseness = helper.closeness;
-		if (helper.isFriend && nextCloseness < 100)
-		{
-			nextCloseness++;
-		}
-		_fightFriendData.SetFriendRecord(helper.isFriend, helper.userLevel, helper.nickname, helper.pc, _settlementData.beanPrize, helper.closeness, nextCloseness);
+		uint nowCloseness = helper.closeness;
+		PlayerData.instance.battleFriendDataManager.UseBattlePCData(GlobalData.instance.battleHelperUID);
+		_fightFriendData.SetFriendRecord(helper.isFriend, helper.userLevel, helper.nickname, helper.pc, _settlementData.beanPrize, nowCloseness, helper.closeness);
 		_settlementDisplay.FightFriendData = _fightFriendData;
 	}
 

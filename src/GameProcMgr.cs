@@ -1267,6 +1267,7 @@ public class GameProcMgr : GameProcMgrBase
                 switchToProc(eProcID.Activity, null);
 
                 ProcSelectActivity_DCat procSelectZone = MainBaseBehaviour.procMgr.getCurProc() as ProcSelectActivity_DCat;
+                procSelectZone.tmpZoneID = GlobalData.instance.enterZoneID;
                 procSelectZone._zone.setZoneData(GlobalData.instance.enterZoneID);
             }
         }
@@ -1373,6 +1374,12 @@ public class GameProcMgr : GameProcMgrBase
 
 	protected override void post_SwitchProcess(eProcID fromProcID, eProcID toProcID)
 	{
+		// The fight the login's reconnect check rebuilt goes on once the main page is up.
+		if (reconnectBattleFlag && toProcID == eProcID.MainPage)
+		{
+			reconnectBattleFlag = false;
+			BlackFadeInToBattle();
+		}
 	}
 
 

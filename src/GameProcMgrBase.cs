@@ -217,11 +217,12 @@ public abstract class GameProcMgrBase
 
 	/// <summary>
 	/// The current proc is destroyed and the proc it was pushed from comes back: it reads parList
-	/// when one is given, and its InitSetting runs again only with bInitSetting.
+	/// when one is given, and its InitSetting runs again whatever the flag: the screens a card info
+	/// pops back to with false rebuild there what changed (isFromCardInfo, the card list).
 	/// </summary>
 	public void popAndSwitchToProc(ArrayList parList = null, bool bInitSetting = true)
 	{
-		RequestSwitch(SwitchType.POP, eProcID.None, parList, bInitSetting);
+		RequestSwitch(SwitchType.POP, eProcID.None, parList, true);
 	}
 
 	private void RequestSwitch(SwitchType type, eProcID procID, ArrayList parList, bool bInitSetting)

@@ -417,8 +417,10 @@ public class NetRequest
         MainBaseBehaviour.procMgr.ShowLoadingCircle(DefConst.DefString.NowLoading, false);
         if (GlobalData.instance.USE_NETWORK)
         {
-            // Lock and unlock lists are numbered independently, each starting at key "0".
+            // Lock and unlock lists are numbered independently, each starting at key "0". Each is an
+            // object even when empty: an untyped JsonData writes nothing, which leaves invalid JSON.
             JsonData lockCardArray = new JsonData();
+            lockCardArray.SetJsonType(JsonType.Object);
             int key = 0;
             for (int tI = 0; tI < lockCardList.Count; ++tI)
             {
@@ -427,6 +429,7 @@ public class NetRequest
             }
 
             JsonData unlockCardArray = new JsonData();
+            unlockCardArray.SetJsonType(JsonType.Object);
             key = 0;
             for (int tI = 0; tI < unlockCardList.Count; ++tI)
             {
@@ -667,9 +670,7 @@ public class NetRequest
         }
         else
         {
-            // Offline energy purchase goes to the card limit simulator call, and buyType is not
-            // passed.
-            SimulateNetMgr.instance.requestBuyCardLimit();
+            SimulateNetMgr.instance.requestBuyEnergy();
         }
 
     }

@@ -288,10 +288,8 @@ public abstract class ObjectPoolBase
             // 下載完成後要讀檔以確認此檔完成 , 和生成物件
             _downloadList.RemoveAt(0);
         }
-        // A fetcher that is done but not usable stays in its slot, so that slot is never reused
-        // and DownloadComplete never becomes true.
-        if ((object) _poolFetcher[_nFetcherCurrent] != null && _poolFetcher[_nFetcherCurrent].IsDone() &&
-            (_poolFetcher[_nFetcherCurrent].usable))
+        // A done fetcher leaves its slot whether or not it brought a bundle; LoadObjFromAB reports a failed one.
+        if ((object) _poolFetcher[_nFetcherCurrent] != null && _poolFetcher[_nFetcherCurrent].IsDone())
         {
             // 下載完成
             LoadObjFromAB();

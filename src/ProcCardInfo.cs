@@ -1065,6 +1065,22 @@ public partial class ProcCardInfo : ProcBase
 		}
 	}
 	
+	/// <summary>
+	/// Opens the backpack's choice of pieces for one equipment slot of the player's own card, with
+	/// the piece worn there offered to take off; the choice comes back as an EQUIPMENT parameter.
+	/// </summary>
+	public void Open_SelectEquipment(DefConst.EquipmentPositionType position, Equipment worn)
+	{
+		if(openType != DefConst.CardInfoOpenType.CARD_INFO_OPEN_TYPE_ENABLE)
+			return;
+
+		ArrayList passArgs = new ArrayList();
+		passArgs.Add(ProcBackpack.WindowType.CHOOSE_EQUIPMENT);
+		passArgs.Add(worn == null ? 0 : (int)worn.UID);
+		passArgs.Add(position);
+		MainProcBase.procMgr.pushAndSwitchToProc(eProcID.Backpack, passArgs);
+	}
+
 	public void ShowCostMoney(int cost){
 		_CardInfoBottomBtnWnd.setCoinNum(cost);
 		costMoney = cost;

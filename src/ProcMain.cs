@@ -120,6 +120,7 @@ public class ProcMain : ProcBase
 
 		ObserverLinker_Destroy();
 		attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_UPDATE_PLAYER_DATA_REPLY).observer);
+		attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_UPDATE_MONEY_REPLY).observer);
 		attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_SELL_CARD_REPLY).observer);
 		attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_LOAD_STORE_INFO_REPLY).observer);
 		attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_SELL_EQUIPMENT_REPLY).observer);

@@ -24,7 +24,7 @@ public sealed class ProcSelectActivity_DCat : ProcBase
     /// Zone whose sub-zones are shown next; set by switchToSubZone and read by setZoneData and
     /// onSelectSubZoneItem, so it must hold before the fade-out callback fires.
     /// </summary>
-    private int tmpZoneID = 0;
+    public int tmpZoneID = 0;
     private int tmpZoneTypeID_ = 0;
     
     /// <summary>
@@ -100,6 +100,7 @@ public sealed class ProcSelectActivity_DCat : ProcBase
         // bonus replies are only handled while the screen is shown.
         attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_LOAD_EVENT_RANK_RANKING_BOARD_REPLY).observer);//網路回傳處理之後繼續操作
         attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_LOAD_EVENT_RANK_BONUS_REPLY).observer);
+        attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_UPDATE_ACTIVITY_INFO_LIST_REPLY).observer);
     }
     
     public override void Hide()

@@ -1651,12 +1651,12 @@ public class ProcShop : ProcBase
                 _shopInfoPopupWnd.ShowBuyCardLimitInfo();
                 break;
             case "Shop6":
-                //Buy Friend Limit
-                _shopInfoPopupWnd.ShowBuyFriendLimitInfo();
-                break;
-            case "Shop7":
                 //Buy Equipment Limit
                 _shopInfoPopupWnd.ShowBuyEquipmentLimitInfo();
+                break;
+            case "Shop7":
+                //Buy Friend Limit
+                _shopInfoPopupWnd.ShowBuyFriendLimitInfo();
                 break;
             default:
                 break;

@@ -162,7 +162,7 @@ public class ProcTeamDeploy : ProcBase
 				// player can try again.
 				if((args.Count > 0) && (args[0] as string) == "335003")
 				{			
-					PlayerData.instance.activityZoneMgr.RemoveActiveZone(GlobalData.instance.enterZoneID);
+					PlayerData.instance.activityZoneMgr.RemoveActiveZone(PlayerData.instance.activityZoneMgr.GetActiveZoneByMainID(GlobalData.instance.enterZoneID).ID);
 					
 					string[] btnTitle = {DefConst.DefString.Confirm };
 					MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.ActivityTimeOut, string.Empty, btnTitle, AfterSelectZoneTimeOut);

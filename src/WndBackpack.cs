@@ -947,14 +947,14 @@ public class WndBackpack : WndBase
 			equipment.infoText2.gameObject.SetActive(true);
 			if(equipmentData.getEffectType(2) == (int)DefConst.EquipmentEffectType.SKILL)
 			{
-				SkillRow _row = DesignTableMgr.Instance.GetSkillData((UInt32)equipmentData.getEffectParam2(1));
+				SkillRow _row = DesignTableMgr.Instance.GetSkillData((UInt32)equipmentData.getEffectParam1(2));
 				spriteName = "property_" + _row.icon;
 				equipment.infoText2.text = DesignTableMgr.Instance.GetSkillStrData((UInt32)_row.id).skillName + " [00ffff]+" + equipmentData.getEffectParam2(2).ToString();
 			}
 			else
 			{
 				spriteName = DefConst.GetEquipmentIcon(equipmentData.getEffectType(2));
-				equipment.infoText2.text = " +" + equipmentData.getEffectParam2(1).ToString();
+				equipment.infoText2.text = " +" + equipmentData.getEffectParam1(2).ToString();
 			}
 				
 			equipment.infoIcon2.spriteName = spriteName;

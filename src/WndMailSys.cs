@@ -488,7 +488,7 @@ public class WndMailSys : WndBase
     }
 	
 	private void OnClickEvent(GameObject fromGameObj) {
-		if(fromGameObj.name.Contains("Mail_Item")) {
+		if(fromGameObj.name.Contains("A_Item")) {
 			KeyDataScript tmpKD = fromGameObj.GetComponent<KeyDataScript>();
 			_parentProc.OnClickMail( System.Convert.ToInt32(tmpKD.key) );
 		}

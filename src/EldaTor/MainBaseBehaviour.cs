@@ -43,8 +43,9 @@ namespace EldaTor
 			if (_msg_log2S_onceFlag) {
 				if ((logType == LogType.Exception) || (logType == LogType.Error)) {
 					// This flag only ever goes from true to false, on the first error or
-					// exception.
+					// exception, which alone is sent to the server.
 					_msg_log2S_onceFlag = false;
+					Log2S(sLog, stackTrace, logType);
 				}
 			}
 

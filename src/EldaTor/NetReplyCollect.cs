@@ -17,12 +17,21 @@ namespace EldaTor
 			END_REPLY = 100,
 		}
 
-		/// <summary>
-		/// Makes the handler of a reply number, or null for a number that has none.
-		/// </summary>
-		public static Func<int, NetReplyBase> ReplySubjectMakerCb = null;
-
 		private static readonly Dictionary<int, NetReplyBase> _replySubjects = new Dictionary<int, NetReplyBase>();
+		private static Func<int, NetReplyBase> _replySubjectMakerCb = null;
+
+		/// <summary>
+		/// Makes the handler of a reply number, or null for a number that has none. Set once as the
+		/// game starts (Main.on_Awake); the handlers made before, with the screens that observe them,
+		/// are dropped.
+		/// </summary>
+		public static Func<int, NetReplyBase> ReplySubjectMakerCb {
+			get { return _replySubjectMakerCb; }
+			set {
+				_replySubjectMakerCb = value;
+				_replySubjects.Clear();
+			}
+		}
 
 		/// <summary>
 		/// Null when the number has no handler.

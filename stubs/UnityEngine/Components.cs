@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Component, Behaviour and the built-in components, which keep state only.
+// Stand-in for the Unity engine (UnityEngine): Component, Behaviour and the built-in components, which keep state only (the Animator also plays the states its prefab gives it).
 using System;
 using System.Collections.Generic;
 
@@ -145,11 +145,46 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return new AnimationState { name = name, clip = GetClip(name) }; } }
 	}
 
+	/// Plays the states of its controller as the prefab's editor set them (states; none for missing art): the
+	/// default state (no parameter) each time the object becomes active, a parameter's state each time that
+	/// bool is set true. When a state's clip has played, its animation event calls that method on the object.
 	public class Animator : Behaviour
 	{
+		[Serializable]
+		public class State { public string parameter; public float length; public string animationEvent; }
+		public State[] states;
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) { bools[name] = value; }
+		static readonly List<Animator> all = new List<Animator>();
+		State playing;
+		float played;
+		bool wasActive;
+
+		public Animator() { all.Add(this); }
+		public void SetBool(string name, bool value) { Refresh(); bools[name] = value; if (value) Play(name); }
 		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+
+		void Play(string parameter) {
+			State s = Array.Find(states ?? new State[0], x => (x.parameter ?? string.Empty) == parameter);
+			if (s != null) { playing = s; played = 0f; }
+		}
+		// an object that has become active starts again from the default state, its parameters reset
+		void Refresh() {
+			bool active = isActiveAndEnabled;
+			if (active && !wasActive) { bools.Clear(); playing = null; Play(string.Empty); }
+			wasActive = active;
+		}
+		// once a frame, after Update: the playing states go on; a state that has played sends its event
+		internal static void Advance() {
+			all.RemoveAll(a => a.isDestroyed || (a.gameObject != null && a.gameObject.isAsset));
+			foreach (Animator a in all.ToArray()) {
+				if (a.gameObject == null) continue;
+				a.Refresh();
+				if (!a.wasActive || a.playing == null || (a.played += Time.deltaTime) < a.playing.length) continue;
+				State done = a.playing;
+				a.playing = null;
+				if (!string.IsNullOrEmpty(done.animationEvent)) a.gameObject.SendMessage(done.animationEvent);
+			}
+		}
 	}
 
 	public class ParticleSystem : Component

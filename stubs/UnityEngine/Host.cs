@@ -34,7 +34,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// One frame: pending Starts, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, time step.
+		/// One frame: pending Starts, FixedUpdate, Update, coroutines, animators, LateUpdate, end-of-frame coroutines, destroys, time step.
 		public static void RunFrame() {
 			Input.BeginFrame();
 			RunStarts();
@@ -42,6 +42,7 @@ namespace UnityEngine
 			ForEachRunning("Update");
 			RunStarts();
 			StepCoroutines(false);
+			Animator.Advance();
 			ForEachRunning("LateUpdate");
 			StepCoroutines(true);
 			RunDestroys();
