@@ -2,7 +2,8 @@
 // answers each command with the reply file of that command number, replies/<command>.json, a JSON
 // array of reply objects. A value written "$name" in a reply file takes the request's own data.name
 // ("$a.b" takes data.a.b). Where replies/<command>.<n>.json exists, it answers the n-th request of that
-// command in a row (no other command between). A batch (command 50) is answered with the answers of
+// command in a row (no other command between); where replies/<command>.<key>-<value>.json exists, it
+// answers the requests whose data.key is that value. A batch (command 50) is answered with the answers of
 // the commands it holds, in order.
 using System;
 using System.Collections.Generic;
@@ -89,6 +90,15 @@ namespace GameServer
 			string file = Path.Combine(_replyDir, cmd + "." + _inARow + ".json");
 			if (_inARow == 1 || !File.Exists(file))
 				file = Path.Combine(_replyDir, cmd + ".json");
+			if (data.ValueKind == JsonValueKind.Object)
+			{
+				foreach (JsonProperty p in data.EnumerateObject())
+				{
+					string byValue = Path.Combine(_replyDir, cmd + "." + p.Name + "-" + p.Value.ToString() + ".json");
+					if (p.Value.ValueKind != JsonValueKind.Object && p.Value.ValueKind != JsonValueKind.Array && File.Exists(byValue))
+						file = byValue;
+				}
+			}
 			if (!File.Exists(file))
 			{
 				Console.Error.WriteLine("GameServer: no reply file for command " + cmd);
