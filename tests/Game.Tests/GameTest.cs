@@ -29,6 +29,9 @@ public abstract class GameTest : IDisposable
 	{
 		Fixture = fixture;
 		UnityHost.PlayerPrefsPath = _prefs;
+		// Each test is a new run of the app on a new device: the game's own state starts anew.
+		foreach (Type single in new[] { typeof(PlayerData), typeof(GlobalData), typeof(GameTime) })
+			single.GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// Starts the game and waits on the title page.
