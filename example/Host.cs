@@ -1,6 +1,7 @@
 // The host's part: plays Unity's role for the game. It makes the scene's entry object `_GameEntry` with
 // Main, runs frames through the engine stand-in, and carries out one command a line:
-//   click <path>         a tap (OnPress true, OnPress false, OnClick) on the GameObject at that path
+//   click <path>         a tap (OnPress true, OnPress false, OnClick) on the GameObject at that path;
+//                        a part written name#n is the n-th active child of that name (from 1)
 //   type <path> <text>   sets the UIInput at that path
 //   key <KeyCode>        a key press
 //   wait <seconds>       runs that much game time
@@ -58,7 +59,7 @@ public class Host
 				result = Click(words[1]);
 				break;
 			case "type":
-				GameObject input = GameObject.Find(words[1]);
+				GameObject input = Find(words[1]);
 				if (input == null) return "not found: " + words[1];
 				input.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : string.Empty;
 				break;
@@ -80,7 +81,7 @@ public class Host
 	/// A tap reaches the object only where a touch would: input not locked and its collider on.
 	string Click(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = Find(path);
 		if (go == null || !go.activeInHierarchy) return "not found: " + path;
 		foreach (UICamera cam in go.transform.root.GetComponentsInChildren<UICamera>())
 			if (cam.eventReceiverMask == 0) return "input locked";
@@ -90,6 +91,26 @@ public class Host
 		UICamera.Notify(go, "OnPress", false);
 		UICamera.Notify(go, "OnClick", null);
 		return string.Empty;
+	}
+
+	public static GameObject Find(string path)
+	{
+		int mark = path.IndexOf('#');
+		if (mark < 0) return GameObject.Find(path);
+		int start = path.LastIndexOf('/', mark);
+		GameObject parent = GameObject.Find(path.Substring(0, start));
+		return parent == null ? null : FindUnder(parent.transform, path.Substring(start + 1).Split('/'), 0);
+	}
+
+	static GameObject FindUnder(Transform t, string[] parts, int i)
+	{
+		if (i == parts.Length) return t.gameObject;
+		string[] nameAndNumber = parts[i].Split('#');
+		int n = nameAndNumber.Length > 1 ? int.Parse(nameAndNumber[1]) : 1;
+		foreach (Transform child in t)
+			if (child.name == nameAndNumber[0] && child.gameObject.activeInHierarchy && --n == 0)
+				return FindUnder(child, parts, i + 1);
+		return null;
 	}
 
 	public static string PathOf(Transform t)

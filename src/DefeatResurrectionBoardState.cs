@@ -13,18 +13,18 @@ public class DefeatResurrectionBoardState : SettlementState
 		{
 			case DefConst.FightSettlementType.DEFEAT_RESURRECTION_BOARD:
 				// 看板會停止音樂, 復活後由 SetBackgroundAndMusic 重新播放
+				// The mask goes without the full-screen cover: a revive takes it off with HideBlackMask.
 				fightMgr.HideAllSettlementDisplay();
 				fightMgr.ShowSettlementDisplay();
 				fightMgr.ShowSignBoard(false);
 				AudioMgr.Instance.Play2DSound(DefConst.GUI_Sound_BattleFail);
-				fightMgr.ShowBlackMask(true);
+				fightMgr.ShowBlackMask(false);
 				fightMgr.ShowDefeatResurrectionBoard();
 				display.CanDoNextStep = true;
 				break;
 
 			case DefConst.FightSettlementType.DEFEAT_SETTLEMENTINFO:
 				// 敗北沒有獲得金幣與經驗值, 擊倒數是我方倒下的卡片
-				fightMgr.ShowBlackMask(false);
 				fightMgr.HideBlackMask();
 				OpenSettlement(false);
 				fightMgr.ShowSettlementTitle(DefConst.DefString.SettlementInfo);

@@ -807,6 +807,8 @@ public class GameProcMgr : GameProcMgrBase
         PlayerData.instance.gold = 50;
         PlayerData.instance.bean = 100;
         PlayerData.instance.vipLevel = 0;
+        PlayerData.instance.beginnerGuideStatus = 2;
+        PlayerData.instance.cardLimit = 50;
     }
     private void initSetFriendData()
     {

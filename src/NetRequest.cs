@@ -213,7 +213,7 @@ public class NetRequest
         }
         else
         {
-            // payType is not passed to the simulator.
+            GlobalData.instance.payType = payType;
             SimulateNetMgr.instance.requestContinueBattle(iSubZoneID);
         }
     }
@@ -632,9 +632,7 @@ public class NetRequest
         }
         else
         {
-            // Offline mode routes to the battle friend list simulator call rather than an activity
-            // call.
-            SimulateNetMgr.instance.requestUpdateRandomBattleFriendList();
+            SimulateNetMgr.instance.requestUpdateActivity();
         }
     }
 

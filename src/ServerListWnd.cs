@@ -218,7 +218,7 @@ public class ServerListWnd : WndBase
                 // loaded and the login step runs.
                 GameTime.instance.serverTime = GameTime.instance.getNowTimeStamp();
                 MainBaseBehaviour.procMgr.simulateLoadingData();
-                MainBaseBehaviour.procMgr.OnLogin();
+                Main.Instance.StartCoroutine(MainBaseBehaviour.procMgr.CheckPreLoadPrefabFinish());
                 return true;
             }
             else if (_btPaste.Equals(e.fromGameObj))

@@ -1042,7 +1042,7 @@ public class TitlePageWnd : WndBase {
 
                 GameTime.instance.serverTime = GameTime.instance.getNowTimeStamp ();
                 MainBaseBehaviour.procMgr.simulateLoadingData ();
-                MainBaseBehaviour.procMgr.OnLogin ();
+                Main.Instance.StartCoroutine ( MainBaseBehaviour.procMgr.CheckPreLoadPrefabFinish () );
             }
 
 

@@ -2,7 +2,8 @@
 // answers each command with the reply file of that command number, replies/<command>.json, a JSON
 // array of reply objects. A value written "$name" in a reply file takes the request's own data.name
 // ("$a.b" takes data.a.b). Where replies/<command>.<n>.json exists, it answers the n-th request of that
-// command in a row (no other command between); where replies/<command>.<key>-<value>.json exists, it
+// command in a row (no other answered command between; a request with no reply, such as an error log,
+// does not count); where replies/<command>.<key>-<value>.json exists, it
 // answers the requests whose data.key is that value. A batch (command 50) is answered with the answers of
 // the commands it holds, in order.
 using System;
@@ -85,10 +86,9 @@ namespace GameServer
 		/// The reply objects for one command, without the array's brackets; null when it has no reply file.
 		string ReplyOf(int cmd, JsonElement data)
 		{
-			_inARow = cmd == _lastCmd ? _inARow + 1 : 1;
-			_lastCmd = cmd;
-			string file = Path.Combine(_replyDir, cmd + "." + _inARow + ".json");
-			if (_inARow == 1 || !File.Exists(file))
+			int inARow = cmd == _lastCmd ? _inARow + 1 : 1;
+			string file = Path.Combine(_replyDir, cmd + "." + inARow + ".json");
+			if (inARow == 1 || !File.Exists(file))
 				file = Path.Combine(_replyDir, cmd + ".json");
 			if (data.ValueKind == JsonValueKind.Object)
 			{
@@ -105,7 +105,13 @@ namespace GameServer
 				return null;
 			}
 			string answer = Regex.Replace(File.ReadAllText(file), "\"\\$([\\w.]+)\"", m => Lookup(data, m.Groups[1].Value) ?? m.Value).Trim();
-			return answer.Substring(1, answer.Length - 2).Trim();
+			answer = answer.Substring(1, answer.Length - 2).Trim();
+			if (answer.Length > 0)
+			{
+				_inARow = inARow;
+				_lastCmd = cmd;
+			}
+			return answer;
 		}
 
 		static string Lookup(JsonElement data, string path)

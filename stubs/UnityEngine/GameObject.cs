@@ -197,8 +197,18 @@ namespace UnityEngine
 			string rest = string.Join("/", parts, 1, parts.Length - 1);
 			foreach (GameObject go in UnityHost.AllObjects()) {
 				if (go.name != parts[0] || (rooted && go.trans.parentT != null)) continue;
-				Transform t = go.trans.FindExisting(rest);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				Transform t = FindActive(go.trans, rest.Split('/'), 0);
+				if (t != null) return t.gameObject;
+			}
+			return null;
+		}
+		// the first active object along the path, whichever of same-named siblings leads to it
+		static Transform FindActive(Transform t, string[] path, int i) {
+			if (i == path.Length) return t.gameObject.activeInHierarchy ? t : null;
+			foreach (Transform c in t.children) {
+				if (c.gameObject.name != path[i] || c.isDestroyed) continue;
+				Transform found = FindActive(c, path, i + 1);
+				if (found != null) return found;
 			}
 			return null;
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
@@ -20,6 +19,7 @@ public class AdventureTests : GameTest
 	const string Team = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Bottom/TeamDeploy_Bottom_SmallCard(Clone)/TeamPanel/Team";
 	const string FightButton = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Bottom/TeamDeploy_Bottom_FightBtn(Clone)/Btn_Fight";
 	const string FightTitle = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-TopRight/Fight_TopRightPanel(Clone)/TitlePanel";
+	const string Cards = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-BottomRight/Fight_BottomRightPanel(Clone)/BottomFightPanel_0";
 	const string Settlement = Center + "/Fight_CenterPanel(Clone)/FightSettlement";
 	const string AskBoard = Settlement + "/Defeat/AskBoard";
 	const string FriendInfo = Settlement + "/Victory/FightFriendInfo";
@@ -33,8 +33,6 @@ public class AdventureTests : GameTest
 	const string Mika = List + "/A_Item1";
 	const string Hana = List + "/A_Item3";
 	const string NoHelper = List + "/A_Item8";
-
-	static readonly string ScriptReply = Path.Combine(AppContext.BaseDirectory, "replies", "303.json");
 
 	int _firstRequest;
 
@@ -71,11 +69,14 @@ public class AdventureTests : GameTest
 		Assert.True(done());
 	}
 
-	/// Logs in and opens the sub-zones of Cat Town.
-	void ToSubZones()
+	/// Logs in and opens the sub-zones of Cat Town; once the Bakery Roof is passed, the Boss Cat Den
+	/// opens above it.
+	void ToSubZones(bool bakeryRoofPassed = false)
 	{
 		QuickLogin();
 		_firstRequest = Fixture.Server.Requests.Count;
+		if (bakeryRoofPassed)
+			PlayerData.instance.subZoneMgr.GetSubZone(3).passCount = 1;
 		Tap(AdventureTab);
 		Tap(List + "/A_Item0");
 	}
@@ -88,21 +89,18 @@ public class AdventureTests : GameTest
 		Tap(FightButton);
 	}
 
+	/// Until the fight is over and its first settlement step may be left.
 	void WaitForSettlement()
 	{
 		WaitFor(() => Main.Instance.fightMgr.settlementDisplay.CanDoNextStep);
 	}
 
-	/// The server answers the next battle-script request with the lost fight of the offline
-	/// scripts (Bakery Roof, key 3001), and the won one again after it.
-	void StartLostFight(string helper)
+	/// The boss of the Boss Cat Den beats the team: the fight ends on the revive board.
+	void StartLostFight()
 	{
-		string line = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "_testScript.xml")).First(l => l.Contains("<data>3001#"));
-		string lost = line.Substring(line.IndexOf('#') + 1).Replace("</data>", string.Empty);
-		string won = File.ReadAllText(ScriptReply);
-		File.WriteAllText(ScriptReply, "[" + lost + "]");
-		try { StartFight(BakeryRoof, helper); }
-		finally { File.WriteAllText(ScriptReply, won); }
+		ToSubZones(true);
+		Shows(List + "/A_Item0/name", "Boss Cat Den");
+		StartFight(List + "/A_Item0", NoHelper);
 		WaitForSettlement();
 	}
 
@@ -285,27 +283,32 @@ public class AdventureTests : GameTest
 	[Fact]
 	public void LostFightRevivedWithBeansGoesOn()
 	{
-		ToSubZones();
-		StartLostFight(NoHelper);
+		StartLostFight();
 		Shows(AskBoard + "/Title", "Revive");
 		Shows(AskBoard + "/Button0/Label", "100");
 		Shows(AskBoard + "/Button1/Label", "2");
+		Shows(AskBoard + "/Content2", "Left today  : [00ffff]1");
+		int scripts = Sent(303).Count;
 		Tap(AskBoard + "/Button0");
 		JsonElement revive = Sent(306).Single();
-		Assert.Equal(3, revive.GetProperty("subzone").GetInt32());
+		Assert.Equal(4, revive.GetProperty("subzone").GetInt32());
 		Assert.Equal(DefConst.PAY_TYPE_BEAN, revive.GetProperty("payType").GetInt32());
 		Assert.Equal(300 - 100, PlayerData.instance.bean);
 		Assert.Equal(1, PlayerData.instance.buyResurrectionLimitCount_Bean);
-		Assert.Equal(2, Sent(303).Count);
-		WaitFor(() => Main.Instance.fightMgr.settlementDisplay.FightSettlementType == DefConst.FightSettlementType.VICTORY_SETTLEMENTINFO);
-		Assert.Equal(3, Sent(303).Count);
+		// The fight goes on with a new script, on the same panels, which the boss wins again.
+		Assert.Equal(scripts + 1, Sent(303).Count);
+		Assert.DoesNotContain(AskBoard + "/Title", Screen);
+		ShowsSprite(Cards + "/tag_1/Animation/Card", "c001a");
+		Assert.DoesNotContain("FullScreenBlackCover", Screen);
+		WaitFor(() => Screen.Contains(AskBoard + "/Title"));
+		Shows(AskBoard + "/Content2", "Left today  : [00ffff]0");
 	}
 
 	[Fact]
 	public void ReviveIsRefusedWithoutQuotaOrCurrencyAndGivingUpLeaves()
 	{
-		ToSubZones();
-		StartLostFight(NoHelper);
+		StartLostFight();
+		Assert.Equal(110 - 8, PlayerData.instance.ep);
 		PlayerData.instance.bean = 99;
 		Tap(AskBoard + "/Button0");
 		Shows(MsgBox + "/Content", DefConst.DefString.NoEnoughBean);
@@ -330,7 +333,7 @@ public class AdventureTests : GameTest
 		// A defeat before level 20 costs no energy: the server gives it back.
 		Assert.Equal(110, PlayerData.instance.ep);
 		Assert.Equal(300, PlayerData.instance.bean);
-		Shows(BakeryRoof + "/name", "Bakery Roof");
+		Shows(List + "/A_Item0/name", "Boss Cat Den");
 	}
 
 	// J17

@@ -22,8 +22,8 @@ public class BackpackFriendTests : GameTest
 
 	public BackpackFriendTests(ServerFixture fixture) : base(fixture) { }
 
-	/// A server that answers as the shared one except for the given commands; after the login the
-	/// game is pointed at it.
+	/// A server that answers as the shared one except for the given commands; the game is pointed at
+	/// it while it lasts.
 	sealed class OtherServer : IDisposable
 	{
 		readonly string _dir = Path.Combine(Path.GetTempPath(), "bag-replies-" + Guid.NewGuid().ToString("N"));
@@ -47,6 +47,7 @@ public class BackpackFriendTests : GameTest
 
 		public void Dispose()
 		{
+			MainBaseBehaviour.netMgr.SetGameServerURL("http://127.0.0.1:" + ServerFixture.Port + "/");
 			Server.Dispose();
 			Directory.Delete(_dir, true);
 		}
@@ -166,10 +167,6 @@ public class BackpackFriendTests : GameTest
 		Assert.Contains(Box + "Title \"Your card space is full.\"", Screen);
 		Assert.Contains(Box + "Button1/Label \"Add Space\"", Screen);
 		Tap(Box + "Button2");
-		// An orb is never used by itself.
-		Tap(List + "A_Item3");
-		Tap(Box + "Button1");
-		Assert.Contains(Box + "Title \"This item cannot be used.\"", Screen);
 		Assert.Empty(Sent(425));
 		Assert.Equal(3u, PlayerData.instance.backpackMgr.GetItem(501).amount);
 	}

@@ -42,21 +42,35 @@ public class EventTests : GameTest
 		Host.Do("click " + List + "A_Item0");
 	}
 
-	/// The first stage with the first helper, fought to its result.
+	void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 120 && !done(); i++)
+			Host.Do("wait 1");
+		Assert.True(done());
+	}
+
+	/// The first stage with the first helper, fought until its result may be left.
 	void FightFirstStage()
 	{
 		OpenEventStages();
 		Host.Do("click " + List + "A_Item1");
 		Host.Do("click " + List + "A_Item0");
 		Host.Do("click " + Fight);
-		Host.Do("wait 30");
+		WaitFor(() => Main.Instance.fightMgr.settlementDisplay.CanDoNextStep);
+	}
+
+	/// One tap on the result, once it may go on.
+	void NextStep()
+	{
+		WaitFor(() => Main.Instance.fightMgr.settlementDisplay.CanDoNextStep || MainBaseBehaviour.procMgr.curProcID == eProcID.Activity);
+		Host.Do("click " + Settlement);
 	}
 
 	/// Taps through the result until the fight is left.
 	void TapThroughSettlement()
 	{
 		for (int i = 0; i < 10 && MainBaseBehaviour.procMgr.curProcID != eProcID.Activity; i++)
-			Host.Do("click " + Settlement);
+			NextStep();
 	}
 
 	[Fact]
@@ -74,8 +88,7 @@ public class EventTests : GameTest
 		TapThroughSettlement();
 		Assert.Equal(eProcID.Activity, MainBaseBehaviour.procMgr.curProcID);
 		Assert.Contains(List + "A_Item1/name \"Cup Round 1\"", Screen);
-		string r = Host.Do("click " + List + "A_Item1");
-		System.IO.File.WriteAllText("/tmp/ev/probe5.txt", r + "\n" + Screen);
+		Host.Do("click " + List + "A_Item1");
 		Assert.Equal(eProcID.Friend, MainBaseBehaviour.procMgr.curProcID);
 	}
 
@@ -96,8 +109,8 @@ public class EventTests : GameTest
 		Assert.Contains(Settlement + "/Title \"Ranking event\"", Screen);
 		Assert.Contains(Settlement + "/Rank/BonusInfo/BonusPercent \"Bonus +15%\"", Screen);
 
-		Host.Do("click " + Settlement);
-		Host.Do("click " + Settlement);
+		NextStep();
+		NextStep();
 		string screen = Screen;
 		Assert.Contains(Settlement + "/Rank/Info1/Content \"1500\"", screen);
 		Assert.Contains(Settlement + "/Rank/Content2 \"Extra bonus for the next 10 minutes!\"", screen);

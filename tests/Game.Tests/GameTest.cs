@@ -30,7 +30,7 @@ public abstract class GameTest : IDisposable
 		Fixture = fixture;
 		UnityHost.PlayerPrefsPath = _prefs;
 		// Each test is a new run of the app on a new device: the game's own state starts anew.
-		foreach (Type single in new[] { typeof(PlayerData), typeof(GlobalData), typeof(GameTime) })
+		foreach (Type single in new[] { typeof(PlayerData), typeof(GlobalData), typeof(GameTime), typeof(EldaTor.AudioMgr) })
 			single.GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 	}
 
