@@ -65,6 +65,7 @@ public class Host
 				break;
 			case "key":
 				UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				Frames(1);
 				break;
 			case "wait":
 				Frames((int)(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) * FramesPerSecond));

@@ -96,8 +96,8 @@ public sealed class ProcSelectActivity_DCat : ProcBase
         {
             Main.Instance.IkRegInvoke(new NetLibBehaviour.RegInvokeData("ActivityTick" + tickCount.ToString(), 5, _zone.Activity_Tick));
         }
-        // These observers stay attached until Hide calls ObserverLinker_Destroy, so board and
-        // bonus replies are only handled while the screen is shown.
+        // These observers stay attached until Hide calls ObserverLinker_Destroy, so board,
+        // bonus and event list replies are only handled while the screen is shown.
         attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_LOAD_EVENT_RANK_RANKING_BOARD_REPLY).observer);//網路回傳處理之後繼續操作
         attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_LOAD_EVENT_RANK_BONUS_REPLY).observer);
         attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_UPDATE_ACTIVITY_INFO_LIST_REPLY).observer);
