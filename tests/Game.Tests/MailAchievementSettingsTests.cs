@@ -284,6 +284,11 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Contains("CardInfo_Center_Card(Clone)/Sprite_Card [c001a]", screen);
 		Host.Do("click " + Back);
 		Assert.Equal(eProcID.CollectionBook, MainBaseBehaviour.procMgr.curProcID);
+
+		// the second group: the friends' bubble cats and the material cats, one of them met
+		Host.Do("click " + Back);
+		Host.Do("click " + Item + "1");
+		Assert.Contains("Label_CardAmount/Text \"1/3\"", Screen);
 	}
 
 	// J48

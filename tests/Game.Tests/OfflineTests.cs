@@ -1,0 +1,176 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using EldaTor;
+using UnityEngine;
+using Xunit;
+
+/// J04: single mode, on local data, with SimulateNetMgr answering in place of the server.
+public class OfflineTests : GameTest
+{
+	const string ServerList = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/ServerList_Center_Main(Clone)";
+	const string Center = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center";
+	const string List = "/MainViewUI_V(Clone)/$1_Anchor/$1_Offset";
+	const string FightButton = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Bottom/TeamDeploy_Bottom_FightBtn(Clone)/Btn_Fight";
+	const string Settlement = Center + "/Fight_CenterPanel(Clone)/FightSettlement";
+	const string AskBoard = Settlement + "/Defeat/AskBoard";
+	const string MsgBox = "/MsgBox_Center_Main(Clone)/PopUp";
+
+	readonly int _firstRequest;
+
+	public OfflineTests(ServerFixture fixture) : base(fixture)
+	{
+		_firstRequest = Fixture.Server.Requests.Count;
+		// A new run of the app makes its simulator anew, which loads the battle scripts again.
+		typeof(SimulateNetMgr).GetField("_simulateNetMgr", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
+
+	/// The server list's single mode, from the title's dev button.
+	void PlayOffline()
+	{
+		PlayerPrefs.SetString("_dev/showDevBtn", "1");
+		StartToTitle();
+		Host.Do("click " + Title + "/DevBtn");
+		Host.Do("click " + ServerList + "/btSingleMode");
+	}
+
+	void Tap(string path)
+	{
+		Assert.Equal(string.Empty, Host.Do("click " + path));
+	}
+
+	void WaitFor(System.Func<bool> done)
+	{
+		for (int i = 0; i < 120 && !done(); i++)
+			Host.Do("wait 1");
+		Assert.True(done());
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void SingleModeReachesTheMainPageOnLocalData(bool fromServerList)
+	{
+		if (fromServerList)
+			PlayOffline();
+		else
+		{
+			// With the network off in the settings, the title's dev button plays offline at once.
+			GlobalData.instance.USE_NETWORK = false;
+			PlayerPrefs.SetString("_dev/showDevBtn", "1");
+			StartToTitle();
+			Host.Do("click " + Title + "/DevBtn");
+		}
+		Assert.Equal(eProcID.MainPage, MainBaseBehaviour.procMgr.curProcID);
+		Assert.False(GlobalData.instance.USE_NETWORK);
+		Assert.Contains("Main_Top_UserInfo(Clone)/Name/Text \"單機版－測試帳號\"", Screen);
+		Assert.Equal(41, PlayerData.instance.pcMgr.GetPCCount());
+		Assert.Equal(9, PlayerData.instance.friendDataManager.Count);
+		Assert.Equal(_firstRequest, Fixture.Server.Requests.Count);
+	}
+
+	/// Each group of simulator replies, each through its reply class to what that class changes.
+	[Theory]
+	[InlineData("login")]
+	[InlineData("cards")]
+	[InlineData("friends")]
+	[InlineData("shop")]
+	public void SimulatorRepliesParseInTheirReplyClasses(string group)
+	{
+		PlayOffline();
+		NetRequest net = NetRequest.instance;
+		PlayerData pd = PlayerData.instance;
+		switch (group)
+		{
+			case "login":
+				net.requestLoadInfo();
+				Assert.Equal("player01", pd.nickName);
+				Assert.Equal(13380, pd.gold);
+				net.requestLoadCardInfo();
+				Assert.Equal(12, pd.pcMgr.GetPCCount());
+				Assert.Equal(12u, pd.pcMgr.GetPC(12).CardID);
+				net.requestLoadDeckInfo();
+				Assert.Equal(new[] { 11, 12, 0, 0, 0, -1 }, new[] { 0, 1, 2, 3, 4, 5 }.Select(i => pd.deckMgr.GetDecks()[2, i]));
+				net.requestLoadSubZoneInfo();
+				Assert.Equal(2, pd.subZoneMgr.GetSubZone(1).passCount);
+				net.requestLoadFriendInfo();
+				Assert.Equal(2, pd.friendDataManager.Count);
+				Assert.Equal("nick002", pd.friendDataManager.GetFriendData("11").nickname);
+				net.requestLoadInvitationInfo();
+				Assert.Equal("nick001", pd.invitationMgr.GetInvitation("10").nickname);
+				net.requestLoadBattleFriendListInfo();
+				Assert.Equal(97, pd.receivedBeanCount);
+				Assert.Equal(1, pd.battleFriendDataManager.GetBattleFriendData("10").useTimes);
+				pd.buyEquipmentLimitCount_Bean = 9;
+				net.requestLoadBuyLimitInfo();
+				Assert.Equal(0, pd.buyEquipmentLimitCount_Bean);
+				net.requestLoadBonusCardInfo();
+				Assert.Equal(2, pd.commonBonusCardInfoList.Count);
+				net.requestLoadBannerInfo();
+				Assert.Equal(2, pd.bannerDataManager.Count);
+				break;
+			case "cards":
+				net.requestUpgradeCard(1, 2);
+				net.requestEvolveCard(1, 3);
+				net.requestCardSkillLearn(1, 4);
+				net.requestSellCard(new List<int> { 5 });
+				net.requestLockCard(new List<uint> { 6 }, new List<uint>());
+				net.requestUpdateDeck();
+				break;
+			case "friends":
+				net.requestAcceptFriendInvitation("991");
+				Assert.Equal("千萬別加我", pd.friendDataManager.GetFriendData("991").nickname);
+				net.requestDeleteFriend("1");
+				net.requestDeleteInvitation(new List<string> { "992" });
+				net.requestGetInvitationHelpCardInfo("4");
+				net.requestLoadPlayerInfo("5");
+				net.requestUpdateRandomBattleFriendList();
+				Assert.DoesNotContain(MsgBox + "/Content", Screen);
+				net.requestSendFriendInvitation("10");
+				Assert.Contains(MsgBox + "/Content \"Error Code : 3190001\"", Screen);
+				Assert.DoesNotContain("LoadingCircle", Screen);
+				return;
+			case "shop":
+				net.requestBuyEnergy(1);
+				net.requestBuyCardLimit(1);
+				net.requestBuyFriendLimit(1);
+				net.requestBuyBagLimit(1);
+				net.requestBuyBonusCard(1, 2, 0);
+				net.requestDeleteBonusCard(1, 2);
+				net.requestBuyCardPackage(1, 1, 1);
+				net.requestLoadStoreInfo();
+				Assert.Equal(7, pd.storeDataManager.getStoreList().Count);
+				net.requestUpdateActivity();
+				Host.Do("wait 1");
+				Assert.Equal(eProcID.Activity, MainBaseBehaviour.procMgr.curProcID);
+				Assert.Contains(List + "/A_Item0/Name \"Cat Cup\"", Screen);
+				break;
+		}
+		Assert.DoesNotContain(MsgBox + "/Content", Screen);
+		// Each reply class that ends a request's loading circle did.
+		Assert.DoesNotContain("LoadingCircle", Screen);
+	}
+
+	[Fact]
+	public void OfflineFightPlaysTheTestScriptsRevivesAndWinsTheRewardCards()
+	{
+		PlayOffline();
+		Tap(Center + "/Main_Bottom(Clone)/BtnGrp/12Main_Adventure_Item");
+		Tap(List + "/A_Item0");
+		// The Bakery Roof's script (3001) is lost; after a revive the script of no key (-1) is won.
+		Tap(List + "/A_Item1");
+		Tap(List + "/A_Item0");
+		Tap(FightButton);
+		WaitFor(() => Main.Instance.fightMgr.settlementDisplay.CanDoNextStep);
+		Assert.Contains(AskBoard + "/Title \"Revive\"", Screen);
+		Tap(AskBoard + "/Button0");
+		Assert.Equal(0, PlayerData.instance.bean);
+		WaitFor(() => Screen.Contains(Settlement + "/Title \"Battle Results\""));
+
+		Assert.Contains("/TitlePanel/GoldLabel/Text \"50\"", Screen);
+		Assert.Equal(41 + 5, PlayerData.instance.pcMgr.GetPCCount());
+		Assert.Equal(120u, PlayerData.instance.pcMgr.GetPC(42).CardID);
+		// Only the client's error logs (the effects are not on the patch host) reach the server.
+		Assert.All(Fixture.Server.Requests.Skip(_firstRequest), r => Assert.Equal(30, r.GetProperty("cmd").GetInt32()));
+	}
+}
