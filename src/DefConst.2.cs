@@ -172,10 +172,10 @@ public static partial class DefConst
         /// </summary>
         RUBY = ATTRIBUTE,
         /// <summary>
-        /// Types the backpack refuses to use; no item data uses them.
+        /// The two types whose info box has only a Close button (ProcBackpack), so they are not used.
         /// </summary>
-        USE_SKILL = 10,
-        USE_ACTION = 11,
+        USE_SKILL = ORB,
+        USE_ACTION = ATTRIBUTE,
     }
     /// <summary>
     /// 包包道具檢查是否可以使用

@@ -155,6 +155,9 @@ public class BackpackFriendTests : GameTest
 	{
 		Login();
 		OpenItems();
+		// The draw ticket's box has only Close.
+		Tap(List + "A_Item0");
+		Tap(Box + "Button1");
 		// AP is full.
 		Tap(List + "A_Item2");
 		Tap(Box + "Button1");
