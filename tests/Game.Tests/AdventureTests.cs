@@ -38,11 +38,6 @@ public class AdventureTests : GameTest
 
 	public AdventureTests(ServerFixture fixture) : base(fixture) { }
 
-	void Tap(string path)
-	{
-		Assert.Equal(string.Empty, Host.Do("click " + path));
-	}
-
 	void Shows(string path, string text)
 	{
 		string screen = Screen;

@@ -68,11 +68,6 @@ public class BackpackFriendTests : GameTest
 			.Where(r => r.GetProperty("cmd").GetInt32() == cmd).Select(r => r.GetProperty("data").GetRawText()).ToArray();
 	}
 
-	void Tap(string path)
-	{
-		Assert.Equal(string.Empty, Host.Do("click " + path));
-	}
-
 	/// The names the list shows, top to bottom, read from the label under each row.
 	string[] Rows(string label)
 	{

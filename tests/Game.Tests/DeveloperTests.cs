@@ -23,11 +23,6 @@ public class DeveloperTests : GameTest
 
 	public DeveloperTests(ServerFixture fixture) : base(fixture) { }
 
-	void Tap(string path)
-	{
-		Assert.Equal(string.Empty, Host.Do("click " + path));
-	}
-
 	List<JsonElement> Sent(int cmd)
 	{
 		return Fixture.Server.Requests.Skip(_firstRequest)

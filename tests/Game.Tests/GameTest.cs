@@ -51,6 +51,12 @@ public abstract class GameTest : IDisposable
 
 	protected string Screen { get { return Host.Show(); } }
 
+	/// A tap that must reach its object.
+	protected void Tap(string path)
+	{
+		Assert.Equal(string.Empty, Host.Do("click " + path));
+	}
+
 	public void Dispose()
 	{
 		UnityHost.Reset();

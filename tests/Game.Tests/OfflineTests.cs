@@ -34,11 +34,6 @@ public class OfflineTests : GameTest
 		Host.Do("click " + ServerList + "/btSingleMode");
 	}
 
-	void Tap(string path)
-	{
-		Assert.Equal(string.Empty, Host.Do("click " + path));
-	}
-
 	void WaitFor(System.Func<bool> done)
 	{
 		for (int i = 0; i < 120 && !done(); i++)

@@ -22,7 +22,6 @@ public class ShopTests : GameTest
 
 	public ShopTests(ServerFixture fixture) : base(fixture) { }
 
-	void Tap(string path) { Assert.Equal(string.Empty, Host.Do("click " + path)); }
 
 	void OpenShop()
 	{
