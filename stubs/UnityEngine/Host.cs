@@ -25,6 +25,8 @@ namespace UnityEngine
 
 		/// Makes Input report the key as down, held and released during the next frame.
 		public static void PressKey(KeyCode key) { Input.Press(key); }
+		/// Puts the pointer (the first touch, and the mouse) at a screen position, in that phase until the frame ends.
+		public static void Touch(Vector2 position, TouchPhase phase) { Input.Touch(position, phase); }
 
 		/// A blank placeholder GameObject (what the scene or a missing prefab gives).
 		public static GameObject CreatePlaceholder(string name) {

@@ -74,18 +74,26 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetMouseButton(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int index) { return new Touch(); }
+		// the pointer the host moves: one touch while it is down, the mouse at its last place
+		static Touch touch;
+		static bool touching;
+		public static Vector3 mousePosition { get { return touch.position; } }
+		public static int touchCount { get { return touching ? 1 : 0; } }
+		public static Touch GetTouch(int index) { return touch; }
 
 		internal static void Press(KeyCode key) { pressed.Add(key); }
+		internal static void Touch(Vector2 position, TouchPhase phase) { touch.position = position; touch.phase = phase; touching = true; }
 		internal static void BeginFrame() {
 			current.Clear();
 			current.UnionWith(pressed);
 			pressed.Clear();
 		}
-		internal static void EndFrame() { current.Clear(); }
-		internal static void Reset() { pressed.Clear(); current.Clear(); }
+		internal static void EndFrame() {
+			current.Clear();
+			if (touch.phase == TouchPhase.Ended) touching = false;
+			touch.phase = TouchPhase.Stationary;
+		}
+		internal static void Reset() { pressed.Clear(); current.Clear(); touch = new Touch(); touching = false; }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }

@@ -210,12 +210,7 @@ public class AdventureTests : GameTest
 		Shows(Team + "/Icon0/Sprite_Icon/Label_CardLV", "LV5");
 		Shows(Team + "/Icon5/Sprite_Icon/FightFriendTag/Label", "Battle Friends");
 		// The first two cards change places: a drag from the first slot dropped on the second.
-		GameObject first = GameObject.Find(Team + "/Icon0/Sprite_Icon");
-		GameObject second = GameObject.Find(Team + "/Icon1/Sprite_Icon");
-		UICamera.Notify(first, "OnPress", true);
-		UICamera.Notify(first, "OnDrag", Vector2.zero);
-		UICamera.Notify(second, "OnDrop", first);
-		UICamera.Notify(first, "OnPress", false);
+		Assert.Equal(string.Empty, Host.Do("drag " + Team + "/Icon0/Sprite_Icon " + Team + "/Icon1/Sprite_Icon"));
 		Shows(Team + "/Icon0/Sprite_Icon/Label_CardLV", "LV3");
 
 		Tap(FightButton);

@@ -108,11 +108,7 @@ public class BackpackFriendTests : GameTest
 		Assert.Equal(7, PlayerData.instance.pcMgr.GetPCCount());
 		Assert.Contains(TitleBar + "Title/Text \"Card Pack\"", Screen);
 
-		GameObject key = GameObject.Find(Perf + "action1/key");
-		UICamera.Notify(key, "OnPress", true);
-		UICamera.lastHit = new RaycastHit { collider = GameObject.Find(Perf + "action1/box").GetComponent<Collider>() };
-		UICamera.Notify(key, "OnDrag", new Vector2(0f, 40f));
-		UICamera.Notify(key, "OnPress", false);
+		Assert.Equal(string.Empty, Host.Do("drag " + Perf + "action1/key " + Perf + "action1/box"));
 		Host.Do("wait 3");
 		Assert.Contains(Perf + "action2/Card_show/Ribbon_Panel/Ribbon_anim/Label_CardName/Text \"Tabby\"", Screen);
 
@@ -219,8 +215,7 @@ public class BackpackFriendTests : GameTest
 		Assert.Contains(List + "A_Item1/WearingIconGrp/Icon []", screen);
 		Assert.Contains(List + "A_Item2/InfoText2 \"Holy Light [00ffff]+1\"", screen);
 		// A long press on the owner's icon shows the owner.
-		UICamera.Notify(GameObject.Find(List + "A_Item0/WearingIconGrp"), "OnPress", true);
-		Host.Do("wait 1");
+		Assert.Equal(string.Empty, Host.Do("press " + List + "A_Item0/WearingIconGrp 1"));
 		Assert.Equal(eProcID.CardInfo_IconLongPress, MainBaseBehaviour.procMgr.curProcID);
 		Assert.Contains(CardName + " \"Tabby\"", Screen);
 		Tap(TitleBar + "Button_Left");

@@ -124,6 +124,10 @@ public class CardTests : GameTest
 		Assert.Contains(Data + "/BaseInfo/SkillData/Label_SSkill_Name/Text \"Double Claw\"", screen);
 		Assert.Contains(Center + "/BaseInfo_RightBtn/Botton_Weapon/Icon [equip_claw]", screen);
 		Assert.Contains(Data + "/ExpData/Label_Exp/Text \"XP 0/200\"", screen);
+
+		// A swipe to the left shows the list's next card.
+		Assert.Equal(string.Empty, Host.Do("drag " + Center + "/Sprite_Card -200,0"));
+		Assert.Contains("CardInfo_Top_Name(Clone)/Ribbon_Panel/Label_CardName/Text \"Whiskers\"", Screen);
 	}
 
 	[Fact]

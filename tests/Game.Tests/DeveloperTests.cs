@@ -47,11 +47,9 @@ public class DeveloperTests : GameTest
 		Tap(FightButton);
 	}
 
-	/// A double tap: the first tap, then the double click NGUI sends on the second.
 	void DoubleTap(string path)
 	{
-		Tap(path);
-		UICamera.Notify(GameObject.Find(path), "OnDoubleClick", null);
+		Assert.Equal(string.Empty, Host.Do("dclick " + path));
 	}
 
 	/// Taps Play and runs the fight, gathering where each skill effect and damage number showed.
@@ -173,6 +171,13 @@ public class DeveloperTests : GameTest
 		// The panel comes back for the next one.
 		Assert.Contains(TestPanel + "/BtnPlay_InputText/Label \"3\"", Screen);
 		Assert.Equal(scripts, Sent(303).Count);
+
+		// The tutorial buttons set up their scripted fights: the first one's line-up is all of one
+		// cat, the uniting one's of six.
+		Tap(TestPanel + "/BtnEducation_FtArea");
+		Assert.Contains(Defenders + "/tag_2/Animation/Card [c001a]", Screen);
+		Tap(TestPanel + "/BtnUnite_FtArea");
+		Assert.Contains(Defenders + "/tag_2/Animation/Card [c005a]", Screen);
 	}
 
 	[Fact]

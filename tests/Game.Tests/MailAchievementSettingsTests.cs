@@ -149,11 +149,7 @@ public class MailAchievementSettingsTests : GameTest
 		Host.Do("click " + Tabs + "14Main_Shop_Item");
 		Host.Do("click " + Item + "2");
 		Host.Do("click /_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/Shop_Center_PopUp(Clone)/BtnArea/Type2_Btn1");
-		GameObject key = GameObject.Find(Perf + "key");
-		UICamera.Notify(key, "OnPress", true);
-		UICamera.lastHit = new RaycastHit { collider = GameObject.Find(Perf + "box").GetComponent<Collider>() };
-		UICamera.Notify(key, "OnDrag", new Vector2(0, 10));
-		UICamera.Notify(key, "OnPress", false);
+		Assert.Equal(string.Empty, Host.Do("drag " + Perf + "key " + Perf + "box"));
 
 		bool shown = false;
 		for (int i = 0; i < 60 * 10 && !shown; i += 5)

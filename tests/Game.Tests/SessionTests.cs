@@ -81,9 +81,9 @@ public class SessionTests : GameTest
 		Host.Do("wait 3");
 	}
 
-	static void Choose(string popup, string entry)
+	void Choose(string popup, string entry)
 	{
-		GameObject.Find(popup).GetComponent<UIPopupList>().value = entry;
+		Assert.Equal(string.Empty, Host.Do("select " + popup + " " + entry));
 	}
 
 	/// The data of each request of that command the server got, after the first skip requests.
@@ -282,20 +282,26 @@ public class SessionTests : GameTest
 	}
 
 	/// Does what a new player does with the tutorial on screen: taps through the story, takes the
-	/// first cat, taps what the tutorial points at, goes on in dialogs and boxes, drops the key on the
+	/// second cat, taps what the tutorial points at, goes on in dialogs and boxes, drops the key on the
 	/// box of the card draw, names the team "Kitty" and leaves the congratulation; until the tutorial
 	/// is over.
 	void FollowTutorial()
 	{
+		bool swiped = false;
 		for (int n = 0; n < 100 && PlayerData.instance.educationMgr.NowHasEducation; n++)
 		{
 			string screen = Screen;
 			GameObject key = GameObject.Find(Perf + "/action1/key");
-			GameObject cards = GameObject.Find(Perf + "/action2");
 			if (screen.Contains(Edu + "/Story/Context"))
 				Host.Do("click " + Edu + "/Story/Context");
 			else if (screen.Contains(Edu + "/Character/Title/Text"))
-				Host.Do("click " + Edu + "/Character/Decision/Button");
+			{
+				// a swipe to the right brings the second cat to the front, which is then taken
+				if (!swiped)
+					swiped = Host.Do("drag " + Edu + "/Character/Select/Icon1 200,0").Length == 0;
+				else
+					Host.Do("click " + Edu + "/Character/Decision/Button");
+			}
 			else if (screen.Contains(Edu + "/SetName/NameInput/Submit_Btn/Text") && !screen.Contains(MsgBox + "/Content"))
 			{
 				Host.Do("type " + Edu + "/SetName/NameInput/CodeInput Kitty");
@@ -309,8 +315,6 @@ public class SessionTests : GameTest
 				Host.Do("click " + MsgBox + "/Button1");
 			else if (key != null && key.activeInHierarchy && !MainBaseBehaviour.procMgr.IsLockInput())
 				DropKeyOnBox(key);
-			else if (cards != null && cards.activeInHierarchy)
-				PlayDrawAnimation(cards);
 			else if (MainBaseBehaviour.procMgr.curProcID == eProcID.Congratulation)
 				Host.Do("click /_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/Congratulation_PopUp(Clone)/InfoBoard/BtnFunc1");
 			else
@@ -321,20 +325,7 @@ public class SessionTests : GameTest
 	/// A drag of the draw's key onto its box.
 	void DropKeyOnBox(GameObject key)
 	{
-		UICamera.lastHit = new RaycastHit { collider = GameObject.Find(Perf + "/action1/box").GetComponent<Collider>() };
-		UICamera.Notify(key, "OnPress", true);
-		UICamera.Notify(key, "OnDrag", new Vector2(0, 40));
-		UICamera.Notify(key, "OnPress", false);
-		Host.Do("wait 1");
-	}
-
-	/// The draw's animation clips are not played here: their end events are sent as the clips send
-	/// them, the shown card's and then the closing one's.
-	void PlayDrawAnimation(GameObject cards)
-	{
-		bool closing = cards.GetComponent<Animator>().GetBool("ShowEnd_Single");
-		cards.SendMessage(closing ? "PerformanceIconEnd" : "PerformanceBigCardEnd");
-		Host.Do("wait 1");
+		Host.Do("drag " + Perf + "/action1/key " + Perf + "/action1/box");
 	}
 
 	[Fact]
@@ -353,7 +344,7 @@ public class SessionTests : GameTest
 			Assert.False(MainBaseBehaviour.procMgr.IsLockInput());
 			Assert.Equal(2, PlayerData.instance.beginnerGuideStatus);
 			Assert.Contains("Main_Top_UserInfo(Clone)/Name/Text \"Kitty\"", Screen);
-			Assert.Equal(new[] { "{\"0\":\"1\",\"1\":\"0\"}", "{\"0\":\"2\",\"1\":\"Kitty\"}" }, Sent(own.Server, 109));
+			Assert.Equal(new[] { "{\"0\":\"1\",\"1\":\"1\"}", "{\"0\":\"2\",\"1\":\"Kitty\"}" }, Sent(own.Server, 109));
 			// The team of the tutorial fight was saved, and the shop opened with the store's answer.
 			Assert.Single(Sent(own.Server, 151));
 			Assert.Single(Sent(own.Server, 342));

@@ -37,14 +37,10 @@ public class ShopTests : GameTest
 
 	string Message { get { return GameObject.Find(Msg + "Content").GetComponent<UILabel>().text; } }
 
-	/// The player drags the key onto the box: NGUI reports the box as what lies under the dragged key.
+	/// The player drags the key onto the box.
 	void DragKeyOntoBox()
 	{
-		GameObject key = GameObject.Find(Perf + "action1/key");
-		UICamera.Notify(key, "OnPress", true);
-		UICamera.lastHit = new RaycastHit { collider = GameObject.Find(Perf + "action1/box").GetComponent<Collider>() };
-		UICamera.Notify(key, "OnDrag", new Vector2(0f, 40f));
-		UICamera.Notify(key, "OnPress", false);
+		Assert.Equal(string.Empty, Host.Do("drag " + Perf + "action1/key " + Perf + "action1/box"));
 		Host.Do("wait 3");
 	}
 
