@@ -1,7 +1,8 @@
 // Stand-in for the game's server: not a rebuilt server and no game rules. It listens on 127.0.0.1 and
 // answers each command with the reply file of that command number, replies/<command>.json, a JSON
 // array of reply objects. A value written "$name" in a reply file takes the request's own data.name
-// ("$a.b" takes data.a.b). Where replies/<command>.<n>.json exists, it answers the n-th request of that
+// ("$a.b" takes data.a.b; "${name}" takes it as a string), and a reply object naming a "$name" that the
+// request lacks is left out. Where replies/<command>.<n>.json exists, it answers the n-th request of that
 // command in a row (no other answered command between; a request with no reply, such as an error log,
 // does not count); where replies/<command>.<key>-<value>.json exists, it
 // answers the requests whose data.key is that value. A batch (command 50) is answered with the answers of
@@ -104,8 +105,21 @@ namespace GameServer
 				Console.Error.WriteLine("GameServer: no reply file for command " + cmd);
 				return null;
 			}
-			string answer = Regex.Replace(File.ReadAllText(file), "\"\\$([\\w.]+)\"", m => Lookup(data, m.Groups[1].Value) ?? m.Value).Trim();
-			answer = answer.Substring(1, answer.Length - 2).Trim();
+			List<string> objects = new List<string>();
+			using (JsonDocument reply = JsonDocument.Parse(File.ReadAllText(file)))
+				foreach (JsonElement o in reply.RootElement.EnumerateArray())
+				{
+					bool lacks = false;
+					string text = Regex.Replace(o.GetRawText(), "\"\\$(\\{?)([\\w.]+)\\}?\"", m =>
+					{
+						string v = Lookup(data, m.Groups[2].Value);
+						lacks |= v == null;
+						return v == null || m.Groups[1].Length == 0 || v.StartsWith("\"") ? v : "\"" + v + "\"";
+					});
+					if (!lacks)
+						objects.Add(text);
+				}
+			string answer = string.Join(",", objects);
 			if (answer.Length > 0)
 			{
 				_inARow = inARow;

@@ -140,7 +140,7 @@ public class CardTests : GameTest
 	}
 
 	[Fact]
-	public void UpgradeTakesTheMaterialAndGoldAndRaisesTheCardAsTheReplySays()
+	public void UpgradeTakesTheMaterialsAndGoldAndRaisesTheChosenCardAsTheReplySays()
 	{
 		ChooseMaterials(LEVEL_UP, 1, 4);
 		Assert.Contains(Data + "/UpgradeInfo/Label_LV/Text \"LV5 > LV7\"", Screen);
@@ -156,6 +156,21 @@ public class CardTests : GameTest
 		Assert.Contains(Gold + " \"3600\"", screen);
 		Assert.Contains(Data + "/ExpData/Label_Exp/Text \"XP 100/280\"", screen);
 		Assert.Contains(Slot + "/Sprite_Icon/Label_CardLV \"\"", screen);
+
+		// Another card with two materials: that card changes and both materials go.
+		Click(TitleLeft);
+		TapCard(3);
+		Host.Do("click " + Slot);
+		TapCard(5);
+		TapCard(6);
+		Click(ListOK);
+		Click(Decide);
+		Host.Do("wait 3");
+		Assert.Equal("{\"cards\":{\"0\":3,\"1\":6,\"2\":5}}", Sent(309).Last().GetRawText());
+		Assert.Equal(7, Card(3).level);
+		Assert.Null(Card(5));
+		Assert.Null(Card(6));
+		Assert.NotNull(Card(2));
 	}
 
 	[Fact]
@@ -221,20 +236,21 @@ public class CardTests : GameTest
 	[Fact]
 	public void LearningASkillFromAMaterialCardGivesTheCardItsSkill()
 	{
-		ChooseMaterials(LEARN, 5, 4);
+		ChooseMaterials(LEARN, 3, 4);
 		Assert.Contains(Data + "/SkillLearnInfo/Label_SkillName/Text \"Purr Heal LV1\"", Screen);
 		Click(Decide);
 		Host.Do("wait 3");
 
-		Assert.Equal("{\"cards\":{\"0\":5,\"1\":4}}", Sent(340).Single().GetRawText());
-		Assert.Equal(10, Card(5).skill02);
+		Assert.Equal("{\"cards\":{\"0\":3,\"1\":4}}", Sent(340).Single().GetRawText());
+		Assert.Equal(10, Card(3).skill02);
+		Assert.Equal(0, Card(5).skill02);
 		Assert.Null(Card(4));
 		Assert.Equal(4000, PlayerData.instance.gold);
 
 		Click(TitleLeft);
 		Click(TitleLeft);
 		Host.Do("click " + Menu + VIEW);
-		TapCard(5);
+		TapCard(3);
 		Assert.Contains(Data + "/BaseInfo/SkillData/Label_SSkill_Name/Text \"Purr Heal\"", Screen);
 		Assert.Contains(Data + "/BaseInfo/SkillData/Label_SSkill_LV/Text \"LV1\"", Screen);
 	}
