@@ -166,6 +166,7 @@ public class ItemAttribute : Item
 		}
 
 		useMessage = name + " * " + amount;
+		MainBaseBehaviour.procMgr.RefreshUserInfo();
 
 		return true;
 	}

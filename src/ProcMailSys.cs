@@ -135,15 +135,15 @@ public class ProcMailSys : ProcBase
 
 		if (tmpDay > 0)
 		{
-			tmpRemainTimeStr = DefString.Left + tmpDay + DefString.Day;
+			tmpRemainTimeStr = DefString.Left + " " + tmpDay + DefString.Day;
 		}
 		else if (tmpHour > 0)
 		{
-			tmpRemainTimeStr = DefString.Left + tmpHour + DefString.Hour;
+			tmpRemainTimeStr = DefString.Left + " " + tmpHour + DefString.Hour;
 		}
 		else if (tmpMin > 0)
 		{
-			tmpRemainTimeStr = DefString.Left + tmpMin + DefString.Minute;
+			tmpRemainTimeStr = DefString.Left + " " + tmpMin + DefString.Minute;
 		}
 		else
 		{

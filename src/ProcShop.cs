@@ -2376,11 +2376,16 @@ public class ProcShop : ProcBase
                     // purchase.
                     if (storeItemRow.id > 0)
                     {
-                        // Only the gem balance is checked here, whatever the row's type;
-                        // CB_BuyBonusCard charges by the row's type.
-                        if (PlayerData.instance.ruby >= storeItemRow.amount)
+                        // Bonus card prices are in beans or gems; the balance of the row's own
+                        // currency is checked, the one CB_BuyBonusCard charges.
+                        bool isBean = storeItemRow.type == (int)CostType.BEAN;
+                        if ((isBean ? PlayerData.instance.bean : PlayerData.instance.ruby) >= storeItemRow.amount)
                         {
                             NetRequest.instance.requestBuyBonusCard((int)now_FunctionType, now_StoreId, storeItemRow.id);
+                        }
+                        else if (isBean)
+                        {
+                            MainBaseBehaviour.procMgr.ShowMsgBox(null, DefConst.DefString.NoEnoughBean, new string[] { DefConst.DefString.Confirm });
                         }
                         else
                         {

@@ -178,6 +178,7 @@ public class BackpackFriendTests : GameTest
 		Tap(Box + "Button1");
 		Assert.Contains(Box + "Content \"Gold * 1000\nBeans * 100\nTabby * 1\n\"", Screen);
 		Assert.Equal(6000, PlayerData.instance.gold);
+		Assert.Contains(Gold + " \"6000\"", Screen);
 		Assert.Equal(400, PlayerData.instance.bean);
 		Assert.Equal(7, PlayerData.instance.pcMgr.GetPCCount());
 		Assert.Null(PlayerData.instance.backpackMgr.GetItem(701));
@@ -189,6 +190,10 @@ public class BackpackFriendTests : GameTest
 		Assert.Contains(Box + "Content \"Tabby * 1\n\"", Screen);
 		Assert.Equal(new[] { "{\"itemId\":701,\"itemAmount\":1}", "{\"itemId\":801,\"itemAmount\":1}" }, Sent(425));
 		Assert.Null(PlayerData.instance.backpackMgr.GetItem(801));
+		Tap(TitleBar + "Button_Left");
+		Tap(TitleBar + "Button_Left");
+		Assert.Equal(eProcID.MainPage, MainBaseBehaviour.procMgr.curProcID);
+		Assert.Contains(Gold + " \"6000\"", Screen);
 	}
 
 	[Fact]

@@ -18,6 +18,7 @@ public class MailAchievementSettingsTests : GameTest
 	const string Code = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/CodeInput_Top(Clone)/";
 	const string Book = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/CollectionBook_Top(Clone)/ScrollPanel/ScrollView";
 	const string Perf = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/Shop_Center_Performance(Clone)/action1/";
+	const string Hud = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/Main_Top_UserInfo(Clone)/";
 
 	int _mark;
 
@@ -57,6 +58,7 @@ public class MailAchievementSettingsTests : GameTest
 		Mark();
 		Assert.Equal(eProcID.MailSys, MainBaseBehaviour.procMgr.curProcID);
 		Assert.Contains("Label_MailAmount/Text \"Mail: 3\"", Screen);
+		Assert.Matches("A_Item0/Mail_Annex/Mail_Text_Time \"Expires in [0-9]+ days\"", Screen);
 
 		Host.Do("click " + Item + "2");
 		string screen = Screen;
@@ -66,6 +68,7 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Equal(1, Sent(421).Single().GetProperty("data").GetProperty("id").GetInt32());
 		Assert.Equal(60, PlayerData.instance.ruby);
 		Assert.Contains(Box + "Content \"Gems * 10!\"", Screen);
+		Assert.Contains(Hud + "Ruby/Text \"60\"", Screen);
 		Assert.Null(PlayerData.instance.MailDatalMgr.GetMail(1));
 		Host.Do("click " + Box + "Button1");
 
@@ -78,6 +81,7 @@ public class MailAchievementSettingsTests : GameTest
 		Host.Do("click " + Back);
 		Assert.Equal(eProcID.MainPage, MainBaseBehaviour.procMgr.curProcID);
 		Assert.Contains(Home + "Btn_Mail/Badge/Num \"1\"", Screen);
+		Assert.Contains(Hud + "Ruby/Text \"60\"", Screen);
 	}
 
 	[Fact]
@@ -114,9 +118,14 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Equal(2, Sent(429).Single().GetProperty("data").GetProperty("achievementId").GetInt32());
 		Assert.Equal(350, PlayerData.instance.bean);
 		Assert.Contains(Gift + "Label_Item/Text \"Beans X 50\"", Screen);
+		Assert.Contains(Hud + "Bean/Text \"350\"", Screen);
 		Assert.Equal(1, PlayerData.instance.achievementMgr.GetAchievementCommon(2).got);
 		Host.Do("click " + Gift + "ConfirmBtn");
 		Assert.DoesNotContain(Gift, Screen);
+		Host.Do("click " + Back);
+		Host.Do("click " + Back);
+		Assert.Equal(eProcID.MainPage, MainBaseBehaviour.procMgr.curProcID);
+		Assert.Contains(Hud + "Bean/Text \"350\"", Screen);
 	}
 
 	[Fact]
@@ -305,6 +314,12 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Equal("CAT-2024", Sent(61).Single().GetProperty("data").GetProperty("redeemCode").GetString());
 		Assert.Contains(Box + "Content \"Gems * 10\"", Screen);
 		Assert.Equal(60, PlayerData.instance.ruby);
+		Assert.Contains(Hud + "Ruby/Text \"60\"", Screen);
+		Host.Do("click " + Box + "Button1");
+		Host.Do("click " + Back);
+		Host.Do("click " + Back);
+		Assert.Equal(eProcID.MainPage, MainBaseBehaviour.procMgr.curProcID);
+		Assert.Contains(Hud + "Ruby/Text \"60\"", Screen);
 	}
 
 	[Fact]

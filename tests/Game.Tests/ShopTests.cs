@@ -15,6 +15,7 @@ public class ShopTests : GameTest
 	const string Perf = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/Shop_Center_Performance(Clone)/";
 	const string Bar = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/Main_Top_Title(Clone)/TitleObj/";
 	const string Msg = "/MsgBox_Center_Main(Clone)/PopUp/";
+	const string Hud = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/Main_Top_UserInfo(Clone)/";
 
 	// the shop's list after the store reply: gems first, the event, then stores 2 to 7
 	const string BuyGems = List + "A_Item0", Event = List + "A_Item1", BeanDraw = List + "A_Item2", GemDraw = List + "A_Item3",
@@ -201,7 +202,7 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void BonusCardIsNotBoughtWithoutTheGems()
+	public void BonusCardIsBoughtOnlyWithEnoughOfItsOwnCurrency()
 	{
 		OpenShop();
 		PlayerData.instance.ruby = 2;
@@ -210,6 +211,29 @@ public class ShopTests : GameTest
 		Tap(PopUp + "BtnArea/Type3_Btn1");
 		Assert.Equal("Not enough gems.", Message);
 		Assert.Empty(Sent(343));
+		Tap(Msg + "Button2");
+
+		// the bean draw's bonus card costs 300 beans: 100 are too few, whatever the gems
+		PlayerData.instance.ruby = 500;
+		Tap(BeanDraw);
+		Tap(PopUp + "BtnArea/Type2_Btn1");
+		DragKeyOntoBox();
+		Tap(PopUp + "BonusCardInfoBoard/CardInfo1/CloseBtn");
+		Tap(Perf + "againBtn");
+		Tap(PopUp + "BtnArea/Type3_Btn1");
+		Assert.Equal("Not enough beans.", Message);
+		Assert.Empty(Sent(343));
+		Tap(Msg + "Button1");
+
+		PlayerData.instance.bean = 800;
+		PlayerData.instance.ruby = 50;
+		Tap(Perf + "againBtn");
+		Tap(PopUp + "BtnArea/Type3_Btn1");
+		Assert.Equal(5, Data(Sent(343).Single(), "storeItemId"));
+		Tap(Msg + "Button1");
+		Assert.Equal(500, PlayerData.instance.bean);
+		Assert.Contains(Hud + "Bean/Text \"500\"", Screen);
+		Assert.NotNull(PlayerData.instance.pcMgr.GetPC(102));
 	}
 
 	// J25
