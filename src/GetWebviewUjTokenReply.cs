@@ -3,8 +3,7 @@ using LitJson;
 using EldaTor;
 
 /// <summary>
-/// Answer to GetWebviewUjToken: the "token" that opens the deposit web page. This build has no
-/// web view to open (see UJPlugin), so the token is only logged.
+/// Answer to GetWebviewUjToken: the "token" that opens the deposit web page through UJPlugin.
 /// </summary>
 public class GetWebviewUjTokenReply : NetReplyBase
 {
@@ -16,6 +15,6 @@ public class GetWebviewUjTokenReply : NetReplyBase
             Debug.LogWarning(string.Format("GetWebviewUjTokenReply::OnNetReply - status:{0}", status));
             return;
         }
-        Debug.Log(string.Format("GetWebviewUjTokenReply::OnNetReply - token:{0}", (string)obj["token"]));
+        UJPlugin.Instance.OpenWebView((string)obj["token"]);
     }
 }

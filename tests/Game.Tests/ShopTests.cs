@@ -89,9 +89,17 @@ public class ShopTests : GameTest
 
 	// J22
 	[Fact]
-	public void GemPackPurchaseCancelledByTheStoreEndsTheOrderWithoutGems()
+	public void WebDepositAndGemPackCancelledByTheStoreLeaveTheGems()
 	{
 		OpenShop();
+		// the web view's token opens it; on its close the deposit and the mail are checked
+		Mark();
+		Assert.Contains(Bar + "Button_Right/Sprite [mycard]", Screen);
+		Tap(Bar + "Button_Right");
+		Assert.Equal(63, Sent(50).Single().GetProperty("data").EnumerateObject().Single().Value.GetProperty("cmd").GetInt32());
+		Assert.Single(Sent(455));
+		Assert.Single(Sent(417));
+		Assert.Equal(50, PlayerData.instance.ruby);
 		Mark();
 		Tap(BuyGems);
 		Assert.Single(Sent(57));

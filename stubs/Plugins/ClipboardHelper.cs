@@ -1,6 +1,4 @@
-/// <summary>
-/// The device clipboard, which the server list pastes an account name from.
-/// </summary>
+// Stand-in for the device clipboard, which the server list pastes an account name from: always empty.
 public static class ClipboardHelper {
 	/// <summary>
 	/// The clipboard's text; this build has no device clipboard, so it is always empty.

@@ -1,6 +1,6 @@
-/// <summary>
-/// The phone's native plug-in that opens web views (the MyCard deposit page).
-/// </summary>
+// Stand-in for UJPlugin, the phone's native web-view plug-in (the MyCard deposit page): it opens no view and reports it closed at once, as the plug-in does, by a message to _GameEntry.
+using UnityEngine;
+
 public class UJPlugin {
 	private static UJPlugin _instance = null;
 	public static UJPlugin Instance {
@@ -10,6 +10,10 @@ public class UJPlugin {
 			}
 			return _instance;
 		}
+	}
+
+	public void OpenWebView(string token) {
+		GameObject.Find("_GameEntry").SendMessage("cb_afterCloseUjPluginWebView", "");
 	}
 
 	/// <summary>
