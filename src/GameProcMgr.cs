@@ -809,6 +809,8 @@ public class GameProcMgr : GameProcMgrBase
         PlayerData.instance.vipLevel = 0;
         PlayerData.instance.beginnerGuideStatus = 2;
         PlayerData.instance.cardLimit = 50;
+        PlayerData.instance.friendLimit = 20;
+        PlayerData.instance.friendDataManager.Limit = 50;
     }
     private void initSetFriendData()
     {

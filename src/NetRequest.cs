@@ -613,6 +613,7 @@ public class NetRequest
         }
         else
         {
+            SimulateNetMgr.instance.requestLoadFriendInfo();
         }
     }
 

@@ -15,6 +15,9 @@ public class OfflineTests : GameTest
 	const string Settlement = Center + "/Fight_CenterPanel(Clone)/FightSettlement";
 	const string AskBoard = Settlement + "/Defeat/AskBoard";
 	const string MsgBox = "/MsgBox_Center_Main(Clone)/PopUp";
+	const string FriendButton = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Bottom/MainPage_Bottom(Clone)/BtnGrp/Btn_Friend";
+	const string Back = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/Main_Top_Title(Clone)/TitleObj/Button_Left";
+	const string Find = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/Friend_Top(Clone)/Friend_Item_FindFriendItem/";
 
 	readonly int _firstRequest;
 
@@ -109,16 +112,31 @@ public class OfflineTests : GameTest
 				net.requestEvolveCard(1, 3);
 				net.requestCardSkillLearn(1, 4);
 				net.requestSellCard(new List<int> { 5 });
+				// The main page adds the simulated sale price of card 5 to the gold.
+				Assert.Equal(50 + 10700, pd.gold);
 				net.requestLockCard(new List<uint> { 6 }, new List<uint>());
 				net.requestUpdateDeck();
 				break;
 			case "friends":
-				net.requestAcceptFriendInvitation("991");
+				// The offline player has room for friends: an invitation is accepted and a player found.
+				Tap(FriendButton);
+				Tap(List + "/A_Item2");
+				Tap(List + "/A_Item0");
+				Tap(MsgBox + "/Button1");
+				Assert.Contains(MsgBox + "/Content \"千萬別加我 is now your friend.\"", Screen);
+				Tap(MsgBox + "/Button1");
 				Assert.Equal("千萬別加我", pd.friendDataManager.GetFriendData("991").nickname);
+				Tap(Back);
+				Tap(List + "/A_Item1");
+				Host.Do("type " + Find + "FriendUID_Input 5");
+				Tap(Find + "FindFriend_Btn");
+				Assert.Contains(MsgBox + "/Content \"nick1\nPlayer ID :5\"", Screen);
+				Tap(MsgBox + "/Button2");
+				Tap(Back);
+				Tap(Back);
 				net.requestDeleteFriend("1");
 				net.requestDeleteInvitation(new List<string> { "992" });
 				net.requestGetInvitationHelpCardInfo("4");
-				net.requestLoadPlayerInfo("5");
 				net.requestUpdateRandomBattleFriendList();
 				Assert.DoesNotContain(MsgBox + "/Content", Screen);
 				net.requestSendFriendInvitation("10");
@@ -133,8 +151,11 @@ public class OfflineTests : GameTest
 				net.requestBuyBonusCard(1, 2, 0);
 				net.requestDeleteBonusCard(1, 2);
 				net.requestBuyCardPackage(1, 1, 1);
-				net.requestLoadStoreInfo();
+				Tap(Center + "/Main_Bottom(Clone)/BtnGrp/14Main_Shop_Item");
 				Assert.Equal(7, pd.storeDataManager.getStoreList().Count);
+				// Both simulated store events are in the design data, so no error log is sent.
+				Assert.Contains(List + "/A_Item2/Shop_FunctionName/Text \"Events\"", Screen);
+				Assert.Equal(_firstRequest, Fixture.Server.Requests.Count);
 				net.requestUpdateActivity();
 				Host.Do("wait 1");
 				Assert.Equal(eProcID.Activity, MainBaseBehaviour.procMgr.curProcID);
@@ -162,10 +183,18 @@ public class OfflineTests : GameTest
 		Assert.Equal(0, PlayerData.instance.bean);
 		WaitFor(() => Screen.Contains(Settlement + "/Title \"Battle Results\""));
 
+		// The gold and the card fly from the enemies that hold them.
 		Assert.Contains("/TitlePanel/GoldLabel/Text \"50\"", Screen);
+		Assert.Contains("/TitlePanel/ItemLabel/Text \"1\"", Screen);
 		Assert.Equal(41 + 5, PlayerData.instance.pcMgr.GetPCCount());
 		Assert.Equal(120u, PlayerData.instance.pcMgr.GetPC(42).CardID);
 		// Only the client's error logs (the effects are not on the patch host) reach the server.
 		Assert.All(Fixture.Server.Requests.Skip(_firstRequest), r => Assert.Equal(30, r.GetProperty("cmd").GetInt32()));
+		// The level up, the new card and the helper's reward; then the battle is left for the map.
+		WaitFor(() => Main.Instance.fightMgr.settlementDisplay.CanDoNextStep);
+		for (int i = 0; i < 4; i++)
+			Tap(Settlement);
+		WaitFor(() => MainBaseBehaviour.procMgr.curProcID == eProcID.Map);
+		Assert.Contains("/Main_Top_Title(Clone)/TitleObj/Title/Text \"Cat Town\"", Screen);
 	}
 }
