@@ -14,8 +14,7 @@ public class DebugConsole : DebugConsoleBaseBehaviour {
 
 	private UIInput _input = null;
 
-	protected override void Awake() {
-		base.Awake();
+	private void Awake() {
 		_instance = this;
 		GmInstruction.Instance.RegisterCommandCallbacks();
 
@@ -51,8 +50,7 @@ public class DebugConsole : DebugConsoleBaseBehaviour {
 		}
 	}
 
-	protected override void OnDestroy() {
-		base.OnDestroy();
+	private void OnDestroy() {
 		if (_instance == this) {
 			_instance = null;
 		}

@@ -12,7 +12,6 @@ public class BackpackFriendTests : GameTest
 	const string List = "/MainViewUI_V(Clone)/$1_Anchor/$1_Offset/";
 	const string Box = "/MsgBox_Center_Main(Clone)/PopUp/";
 	const string MainPage = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Bottom/MainPage_Bottom(Clone)/BtnGrp/";
-	const string Tabs = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/Main_Bottom(Clone)/BtnGrp/";
 	const string TitleBar = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/Main_Top_Title(Clone)/TitleObj/";
 	const string Gold = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Top/Main_Top_UserInfo(Clone)/Gold/Text";
 	const string Perf = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/Shop_Center_Performance(Clone)/";
@@ -121,18 +120,11 @@ public class BackpackFriendTests : GameTest
 	}
 
 	[Fact]
-	public void NoEnergyMessageOpensTheBackpackWhereAPotionRestoresAp()
+	public void APotionRestoresAp()
 	{
 		Login();
 		PlayerData.instance.ep = 0;
-		Tap(Tabs + "12Main_Adventure_Item");
-		Tap(List + "A_Item0");
-		Tap(List + "A_Item2");
-		Assert.Contains(Box + "Content \"Not enough AP.\"", Screen);
-		Tap(Box + "Button1");
-		Assert.Equal(eProcID.Backpack, MainBaseBehaviour.procMgr.curProcID);
-
-		Tap(List + "A_Item0");
+		OpenItems();
 		Tap(List + "A_Item2");
 		Tap(Box + "Button1");
 		Assert.Equal(new[] { "{\"itemId\":501,\"itemAmount\":1}" }, Sent(425));

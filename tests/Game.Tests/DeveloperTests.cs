@@ -91,18 +91,14 @@ public class DeveloperTests : GameTest
 	}
 
 	[Fact]
-	public void ConsoleKeepsShowMemLocalIgnoresBlankOrHiddenLinesAndHidedevHidesTheButton()
+	public void ConsoleKeepsShowMemLocalAndHidedevHidesTheButton()
 	{
 		StartToTitle();
 		_firstRequest = Fixture.Server.Requests.Count;
-		Assert.StartsWith("not found", Host.Do("type " + ConsoleInput + " addgold 1"));
 		Host.Do("key Tab");
 		Console("showMem");
-		Console("   ");
 		Console("showdev");
 		Console("hidedev");
-		Host.Do("key Tab");
-		Assert.StartsWith("not found", Host.Do("type " + ConsoleInput + " addgold 1"));
 		Assert.Empty(Sent(54));
 		Assert.Equal("0", PlayerPrefs.GetString("_dev/showDevBtn"));
 

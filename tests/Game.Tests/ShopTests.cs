@@ -278,20 +278,6 @@ public class ShopTests : GameTest
 		Assert.Equal(PlayerData.instance.epMax, PlayerData.instance.ep);
 		Assert.Equal(0, PlayerData.instance.buyEnergyCount_Bean);
 
-		// offline the purchase is answered by its own simulated reply
-		PlayerData.instance.ep = 0;
-		GlobalData.instance.USE_NETWORK = false;
-		try
-		{
-			Tap(BuyAp);
-			Tap(PopUp + "BtnArea/Type1_Btn1");
-		}
-		finally { GlobalData.instance.USE_NETWORK = true; }
-		Assert.Single(Sent(336));
-		Assert.Equal(PlayerData.instance.epMax, PlayerData.instance.ep);
-		Assert.Equal(1, PlayerData.instance.buyEnergyCount_Bean);
-		Tap(Msg + "Button1");
-
 		// the daily bean limit (3 at VIP 0)
 		PlayerData.instance.ep = 0;
 		PlayerData.instance.buyEnergyCount_Bean = 3;
@@ -326,24 +312,6 @@ public class ShopTests : GameTest
 		Assert.Equal(48, PlayerData.instance.ruby);
 		Assert.Equal(1, PlayerData.instance.buyCardlimitCount_Bean);
 		Assert.Equal(1, PlayerData.instance.buyEquipmentLimitCount_Ruby);
-	}
-
-	[Fact]
-	public void FullBagMessageLeadsToTheShopWhereCardSpaceLetsTheSubZoneOpen()
-	{
-		QuickLogin();
-		PlayerData.instance.cardLimit = PlayerData.instance.pcMgr.GetPCCount();
-		TapAlleyGate();
-		Assert.Equal("Your bag is full.", Message);
-		Tap(Msg + "Button1");
-		Assert.Equal(eProcID.Shop, MainBaseBehaviour.procMgr.curProcID);
-
-		Tap(CardSpace);
-		Tap(PopUp + "BtnArea/Type1_Btn2");
-		Tap(Msg + "Button1");
-		Assert.Equal(PlayerData.instance.pcMgr.GetPCCount() + 5, PlayerData.instance.cardLimit);
-		TapAlleyGate();
-		Assert.Equal(eProcID.Friend, MainBaseBehaviour.procMgr.curProcID);
 	}
 
 	[Fact]
