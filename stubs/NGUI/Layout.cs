@@ -1,5 +1,4 @@
-// Stand-in for NGUI: anchors, grids, tables, draggable panels and cameras, NGUITools.
-using System.Collections.Generic;
+// Stand-in for NGUI: anchors, tables, draggable panels and cameras, NGUITools.
 using UnityEngine;
 
 /// <summary>
@@ -20,65 +19,6 @@ public class UIAnchor : MonoBehaviour
 	}
 
 	public Camera uiCamera;
-}
-
-/// <summary>
-/// Lays out its active children in cells of cellWidth by cellHeight, maxPerLine to a line (0: one
-/// line), in name order when sorted.
-/// </summary>
-
-public class UIGrid : MonoBehaviour
-{
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool sorted = false;
-	public bool repositionNow = false;
-
-	void Start () { Reposition(); }
-
-	void Update ()
-	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
-
-	public void Reposition ()
-	{
-		List<Transform> children = new List<Transform>();
-		for (int i = 0; i < transform.childCount; ++i)
-		{
-			Transform t = transform.GetChild(i);
-			if (t.gameObject.activeSelf) children.Add(t);
-		}
-		if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-
-		int x = 0;
-		int y = 0;
-		foreach (Transform t in children)
-		{
-			float depth = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, depth) :
-				new Vector3(cellWidth * y, -cellHeight * x, depth);
-
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
-		}
-	}
 }
 
 public class UITable : MonoBehaviour

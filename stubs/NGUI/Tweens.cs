@@ -20,14 +20,6 @@ public class SpringPosition : IgnoreTimeScale
 
 public abstract class UITweener : IgnoreTimeScale
 {
-	public enum Style
-	{
-		Once,
-		Loop,
-		PingPong,
-	}
-
-	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
 
@@ -69,26 +61,7 @@ public abstract class UITweener : IgnoreTimeScale
 
 		mFactor += (duration > 0f) ? mDirection * delta / duration : mDirection;
 
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-			else if (mFactor < 0f) mFactor += 1f - Mathf.Floor(mFactor + 1f);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor = 2f - mFactor;
-				mDirection = -mDirection;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mDirection = -mDirection;
-			}
-		}
-
-		if (style == Style.Once && (mFactor >= 1f || mFactor <= 0f))
+		if (mFactor >= 1f || mFactor <= 0f)
 		{
 			mFactor = Mathf.Clamp(mFactor, 0f, 1f);
 			Sample(mFactor, true);
@@ -142,7 +115,6 @@ public abstract class UITweener : IgnoreTimeScale
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
-		comp.style = Style.Once;
 		comp.duration = duration;
 		comp.mFactor = 0f;
 		comp.mDirection = 1f;

@@ -15,24 +15,16 @@ public class UICamera : MonoBehaviour
 	static public RaycastHit lastHit;
 
 	/// <summary>
-	/// Gets a copy of every event sent to any object.
-	/// </summary>
-	static public GameObject genericEventHandler;
-
-	/// <summary>
 	/// Layers whose objects take events; 0 takes none (input locked).
 	/// </summary>
 	public int eventReceiverMask = -1;
 
 	/// <summary>
-	/// Sends the event to every component of an active object by message (UIEventListener and
-	/// UIButton among them), and a copy to the generic event handler.
+	/// Sends the event to every component of an active object by message (UIButton among them).
 	/// </summary>
 	static public void Notify (GameObject go, string funcName, object obj)
 	{
 		if (go == null || !go.activeInHierarchy) return;
 		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-		if (genericEventHandler != null && genericEventHandler != go)
-			genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 }

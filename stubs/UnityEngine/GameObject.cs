@@ -212,10 +212,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) {
-			foreach (GameObject go in UnityHost.AllObjects())
-				if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
 	}
 }

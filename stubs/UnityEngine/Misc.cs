@@ -13,7 +13,6 @@ namespace UnityEngine
 		static int frames;
 
 		public static float deltaTime { get { return Step * scale; } }
-		public static float unscaledDeltaTime { get { return Step; } }
 		public static float time { get { return (float)now; } }
 		public static float realtimeSinceStartup { get { return (float)realNow; } }
 		public static int frameCount { get { return frames; } }
@@ -60,7 +59,6 @@ namespace UnityEngine
 	{
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
-		public int fingerId { get; set; }
 	}
 
 	public static class Input
@@ -69,11 +67,9 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> current = new HashSet<KeyCode>();
 
 		public static bool GetKeyDown(KeyCode key) { return current.Contains(key); }
-		public static bool GetKey(KeyCode key) { return current.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return current.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
 		// the pointer the host moves: one touch while it is down, the mouse at its last place
 		static Touch touch;
 		static bool touching;
@@ -186,12 +182,8 @@ namespace UnityEngine
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 
 	/// The Java bridge does nothing off the phone.
 	public class AndroidJavaObject : IDisposable

@@ -54,9 +54,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; } = true;
 
-		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return UnityHost.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -75,7 +73,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { UnityHost.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { UnityHost.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(string methodName) { UnityHost.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopAllCoroutines() { UnityHost.StopCoroutines(this, c => true); }
 	}
 
 	public class ScriptableObject : Object

@@ -38,10 +38,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			UnityHost.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) {
-			if (IsNull(obj)) return;
-			UnityHost.DestroyNow(obj);
-		}
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;

@@ -10,8 +10,6 @@ namespace UnityEngine
 		sealed class Store
 		{
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
-			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 		}
 		static Store store;
 		static string storePath;
@@ -31,16 +29,9 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; }
-		public static bool HasKey(string key) { return Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key); }
+		public static bool HasKey(string key) { return Data.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { Remove(key); }
-		public static void DeleteAll() { Data.strings.Clear(); Data.ints.Clear(); Data.floats.Clear(); }
-		static void Remove(string key) { Data.strings.Remove(key); Data.ints.Remove(key); Data.floats.Remove(key); }
+		static void Remove(string key) { Data.strings.Remove(key); }
 
 		public static void Save() {
 			Store s = Data;
