@@ -13,11 +13,15 @@ public static class FontMgr
 	public static Font TrueTypeFont { get; set; }
 
 	/// <summary>
-	/// Puts the font on the labels. Labels are not drawn here and carry no font, so there is
-	/// nothing to change on them.
+	/// Puts the font on every label, shown or not; windows made later take TrueTypeFont when
+	/// they are made (WndBase.DoCreate).
 	/// </summary>
 	public static void ApplyNewTrueTypeFont(Font font)
 	{
+		foreach (UILabel label in Resources.FindObjectsOfTypeAll(typeof(UILabel)))
+		{
+			label.trueTypeFont = font;
+		}
 	}
 
 	/// <summary>

@@ -1,8 +1,10 @@
+using UnityEngine;
+
 namespace EldaTor
 {
 /// <summary>
-/// Sound effects and background music with their on/off switches and volumes. No audio is played:
-/// only the state (switches, volumes, the track that would be playing) is kept.
+/// Sound effects and background music with their on/off switches and volumes, played through an
+/// AudioSource each; a switch turned off silences its source.
 /// </summary>
 public class AudioMgr
 {
@@ -29,6 +31,18 @@ public class AudioMgr
 	private float _soundVolume = 1f;
 	private float _musicVolume = 1f;
 	private string _musicName = string.Empty;
+	private AudioSource _soundSource;
+	private AudioSource _musicSource;
+
+	private AudioSource soundSource
+	{
+		get { return _soundSource != null ? _soundSource : (_soundSource = new GameObject("Sound").AddComponent<AudioSource>()); }
+	}
+
+	private AudioSource musicSource
+	{
+		get { return _musicSource != null ? _musicSource : (_musicSource = new GameObject("Music").AddComponent<AudioSource>()); }
+	}
 
 	/// <summary>
 	/// 0 while sound is switched off; switching it on again gives back the volume set before.
@@ -42,6 +56,7 @@ public class AudioMgr
 		set
 		{
 			_soundVolume = value;
+			soundSource.volume = soundVolume;
 		}
 	}
 
@@ -54,21 +69,25 @@ public class AudioMgr
 		set
 		{
 			_musicVolume = value;
+			musicSource.volume = musicVolume;
 		}
 	}
 
 	public void SoundEnable(bool bEnable)
 	{
 		_soundEnable = bEnable;
+		soundSource.volume = soundVolume;
 	}
 
 	public void MusicEnable(bool bEnable)
 	{
 		_musicEnable = bEnable;
+		musicSource.volume = musicVolume;
 	}
 
 	public void Play2DSound(string soundName)
 	{
+		Play(soundSource, soundName, soundVolume, false);
 	}
 
 	/// <summary>
@@ -77,11 +96,21 @@ public class AudioMgr
 	public void PlayMusic(string musicName, bool bLoop)
 	{
 		_musicName = musicName;
+		Play(musicSource, musicName, musicVolume, bLoop);
 	}
 
 	public void StopMusic()
 	{
 		_musicName = string.Empty;
+		musicSource.Stop();
+	}
+
+	private static void Play(AudioSource source, string clipName, float volume, bool bLoop)
+	{
+		source.clip = Resources.Load(clipName, typeof(AudioClip)) as AudioClip;
+		source.volume = volume;
+		source.loop = bLoop;
+		source.Play();
 	}
 
 	/// <summary>

@@ -155,6 +155,10 @@ public class WndBase
 
 			V_Create();
 			V_Create_End();
+			foreach (UILabel label in _panelGameObj.GetComponentsInChildren<UILabel>(true))
+			{
+				label.trueTypeFont = FontMgr.TrueTypeFont;
+			}
 
 			UjAddon_ForwardEvents.AddToChildren(_panelGameObj.transform);
 			_createFinished = true;

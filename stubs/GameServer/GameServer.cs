@@ -5,7 +5,8 @@
 // command in a row (no other answered command between; a request with no reply, such as an error log,
 // does not count); where replies/<command>.<key>-<value>.json exists, it
 // answers the requests whose data.key is that value. A batch (command 50) is answered with the answers of
-// the commands it holds, in order.
+// the commands it holds, in order. A GET for a file under /patch/ (the patch host's asset bundles) is
+// answered with an empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,6 +58,8 @@ namespace GameServer
 
 		void Answer(HttpListenerContext ctx)
 		{
+			if (ctx.Request.HttpMethod == "GET" && ctx.Request.Url.AbsolutePath.StartsWith("/patch/"))
+				return;
 			string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
 			using JsonDocument request = JsonDocument.Parse(body);
 			JsonElement root = request.RootElement.Clone();

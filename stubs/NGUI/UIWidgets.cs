@@ -78,9 +78,23 @@ public class UILabel : UIWidget
 
 	string mText = "";
 	Effect mEffect = Effect.None;
+	Font mTrueTypeFont;
 
 	public string text { get { return mText; } set { mText = value; } }
 	public Effect effectStyle { get { return mEffect; } set { mEffect = value; } }
+	public Font trueTypeFont { get { return mTrueTypeFont; } set { mTrueTypeFont = value; } }
+
+	/// <summary>
+	/// A label grown on a blank placeholder object stands for one its prefab had, which was given
+	/// the font along with the labels around it: it starts with the font of the nearest of them.
+	/// </summary>
+	protected override void Awake ()
+	{
+		if (!gameObject.isPlaceholder) return;
+		for (Transform t = transform.parent; t != null && mTrueTypeFont == null; t = t.parent)
+			foreach (UILabel label in t.GetComponentsInChildren<UILabel>(true))
+				if (label.mTrueTypeFont != null) { mTrueTypeFont = label.mTrueTypeFont; break; }
+	}
 
 	/// <summary>
 	/// Size of the printed text, counting every glyph as a square of the label's height: the

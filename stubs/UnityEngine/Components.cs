@@ -187,6 +187,17 @@ namespace UnityEngine
 		}
 	}
 
+	/// Keeps its clip, volume, loop flag and whether it plays; nothing is heard.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
 	public class ParticleSystem : Component
 	{
 		public void Clear(bool withChildren) { }

@@ -68,7 +68,8 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		public AssetBundle assetBundle { get { return null; } }
+		/// Bundles are not built for the stand-in: a fetched file is a blank placeholder bundle.
+		public AssetBundle assetBundle { get { return done && failure == null ? new AssetBundle() : null; } }
 		public void Dispose() { if (!done) cancel.Cancel(); }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }

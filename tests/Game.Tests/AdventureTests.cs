@@ -248,6 +248,8 @@ public class AdventureTests : GameTest
 		Assert.All(Main.Instance.fightMgr.GetDefendersData().Where(c => c.nCardID > 0), c => Assert.Equal(0, c.nCurrentHp));
 		Assert.NotEqual("0", GameObject.Find(FightTitle + "/GoldLabel/Text").GetComponent<UILabel>().text);
 		Shows(Settlement + "/Title", "Battle Results");
+		// The effect bundles loaded: no error log went to the server.
+		Assert.Empty(Sent(30));
 	}
 
 	[Fact]

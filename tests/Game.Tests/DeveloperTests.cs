@@ -147,6 +147,8 @@ public class DeveloperTests : GameTest
 		Console("showdev");
 		_firstRequest = Fixture.Server.Requests.Count;
 		StartFight();
+		// The fight fetched its effects from the patch host: each bundle gave its blank placeholder.
+		Assert.All(new[] { "FX_Skill_Cast", "FX_Skill_Ball", "FX_Skill_Hit" }, fx => Assert.Equal(fx, EffectObjectPoolMgr.instance.GetObject(fx).name));
 		Assert.Null(GameObject.Find(TestPanel));
 		DoubleTap(TestButton);
 		Assert.NotNull(GameObject.Find(TestPanel + "/BtnStop_FtArea"));

@@ -209,6 +209,9 @@ public class MailAchievementSettingsTests : GameTest
 			Assert.Equal("0", PlayerPrefsManager.GetPlayerPrefsData("_dev/music"));
 			Assert.Equal(0f, AudioMgr.Instance.soundVolume);
 			Assert.Equal(0f, AudioMgr.Instance.musicVolume);
+			// The main page's track loops on, silent.
+			AudioSource music = GameObject.Find("Music").GetComponent<AudioSource>();
+			Assert.Equal(("a2d_ms0002", true, true, 0f), (music.clip.name, music.loop, music.isPlaying, music.volume));
 
 			// A new run starts with sound on until the saved choice is read.
 			AudioMgr.Instance.SoundEnable(true);
@@ -225,6 +228,8 @@ public class MailAchievementSettingsTests : GameTest
 			Assert.Contains(Item + "1/Sound_FlagText \"ON\"", Screen);
 			Assert.Equal("1", PlayerPrefsManager.GetPlayerPrefsData("_dev/music"));
 			Assert.Equal(1f, AudioMgr.Instance.musicVolume);
+			music = GameObject.Find("Music").GetComponent<AudioSource>();
+			Assert.Equal(("a2d_ms0002", true, true, 1f), (music.clip.name, music.loop, music.isPlaying, music.volume));
 		}
 		finally
 		{

@@ -162,9 +162,12 @@ public class SessionTests : GameTest
 			Assert.Contains(Title + "/Btn_Language [login_btn_lan_tw]", screen);
 			Assert.DoesNotContain("MsgBox_Center_LoadingCircle", screen);
 			Assert.Equal("TW", PlayerPrefs.GetString("_dev/Lang"));
+			// Its font came from the patch host, and every label shown carries it.
+			Assert.All(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => Assert.Equal("TWFont", l.trueTypeFont.name));
 
 			Host.Do("click " + Title + "/Main_Page");
 			Assert.Contains("/LoginTypeOption0/Text \"快速登入\"", Screen);
+			Assert.All(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => Assert.Equal("TWFont", l.trueTypeFont.name));
 		}
 		finally
 		{
