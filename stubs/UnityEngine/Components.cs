@@ -66,13 +66,11 @@ namespace UnityEngine
 			get { if (mat == null) mat = new Material(); return mat; }
 			set { mat = value; }
 		}
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials {
 			get { return mats ?? new Material[] { material }; }
 			set { mats = value; mat = value != null && value.Length > 0 ? value[0] : null; }
 		}
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class Collider : Component
 	{
@@ -99,7 +97,6 @@ namespace UnityEngine
 			}
 		}
 		public float orthographicSize { get; set; } = 1f;
-		public int cullingMask { get; set; } = -1;
 
 		// a 2D orthographic view of orthographicSize half-height centred on the camera
 		public Vector3 WorldToScreenPoint(Vector3 p) {
@@ -133,7 +130,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		public AnimationClip clip { get; set; }
 		public bool isPlaying { get { return false; } }
-		public bool IsPlaying(string name) { return false; }
 		public bool Play() { return true; }
 		public bool Play(string animation) { return true; }
 		public void Stop() { }

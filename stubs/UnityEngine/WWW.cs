@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): WWW and WWWForm doing real HTTP in the background through one HttpClient.
+// Stand-in for the Unity engine (UnityEngine): WWW doing real HTTP in the background through one HttpClient.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,8 +22,6 @@ namespace UnityEngine
 		string failure;
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
 			requestUrl = url;
 			HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
@@ -74,19 +72,5 @@ namespace UnityEngine
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
-	}
-
-	public sealed class WWWForm
-	{
-		readonly StringBuilder form = new StringBuilder();
-		public void AddField(string fieldName, string value) {
-			if (form.Length > 0) form.Append('&');
-			form.Append(WWW.EscapeURL(fieldName)).Append('=').Append(WWW.EscapeURL(value));
-		}
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public byte[] data { get { return Encoding.UTF8.GetBytes(form.ToString()); } }
-		public Dictionary<string, string> headers {
-			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-		}
 	}
 }
