@@ -59,13 +59,15 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) {
+		public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType(type, false); }
+		// the active and enabled objects of the type, or with inactiveToo every one of them
+		internal static Object[] FindObjectsOfType(Type type, bool inactiveToo) {
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in UnityHost.AllObjects()) {
-				if (!go.activeInHierarchy) continue;
+				if (!inactiveToo && !go.activeInHierarchy) continue;
 				if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
 				foreach (Component c in go.components)
-					if (type.IsInstanceOfType(c) && !c.isDestroyed && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+					if (type.IsInstanceOfType(c) && !c.isDestroyed && (inactiveToo || !(c is Behaviour b) || b.enabled)) found.Add(c);
 			}
 			return found.ToArray();
 		}
