@@ -12,7 +12,7 @@
 //   key <KeyCode>        a key press
 //   wait <seconds>       runs that much game time
 //   show                 prints each active label's path and text, each active sprite's name, each object
-//                        that takes a touch (has a collider) and each popup list's entries
+//                        whose collider is on (given by the game or a .prefab.json) and each popup list's entries
 // While a touch lasts the pointer that Input reports (mouse position and first touch) moves with it.
 // Its one argument, if given, is the file that keeps PlayerPrefs.
 // After each command it runs frames until no server request is in flight, then two seconds of game time.

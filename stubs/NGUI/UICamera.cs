@@ -25,6 +25,9 @@ public class UICamera : MonoBehaviour
 	static public void Notify (GameObject go, string funcName, object obj)
 	{
 		if (go == null || !go.activeInHierarchy) return;
-		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		bool touched = go.touched;
+		go.touched = true;
+		try { go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver); }
+		finally { go.touched = touched; }
 	}
 }

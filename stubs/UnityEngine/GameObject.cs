@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal bool isPlaceholder;
 		internal bool dontDestroy;
 		internal bool isAsset;
+		internal bool touched;
 		readonly Transform trans;
 
 		public GameObject() : this("New Game Object") { }
@@ -76,9 +77,10 @@ namespace UnityEngine
 			return c;
 		}
 
-		// answers the component asked of a placeholder that lacks it by adding one
+		// answers the component asked of a placeholder that lacks it by adding one; while a touch is handled,
+		// the touched object grows none of the game's own scripts: it holds what its prefab and setup gave it
 		internal Component Supply(Type type) {
-			if (!isPlaceholder || isDestroyed) return null;
+			if (!isPlaceholder || isDestroyed || (touched && type.Assembly != typeof(GameObject).Assembly)) return null;
 			if (type == typeof(Collider)) type = typeof(BoxCollider);
 			if (type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || type == typeof(MonoBehaviour) || type == typeof(Behaviour) || type == typeof(Component)) return null;
 			return AddComponent(type);

@@ -211,6 +211,11 @@ public class BackpackFriendTests : GameTest
 		Assert.Contains(List + "A_Item0/WearingIconGrp/Icon [cp001a]", screen);
 		Assert.Contains(List + "A_Item1/WearingIconGrp/Icon []", screen);
 		Assert.Contains(List + "A_Item2/InfoText2 \"Holy Light [00ffff]+1\"", screen);
+		// A tap on a row's equipment icon does nothing.
+		eProcID backpack = MainBaseBehaviour.procMgr.curProcID;
+		Tap(List + "A_Item0/EquipmentIconGrp");
+		Assert.Equal(backpack, MainBaseBehaviour.procMgr.curProcID);
+		Assert.Empty(Sent(30));
 		// A long press on the owner's icon shows the owner.
 		Assert.Equal(string.Empty, Host.Do("press " + List + "A_Item0/WearingIconGrp 1"));
 		Assert.Equal(eProcID.CardInfo_IconLongPress, MainBaseBehaviour.procMgr.curProcID);
