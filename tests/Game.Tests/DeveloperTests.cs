@@ -171,11 +171,30 @@ public class DeveloperTests : GameTest
 		Assert.Equal(scripts, Sent(303).Count);
 
 		// The tutorial buttons set up their scripted fights: the first one's line-up is all of one
-		// cat, the uniting one's of six.
+		// cat and it pauses on three dialogs, each gone on from with a tap; the uniting one's is of
+		// six and plays its combination. All they read is in the tables: no error log is sent.
+		int errorLogs = Sent(30).Count;
 		Tap(TestPanel + "/BtnEducation_FtArea");
 		Assert.Contains(Defenders + "/tag_2/Animation/Card [c001a]", Screen);
+		const string Dialog = "/MsgBox_Center_Main(Clone)/Dialog_MsgBoxCenter(Clone)/DialogGroup/Content ";
+		List<string> lines = new List<string>();
+		for (int i = 0; i < 100 && Main.Instance.fightMgr.RetrunFighting(); i++)
+		{
+			string line = Screen.Split('\n').FirstOrDefault(l => l.StartsWith(Dialog));
+			if (line != null && Host.Do("click /MsgBox_Center_Main(Clone)/FullScreenReceiver") == string.Empty)
+				lines.Add(line.Substring(Dialog.Length));
+			else
+				Host.Do("wait 1");
+		}
+		Assert.Equal(new[] { "\"The enemy cats fight back. Keep an eye on your cats' HP!\"",
+			"\"Each of your cats takes its turn to attack.\"", "\"Well done! Beat every enemy to win the battle.\"" }, lines);
 		Tap(TestPanel + "/BtnUnite_FtArea");
 		Assert.Contains(Defenders + "/tag_2/Animation/Card [c005a]", Screen);
+		Assert.Contains("/Fight_UniteName/NameImage [unite_61]", Screen);
+		for (int i = 0; i < 100 && Main.Instance.fightMgr.RetrunFighting(); i++)
+			Host.Do("wait 1");
+		Assert.False(Main.Instance.fightMgr.RetrunFighting());
+		Assert.Equal(errorLogs, Sent(30).Count);
 	}
 
 	[Fact]

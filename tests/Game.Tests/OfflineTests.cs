@@ -196,5 +196,17 @@ public class OfflineTests : GameTest
 			Tap(Settlement);
 		WaitFor(() => MainBaseBehaviour.procMgr.curProcID == eProcID.Map);
 		Assert.Contains("/Main_Top_Title(Clone)/TitleObj/Title/Text \"Cat Town\"", Screen);
+
+		// Leaving the battle reloaded the friends, whose help card is card 38: Choose Helper lists
+		// them after the other helpers, and a second fight starts with one of them.
+		Tap(List + "/A_Item1");
+		string screen = Screen;
+		Assert.Contains(List + "/A_Item9/Friend_Name/Text \"nick002\"", screen);
+		Assert.Contains(List + "/A_Item10/Friend_Name/Text \"nick001\"", screen);
+		Assert.Contains(List + "/A_Item10/Friend_Card_LevelHpAtk/Text \"LV1\"", screen);
+		Tap(List + "/A_Item10");
+		Tap(FightButton);
+		Assert.True(Main.Instance.fightMgr.RetrunFighting());
+		Assert.DoesNotContain(Fixture.Server.Requests.Skip(_firstRequest), r => r.ToString().Contains("has no this Item"));
 	}
 }
