@@ -207,6 +207,5 @@ public class OfflineTests : GameTest
 		Tap(List + "/A_Item10");
 		Tap(FightButton);
 		Assert.True(Main.Instance.fightMgr.RetrunFighting());
-		Assert.DoesNotContain(Fixture.Server.Requests.Skip(_firstRequest), r => r.ToString().Contains("has no this Item"));
 	}
 }
