@@ -57,13 +57,6 @@ public class AdventureTests : GameTest
 			.Select(r => r.GetProperty("data")).ToList();
 	}
 
-	void WaitFor(Func<bool> done)
-	{
-		for (int i = 0; i < 120 && !done(); i++)
-			Host.Do("wait 1");
-		Assert.True(done());
-	}
-
 	/// Logs in and opens the sub-zones of Cat Town; once the Bakery Roof is passed, the Boss Cat Den
 	/// opens above it.
 	void ToSubZones(bool bakeryRoofPassed = false)

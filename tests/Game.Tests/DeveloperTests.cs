@@ -191,9 +191,7 @@ public class DeveloperTests : GameTest
 		Tap(TestPanel + "/BtnUnite_FtArea");
 		Assert.Contains(Defenders + "/tag_2/Animation/Card [c005a]", Screen);
 		Assert.Contains("/Fight_UniteName/NameImage [unite_61]", Screen);
-		for (int i = 0; i < 100 && Main.Instance.fightMgr.RetrunFighting(); i++)
-			Host.Do("wait 1");
-		Assert.False(Main.Instance.fightMgr.RetrunFighting());
+		WaitFor(() => !Main.Instance.fightMgr.RetrunFighting());
 		Assert.Equal(errorLogs, Sent(30).Count);
 	}
 

@@ -42,13 +42,6 @@ public class EventTests : GameTest
 		Host.Do("click " + List + "A_Item0");
 	}
 
-	void WaitFor(Func<bool> done)
-	{
-		for (int i = 0; i < 120 && !done(); i++)
-			Host.Do("wait 1");
-		Assert.True(done());
-	}
-
 	/// The first stage with the first helper, fought until its result may be left.
 	void FightFirstStage()
 	{

@@ -57,6 +57,14 @@ public abstract class GameTest : IDisposable
 		Assert.Equal(string.Empty, Host.Do("click " + path));
 	}
 
+	/// Runs game time, a second at a time, until done (two minutes at most).
+	protected void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 120 && !done(); i++)
+			Host.Do("wait 1");
+		Assert.True(done());
+	}
+
 	public void Dispose()
 	{
 		UnityHost.Reset();

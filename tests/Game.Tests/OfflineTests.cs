@@ -37,13 +37,6 @@ public class OfflineTests : GameTest
 		Host.Do("click " + ServerList + "/btSingleMode");
 	}
 
-	void WaitFor(System.Func<bool> done)
-	{
-		for (int i = 0; i < 120 && !done(); i++)
-			Host.Do("wait 1");
-		Assert.True(done());
-	}
-
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
