@@ -613,7 +613,7 @@ public class NetRequest
         }
         else
         {
-            SimulateNetMgr.instance.requestLoadFriendInfo();
+            MainBaseBehaviour.procMgr.OnLoginReplyComplete();
         }
     }
 

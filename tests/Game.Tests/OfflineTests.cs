@@ -190,15 +190,24 @@ public class OfflineTests : GameTest
 		WaitFor(() => MainBaseBehaviour.procMgr.curProcID == eProcID.Map);
 		Assert.Contains("/Main_Top_Title(Clone)/TitleObj/Title/Text \"Cat Town\"", Screen);
 
-		// Leaving the battle reloaded the friends, whose help card is card 38: Choose Helper lists
-		// them after the other helpers, and a second fight starts with one of them.
-		Tap(List + "/A_Item1");
-		string screen = Screen;
-		Assert.Contains(List + "/A_Item9/Friend_Name/Text \"nick002\"", screen);
-		Assert.Contains(List + "/A_Item10/Friend_Name/Text \"nick001\"", screen);
-		Assert.Contains(List + "/A_Item10/Friend_Card_LevelHpAtk/Text \"LV1\"", screen);
-		Tap(List + "/A_Item10");
+		// Leaving the battle left the nine offline friends as they were: a second fight, with one of
+		// them as helper, settles with that friend's help and ends on the map.
+		Tap(List + "/A_Item0");
+		Assert.Contains(List + "/A_Item0/Friend_Name/Text \"我超牛\"", Screen);
+		Tap(List + "/A_Item0");
 		Tap(FightButton);
-		Assert.True(Main.Instance.fightMgr.RetrunFighting());
+		WaitFor(() => Main.Instance.fightMgr.settlementDisplay.CanDoNextStep);
+		Tap(Settlement);
+		Tap(Settlement);
+		string screen = Screen;
+		Assert.Contains(Settlement + "/Victory/FightFriendInfo/FriendInfo/FriendName \"我超牛\"", screen);
+		Assert.Contains(Settlement + "/Victory/FightFriendInfo/CardIcon/Level \"LV14\"", screen);
+		Tap(Settlement);
+		WaitFor(() => MainBaseBehaviour.procMgr.curProcID == eProcID.Map);
+		Tap(Center + "/Main_Bottom(Clone)/BtnGrp/11Main_Page_Item");
+		Tap(FriendButton);
+		Tap(List + "/A_Item0");
+		Assert.Equal(9, PlayerData.instance.friendDataManager.Count);
+		Assert.Contains(List + "/A_Item8/Friend_Name/Text \"我的名字只能放十個字\"", Screen);
 	}
 }
