@@ -411,6 +411,8 @@ public class CardTests : GameTest
 		Assert.True(Card(4).isInUse);
 		Assert.Equal(0, GlobalData.instance.useDeckID);
 		Assert.Equal(eProcID.CardMenu, MainBaseBehaviour.procMgr.curProcID);
+		// Each pressable object of the team window, the tabs too, has its key: no error log is sent.
+		Assert.Empty(Sent(30));
 	}
 
 	[Fact]
