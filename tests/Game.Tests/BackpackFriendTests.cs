@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using EldaTor;
 using UnityEngine;
 using Xunit;
@@ -23,32 +20,17 @@ public class BackpackFriendTests : GameTest
 
 	/// A server that answers as the shared one except for the given commands; the game is pointed at
 	/// it while it lasts.
-	sealed class OtherServer : IDisposable
+	sealed class OtherServer : OwnServer
 	{
-		readonly string _dir = Path.Combine(Path.GetTempPath(), "bag-replies-" + Guid.NewGuid().ToString("N"));
-		public readonly GameServer.Server Server;
-
-		public OtherServer(params (int cmd, string json)[] replies)
+		public OtherServer(params (int cmd, string json)[] replies) : base(replies)
 		{
-			Directory.CreateDirectory(_dir);
-			foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
-				File.Copy(f, Path.Combine(_dir, Path.GetFileName(f)));
-			foreach (var r in replies)
-				File.WriteAllText(Path.Combine(_dir, r.cmd + ".json"), r.json);
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			Server = new GameServer.Server(port, _dir);
-			Server.Start();
-			MainBaseBehaviour.netMgr.SetGameServerURL("http://127.0.0.1:" + port + "/");
+			MainBaseBehaviour.netMgr.SetGameServerURL(Url);
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			MainBaseBehaviour.netMgr.SetGameServerURL("http://127.0.0.1:" + ServerFixture.Port + "/");
-			Server.Dispose();
-			Directory.Delete(_dir, true);
+			base.Dispose();
 		}
 	}
 

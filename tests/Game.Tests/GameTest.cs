@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +14,44 @@ public class ServerFixture : IDisposable
 	public ServerFixture() { Server.Start(); }
 
 	public void Dispose() { Server.Dispose(); }
+}
+
+/// A second server stand-in on a port of its own, answering with the shared replies except those
+/// given; it can be stopped and started again on the same port.
+public class OwnServer : IDisposable
+{
+	readonly string _dir = Path.Combine(Path.GetTempPath(), "game-replies-" + Guid.NewGuid().ToString("N"));
+	readonly int _port;
+	public GameServer.Server Server;
+	public string Url { get { return "http://127.0.0.1:" + _port + "/"; } }
+
+	public OwnServer(params (int cmd, string json)[] replies)
+	{
+		Directory.CreateDirectory(_dir);
+		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
+			File.Copy(f, Path.Combine(_dir, Path.GetFileName(f)));
+		foreach (var r in replies)
+			File.WriteAllText(Path.Combine(_dir, r.cmd + ".json"), r.json);
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		_port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		Start();
+	}
+
+	public void Start()
+	{
+		Server = new GameServer.Server(_port, _dir);
+		Server.Start();
+	}
+
+	public void Stop() { Server.Dispose(); }
+
+	public virtual void Dispose()
+	{
+		Server.Dispose();
+		Directory.Delete(_dir, true);
+	}
 }
 
 [CollectionDefinition("game")]

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using EldaTor;
 using UnityEngine;
@@ -19,44 +17,6 @@ public class SessionTests : GameTest
 	const string ShopTab = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/Main_Bottom(Clone)/BtnGrp/14Main_Shop_Item";
 
 	public SessionTests(ServerFixture fixture) : base(fixture) { }
-
-	/// A second server stand-in on a port of its own, answering with the shared replies except those
-	/// given; it can be stopped and started again on the same port.
-	sealed class OwnServer : IDisposable
-	{
-		readonly string _dir = Path.Combine(Path.GetTempPath(), "session-replies-" + Guid.NewGuid().ToString("N"));
-		readonly int _port;
-		public GameServer.Server Server;
-		public string Url { get { return "http://127.0.0.1:" + _port + "/"; } }
-
-		public OwnServer(params (int cmd, string json)[] replies)
-		{
-			Directory.CreateDirectory(_dir);
-			foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
-				File.Copy(f, Path.Combine(_dir, Path.GetFileName(f)));
-			foreach (var r in replies)
-				File.WriteAllText(Path.Combine(_dir, r.cmd + ".json"), r.json);
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			_port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			Start();
-		}
-
-		public void Start()
-		{
-			Server = new GameServer.Server(_port, _dir);
-			Server.Start();
-		}
-
-		public void Stop() { Server.Dispose(); }
-
-		public void Dispose()
-		{
-			Server.Dispose();
-			Directory.Delete(_dir, true);
-		}
-	}
 
 	/// A shared reply file with its first reply changed.
 	static string Reply(int cmd, Action<JsonNode> change)
