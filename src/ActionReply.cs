@@ -123,7 +123,7 @@ public class UpdateDepositResultReply : NetReplyBase
     {
         msg = String.Empty;
         // The balance is only raised, never lowered; if the local ruby count already equals or
-        // exceeds the reply, no box is shown and the VIP and item steps do not run either.
+        // exceeds the reply, no box is shown and the VIP step runs directly.
         if (PlayerData.instance.ruby < gemAmount)
         {
             PlayerData.instance.ruby = gemAmount;
@@ -140,6 +140,10 @@ public class UpdateDepositResultReply : NetReplyBase
                 Main.Instance.SendPartyEvent(PartyDef.PartyEvent.MyCardLaunch);
             }
             GlobalData.instance.bUseMyCard = false;
+        }
+        else
+        {
+            UpdateVipLevel();
         }
     }
 
@@ -224,6 +228,7 @@ public class UpdateDepositResultReply : NetReplyBase
             }
             msg += DefConst.DefString.HasMovedToMail;
         }
+        MainBaseBehaviour.procMgr.ShowMsgBox(null, msg, new string[] { DefConst.DefString.Confirm });
 	
 		if(firstDepositIds.Count != 0)
 		{
