@@ -183,7 +183,7 @@ public class ActivityZoneDataController
 
         ActiveSubZone activitySubZone = activitySubZoneMgr.GetActiveSubZone((iZoneID + "_" + iSubZoneID).ToString());
 
-        int challengeTimes = activitySubZone.dailyPassCount;
+        int challengeTimes = activitySubZone != null ? activitySubZone.dailyPassCount : 0;
 
         int avaliableTimes = eventSubZoneRow.available_times;
         // A limit of 0 means unlimited daily tries. Otherwise dailyPassCount must stay below the
