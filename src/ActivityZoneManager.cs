@@ -354,7 +354,7 @@ public class ActivityZoneManager
 				{
 					ActiveZone activeZone = new ActiveZone ();
 					EventRow eventData = Main.Instance.activityDataMgr.GetActivityMainData(noticeZone.mainZoneID);
-					if(eventData == null){break;}
+					if(eventData == null){continue;}
 					// The count is a free ID only while active IDs are packed 0..n-1, as
 					// CheckActiveZoneState leaves them.
 					activeZone.ID = GetActiveZoneLength();
