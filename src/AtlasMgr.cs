@@ -61,7 +61,8 @@ public class AtlasMgr
 	}
 	public bool HasSpriteInIconItem(string sprite)
 	{
-		return GetAtlasbyName("icon_item").GetListOfSprites().Contains(sprite);
+		var icon = GetAtlasbyName("icon_item");
+		return icon != null && icon.GetListOfSprites().Contains(sprite);
 	}
 	
 	// 建築圖集
@@ -480,7 +481,7 @@ public class AtlasFetcherMgr
 	
 	public void DownLoadAtlas(string spriteName)
 	{
-		if(UjApplicationSetting.isWebPlayer || UjApplicationSetting.IsLoadFromAssetBundle || UjApplicationSetting.isAndroid)
+		if(UjApplicationSetting.isWebPlayer || UjApplicationSetting.IsLoadFromAssetBundle || UjApplicationSetting.isAndroid || UjApplicationSetting.isIPHONE)
 		{
 			if(!fetchingTex.ContainsKey(spriteName))
 			{
@@ -574,6 +575,7 @@ public class AtlasFetcherMgr
 	{
 		Resources.UnloadAsset(atlasMap[atlasName].spriteMaterial.mainTexture);
 		atlasMap[atlasName].spriteMaterial.mainTexture = null;
+		atlasMap.Remove(atlasName);
 	}
 
 	public void RemoveRegistSprite(int objID)
@@ -633,6 +635,7 @@ public class AtlasFetcherMgr
 		}
 		else if(!_AFdata.Value.fetcher.error.Equals(string.Empty))
 		{
+			_bDownloadNext = true;
 			// 將該AtlasFetcher先的Sprite分配textureNotFound圖集
 			foreach(var con in fetchingTex[_AFdata.Key].Sprite)
 			{
