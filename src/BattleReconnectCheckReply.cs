@@ -113,7 +113,7 @@ public class BattleReconnectCheckReply : NetReplyBase
         gDefines.FightAlign align = gDefines.FightAlign.Challenger;
         // Slots 0-5 are challengers. From slot 6 the side switches to defender and pos restarts at
         // 0, so 12 entries fill positions 0-5 on each side.
-        for (int iter = 0; iter < cardData.Count; iter++)
+        for (int iter = 0, found = 0; found < cardData.Count; iter++)
         {
             cardId = 0;
             originalRarity = 0;
@@ -140,6 +140,7 @@ public class BattleReconnectCheckReply : NetReplyBase
             {
                 continue;
             }
+            found++;
 
             card = cardData[iter.ToString()];
 
@@ -275,12 +276,13 @@ public class BattleReconnectCheckReply : NetReplyBase
         int golds_Object = 0;
         int tings_Object = 0;
 
-        for(int i = 0; i < waveRewardsData.Count; i++)
+        for(int i = 0, found = 0; found < waveRewardsData.Count; i++)
         {
             if(!waveRewardsData.Contains(i.ToString()))
             {
                 continue;
             }
+            found++;
 
             wave_Data = 0;
             golds_Data = 0;
@@ -348,7 +350,7 @@ public class BattleReconnectCheckReply : NetReplyBase
         {
             if(defCards[i].nCardID > 0 && defCards[i].nCurrentHp <= 0)
             {
-                if(param.Count <= 0)
+                if(param.Count <= i)
                 {
                     break;
                 }
