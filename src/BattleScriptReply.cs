@@ -2,6 +2,7 @@ using LitJson;
 using EldaTor;
 using UnityEngine;
 using System;
+using System.Collections;
 
 /// <summary>
 /// Loads a battle script into the fight manager and enters the fight. On error it shows a box whose
@@ -75,7 +76,8 @@ public class BattleScriptReply : NetReplyBase
             Main.Instance.fightMgr.InitFightData();
         }
 
-        for (int iter = 0; iter < cardData.Count; iter++)
+        int cardSlotBound = KeyBound(cardData);
+        for (int iter = 0; iter < cardSlotBound; iter++)
         {
             cardId = 0;
             originalRarity = 0;
@@ -235,7 +237,8 @@ public class BattleScriptReply : NetReplyBase
         int golds_Object = 0;
         int tings_Object = 0;
 
-        for(int i = 0; i < waveRewardsData.Count; i++)
+        int waveRewardsBound = KeyBound(waveRewardsData);
+        for(int i = 0; i < waveRewardsBound; i++)
         {
             if(!waveRewardsData.Contains(i.ToString()))
             {
@@ -297,6 +300,23 @@ public class BattleScriptReply : NetReplyBase
             Main.Instance.fightMgr.CreateFightObject();
             Main.Instance.StartCoroutine(Main.Instance.fightMgr.FightProcess());
         }
+    }
+
+    /// <summary>
+    /// Returns one more than the highest numeric key of the object, or 0 if it has none.
+    /// </summary>
+    private static int KeyBound(JsonData data)
+    {
+        int bound = 0;
+        foreach (object key in ((IDictionary)data).Keys)
+        {
+            int n;
+            if (int.TryParse(key as string, out n) && n + 1 > bound)
+            {
+                bound = n + 1;
+            }
+        }
+        return bound;
     }
 
     void cb_afterError( DefConst.MsgBoxBtnID id = DefConst.MsgBoxBtnID.BTN1 )
