@@ -337,8 +337,8 @@ public class CardInfoBottomButtonWnd : WndBase
 		switch (this._parentProc._nowWnd)
 		{
 		case DefConst.CardInfoOpenWndType.CARDINFO:
-			// In plain card info only the upgrade bar is hidden. bottomMain is never reactivated
-			// here, so a return to CARDINFO relies on bottomMain still being active.
+			// In plain card info the upgrade bar is hidden and the main bar is shown again.
+			this.bottomMain.SetActive(true);
 			this.bottomUpgrade.SetActive(false);
 			break;
 		case DefConst.CardInfoOpenWndType.CARDUPGRADE:
