@@ -226,6 +226,8 @@ public class CardSimpleInfoWnd : WndBase
 		uiItem.cardLifeIcon.spriteName = oriCardLifeIconName;
 		uiItem.cardAttackIcon.spriteName = oriCardAttackIconName;
 		uiItem.cardBackground.width = oriCardBgWidth;
+		uiItem.cardAttackIcon.gameObject.SetActive(true);
+		uiItem.cardAttack.gameObject.SetActive(true);
 		
 		MainBaseBehaviour.procMgr.UnLockInput(null);
 	}
@@ -233,8 +235,9 @@ public class CardSimpleInfoWnd : WndBase
 	// equipment card info
 	public void ShowEquipmentInfo(Equipment equipmentData, string[] arrayBtn)
 	{
-		// Unlike ShowMsgBox this path does not check or set nowState, so CloseMsgBox returns at
-		// once after it and the panel, mask and input lock stay on.
+		// Unlike ShowMsgBox this path does not check nowState, but it sets it so CloseMsgBox can
+		// turn off the panel, mask and input lock.
+		nowState	= true;
 		_parentProc.SetBlackMask( true, 0f, null);
 		
 		AssignUISpriteAtlas(equipmentData.icon, "Icon", uiItem.cardIcon);	
@@ -256,7 +259,7 @@ public class CardSimpleInfoWnd : WndBase
 		// the button spacing constant would change which effect type is treated as a skill.
 		if (equipmentType == _spacing)	// 특수 장비 이펙트는 특수처리
 		{
-			SkillRow		skillRow = DesignTableMgr.Instance.GetSkillData( (uint)equipmentType);
+			SkillRow		skillRow = DesignTableMgr.Instance.GetSkillData( (uint)equipmentData.getEffectParam1(1));
 			
 			iconName = skillRow.icon;
 			
@@ -284,7 +287,7 @@ public class CardSimpleInfoWnd : WndBase
 			uiItem.cardAttack.gameObject.SetActive(true);
 			if (equipmentType == _spacing)	// 특수 장비 이펙트는 특수처리
 			{
-				SkillRow		skillRow = DesignTableMgr.Instance.GetSkillData( (uint)equipmentType);
+				SkillRow		skillRow = DesignTableMgr.Instance.GetSkillData( (uint)equipmentData.getEffectParam1(2));
 				
 				iconName = skillRow.icon;
 				

@@ -311,10 +311,6 @@ public class ProcMessageBox : ProcBase
 		_cardSimpleInfoWnd.ShowEquipmentInfo(equipmentData, arrayBtn);
 	}
 
-	/// <summary>
-	/// The equipment view does not mark the popup as open, so its own close would do nothing: the
-	/// panel, the mask and the input lock the view took are released here.
-	/// </summary>
 	public void CloseEquipmentInfo()
 	{
 		if (!_bShowEquipmentInfo)
@@ -322,9 +318,7 @@ public class ProcMessageBox : ProcBase
 			return;
 		}
 		_bShowEquipmentInfo = false;
-		_cardSimpleInfoWnd.GetPanelGameObj().SetActive(false);
-		SetBlackMask(false, 0f, null);
-		MainBaseBehaviour.procMgr.UnLockInput(null);
+		_cardSimpleInfoWnd.CloseMsgBox();
 	}
 
 	/// <summary>
