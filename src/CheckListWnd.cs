@@ -1518,9 +1518,12 @@ public class CheckListWnd : WndBase, IScrillListCB
     {
         foreach (PC pcData in this._cardList)
         {
-            // Unlike the other loops, there is no null check on GetItem, so every card must
-            // already have an item.
-            GameObject itemObj = this._ViewCheckListWindow.GetItem(this._cardList.IndexOf(pcData)).gameObject;
+            // As in the other loops, cards whose item has not been built yet are skipped.
+            var item = this._ViewCheckListWindow.GetItem(this._cardList.IndexOf(pcData));
+            if (item == null)
+                continue;
+
+            GameObject itemObj = item.gameObject;
             if (itemObj == null)
             {
                 Debug.LogWarning("找不到卡片UID:" + pcData.UID + "的勾選物件");
