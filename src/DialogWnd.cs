@@ -76,6 +76,8 @@ public class DialogWnd : EldaTor.WndBase
             switch(action)
             {
                 case 0:
+                    _listIcon[index].alpha = 1.0f;
+                    _listIcon[index].transform.localPosition = new Vector3(175 * (index - 1), 50, 0);
                     break;
                 case 1:
                     needTime = animeEnter(index);
