@@ -6,8 +6,7 @@ public class EducationReply : NetReplyBase
 {
 	public override void OnNetReply(JsonData obj)
 	{
-		// The loading circle is hidden only on success; a failure leaves it showing behind the
-		// message.
+		// The loading circle is hidden on both success and failure.
 		int status = (int)obj["status"];
 		if (status != 0)
 		{	
@@ -15,6 +14,7 @@ public class EducationReply : NetReplyBase
 			str = DefConst.DefString.ErrorCode + status;
 			MainBaseBehaviour.procMgr.ShowMsgBox(null, str,
 			                                     new string[] { DefConst.DefString.Confirm }, null);
+			MainBaseBehaviour.procMgr.HideLoadingCircle();
 			return;
 		}
 		
