@@ -285,8 +285,8 @@ public class EffectManager
             obj.transform.localRotation = Quaternion.Euler( 0, 0, 0 );
         }
         if ( bScale ) {
-            // This sets scale to zero, which hides the object rather than restoring scale 1.
-            obj.transform.localScale = new Vector3( 0, 0, 0 );
+            // This restores scale 1.
+            obj.transform.localScale = new Vector3( 1, 1, 1 );
         }
     }
 
@@ -392,9 +392,9 @@ public class EffectManager
     {
         GameObject objEffect = null;
         GameObject objNewEffect = null;
-        // FindChild returns null when the path is missing, and reading .gameObject from it throws
-        // before the null check runs.
-        objEffect = target.transform.FindChild( path + "/" + name ).gameObject;
+        // FindChild returns null when the path is missing, and then no effect is made.
+        Transform tfChild = target.transform.FindChild( path + "/" + name );
+        objEffect = tfChild != null ? tfChild.gameObject : null;
         if ( objEffect == null ) {
             return null;
         }
