@@ -241,14 +241,14 @@ public partial class FightManager {
 			}
 			
 			// With no skill or no effect data the whole playback stops, and the cleanup after the
-			// loop does not run.
+			// loop still runs.
 			if (skillData == null) {
-				yield break;
+				break;
 			}
 			
 			effPartAll = DesignTableMgr.Instance.GetEffectShowParse((uint)skillData.effectId);
 			if (effPartAll == null) {
-				yield break;
+				break;
 			}
 
 			if (skillData.distance == 1) {
