@@ -29,11 +29,18 @@ public partial class FightManager : MonoBehaviour
         
         var objCallbackEffectArg = e.parms[1] as CallbackEffectArg;
         // The skill is looked up from the round data's nValue. For a unite skill that value is a
-        // combination id, so this lookup sees a different id than DramaProcess used.
-        var skillData = DesignTableMgr.Instance.GetSkillData((uint)objCallbackEffectArg.data.nValue);
+        // combination id, so it is mapped to its skill id first, as DramaProcess does.
+        var nSkillId = objCallbackEffectArg.data.nValue;
+        if (objCallbackEffectArg.data.act == FightAct.UniteSkill)
+        {
+            var combination = DesignTableMgr.Instance.GetCombinationData((uint)nSkillId);
+            if (combination != null)
+                nSkillId = (int)combination.skillId;
+        }
+        var skillData = DesignTableMgr.Instance.GetSkillData((uint)nSkillId);
         
         GameObject tempObject = null;
-        if (skillData.distance == 1)
+        if (skillData != null && skillData.distance == 1)
         {
             // Melee skills fade the attacker back and pass its sprite on, so the part 2 effect can
             // anchor on it.
@@ -57,9 +64,10 @@ public partial class FightManager : MonoBehaviour
                                                      false,
                                                      null
                                                     ));
-        Main.Instance.StartCoroutine(HitEffect(objCallbackEffectArg.effPartAll, objCallbackEffectArg.data, objCallbackEffectArg.defSprite, skillData.baseSkillId));
+        if (skillData != null)
+            Main.Instance.StartCoroutine(HitEffect(objCallbackEffectArg.effPartAll, objCallbackEffectArg.data, objCallbackEffectArg.defSprite, skillData.baseSkillId));
         
-        // skillData is already dereferenced above, so this check only guards the end rule.
+        // This check guards the end rule.
         if (skillData != null)
         {
             _RuleEnd[skillData.formulaId](objCallbackEffectArg.data,
@@ -283,11 +291,12 @@ public partial class FightManager : MonoBehaviour
                 SetBattleWaveInfo(nowWave + 1, _nWaveTotal);
                 yield return new WaitForSeconds(1.0f);
             
-                // The move is started before the null check, so a null _csBattleWaveMove throws
-                // here and the 2 second fallback is never reached.
-                Main.Instance.StartCoroutine(_csBattleWaveMove.Move());
+                // Without a move component the 2 second fallback is used.
                 if (_csBattleWaveMove != null)
+                {
+                    Main.Instance.StartCoroutine(_csBattleWaveMove.Move());
                     yield return new WaitForSeconds(_csBattleWaveMove.fCurrentAnimatLift);
+                }
                 else
                     yield return new WaitForSeconds(2.0f);
             
@@ -476,7 +485,7 @@ public partial class FightManager : MonoBehaviour
                                 effPartAll = DesignTableMgr.Instance.GetEffectShowParse((uint)skillData.effectId);
                                 if (effPartAll == null)
                                 {
-                                    yield break;
+                                    continue;
                                 }
 
                                 if (skillData.distance == 1)
