@@ -580,13 +580,12 @@ public partial class FightManager
 			attObj = null;
 			if(data.bDefTag[i])
 			{
-				// A null attacker entry skips the Card lookup but GetComponent on the next line
-				// still needs the object.
+				// A null attacker entry skips the Card lookup and the depth lookup.
 				if(objAttTag[i] != null){
 					trs = objAttTag[i].transform.FindChild("Animation");
 					attObj = trs.FindChild("Card").gameObject;
 				}
-				cardData = objAttTag[i].GetComponent<UIDepth_UJ>();
+				cardData = objAttTag[i] != null ? objAttTag[i].GetComponent<UIDepth_UJ>() : null;
 				if(cardData != null){
 					depthValue = cardData.depth;
 				}
