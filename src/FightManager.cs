@@ -397,12 +397,11 @@ public partial class FightManager
 		pCard[nIndex].nSkill_LV_2 = nSkill_LV_2;
 		pCard[nIndex].nRarity = nRarity;
 
-		// Only the first six attributes are copied; the loop returns as soon as index 6 is
-		// reached, so with a longer array the statement after the loop is skipped and nCurrentHp
-		// keeps its previous value.
+		// Only the first six attributes are copied; the loop stops as soon as index 6 is
+		// reached, and nCurrentHp is still written after it.
 		for ( int i=0; i<nAttrib.Length; ++i ) {
 			if ( i >= 6 )
-				return;
+				break;
 
 			pCard[nIndex].nAttribute[i] = nAttrib[i];
 		}
