@@ -30,9 +30,9 @@ class FillInUIWnd : WndBase
 
     protected override void V_Create()
     {
-        // With the single-argument constructor _strRootName is null, so the lookup runs without a
-        // name.
-        _Root = GameObject.Find(_strRootName);
+        // With the single-argument constructor _strRootName is null, so no lookup is done and
+        // _Root stays null.
+        _Root = _strRootName != null ? GameObject.Find(_strRootName) : null;
         if (_Root)
         {
             UIAnchor anc = _Root.GetComponentInChildren<UIAnchor>();
@@ -64,11 +64,14 @@ class FillInUIWnd : WndBase
     }
 
     /// <summary>
-    /// Needs V_Create to have found the root; a null _Root throws here.
+    /// Needs V_Create to have found the root; with a null _Root nothing is changed.
     /// </summary>
     protected override void V_postVisible(bool bVisible)
     {
-        _Root.SetActive(bVisible);
+        if (_Root)
+        {
+            _Root.SetActive(bVisible);
+        }
     }
 
     protected override bool V_OnNguiWndEvent(aNguiEvent e)
