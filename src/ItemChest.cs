@@ -251,11 +251,15 @@ public class ItemChest : Item
 			if (newItem.type == 2)
 			{
 				// Only the first card-type slot is granted. Later card slots skip AddItem and
-				// leave isSuccess from the earlier slot, so they can still append to useMessage.
+				// are not added to useMessage.
 				if (!isReward)
 				{
 					isSuccess = ItemManager.AddItem(newItem);
 					isReward = true;
+				}
+				else
+				{
+					continue;
 				}
 			}
 			else
