@@ -252,6 +252,8 @@ public class MainTitleWnd : WndBase
     private void SetBtn(UILabel uiBtnLabel, UISprite uiBtnSprite, Collider btnCollider, string btnText, bool bSprite)
     {
         // Overload for caller-supplied text or sprite; null and empty text are treated the same.
+        uiBtnLabel.enabled = true;
+        uiBtnSprite.enabled = true;
         if (bSprite)
         {
             if (btnCollider != null)
