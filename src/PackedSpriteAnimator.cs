@@ -111,8 +111,8 @@ public class PackedSpriteAnimator : MonoBehaviour {
 		if(spriteFramesSyncOn) sprite.PlayAnim(0, (int)(t*time*sprite.States[0].framerate));
 		if(moveModule) transform.localPosition = LerpPos(moveCurve.Evaluate(t));
 		if(sizeModule) {
-			// Size is sampled from moveCurve, not sizeCurve.
-			Vector2 size = LerpSize(moveCurve.Evaluate(t));
+			// Size is sampled from sizeCurve.
+			Vector2 size = LerpSize(sizeCurve.Evaluate(t));
 			sprite.width = size.x;
 			sprite.height = size.y;
 		}
