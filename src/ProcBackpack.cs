@@ -138,9 +138,9 @@ public class ProcBackpack : ProcBase
 			bool isUse = false;
 			if(item != null) {
 				// This holds the player's collection list as it stands before Use(), so the reveal
-				// can compare the pulled cards against what was already owned. It shares the list
-				// object rather than copying it.
-				haveCardIDList = PlayerData.instance.CardCollectionList;
+				// can compare the pulled cards against what was already owned. It copies the list
+				// rather than sharing the list object.
+				haveCardIDList = new List<int>(PlayerData.instance.CardCollectionList);
 				isUse = item.Use();
 
 				if(isUse == true) {
