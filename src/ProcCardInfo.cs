@@ -161,6 +161,7 @@ public partial class ProcCardInfo : ProcBase
 
 	
 	public override void InitSetting() {
+		setDragEnable();
 		_CardInfoBottomBtnWnd.setEnable(openType == DefConst.CardInfoOpenType.CARD_INFO_OPEN_TYPE_ENABLE);
 		InitLockInfo();
 		_CardInfoCenterWnd.setTitleText(false, false);
@@ -1466,9 +1467,9 @@ public partial class ProcCardInfo : ProcBase
 			PlayerData.instance.educationMgr.CheckNeedEducation();
 		}
 		MainProcBase.procMgr.HideFullScreenReceiver( );
-		// This key differs from the "PlayCardUpgradeEffect" key locked by PlayCardUpgradeEffect,
+		// Same key as the "PlayCardUpgradeEffect" key locked by PlayCardUpgradeEffect,
 		// which also starts this callback.
-		EldaTor.MainBaseBehaviour.procMgr.UnLockKeyInput("PlaySkillUpgrade");
+		EldaTor.MainBaseBehaviour.procMgr.UnLockKeyInput("PlayCardUpgradeEffect");
 		
 		foreach(UITweener tween_ in upgradeCard_tweens)
 		{
