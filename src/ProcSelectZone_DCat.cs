@@ -126,9 +126,6 @@ public sealed class ProcSelectZone_DCat : ProcBase
     {
         ZoneDataController.SELECT_ZONE_RESULT result = Main.Instance.zoneDataController.onSelectZone( (uint)iZoneID_ );
 
-        // The result of onSelectZone is overwritten, so every zone pick goes on as a success.
-        result = ZoneDataController.SELECT_ZONE_RESULT.RESULT_OK;
-
         switch( result )
         {
             case ZoneDataController.SELECT_ZONE_RESULT.RESULT_OK:
