@@ -94,8 +94,7 @@ public class ProcTeamDeploy : ProcBase
         RefreshUIData();
 
         ObserverLinker_Destroy();
-		// Only the normal enter reply is handled below; the event reply observer is attached but
-		// its kind has no case.
+		// The event enter reply notifies under the normal reply's kind, so both are handled below.
 		attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_ENTER_SUB_ZONE_REPLY).observer);
         attachNetReplyObserver(NetReplyCollect.GetReplySubject(eNetCmd.NC_ENTER_EVENT_SUB_ZONE_REPLY).observer);
 		
