@@ -207,7 +207,7 @@ public class ScrollList : MonoBehaviour
 	{
 		// A drag velocity older than the frame after the last drag is discarded, so a pause before
 		// release produces no fling.
-		if (_lastDragVelociety != 0 && Time.frameCount >= _lastDragFrameCount)
+		if (_lastDragVelociety != 0 && Time.frameCount > _lastDragFrameCount)
 		{
 			_lastDragVelociety = 0;
 		}
@@ -506,7 +506,13 @@ public class ScrollList : MonoBehaviour
 	/// </summary>
 	void MoveHScroll (float dx)
 	{
-		if (_nListLines <= _itemRows)
+		if (dx > _itemWidth) {
+			dx = _itemWidth;
+		}
+		if (dx < -_itemWidth) {
+			dx = -_itemWidth;
+		}
+		if (_nListLines <= _itemCols)
 		{
 			return;
 		}
@@ -524,8 +530,8 @@ public class ScrollList : MonoBehaviour
 			{
 				if ((_nBeginItemIndex - _itemRows) >= 0)
 				{
-					_fBeginPos += (dis - _itemSpaceY);
-					_fEndPos += (dis - _itemSpaceY);
+					_fBeginPos += (dis - _itemSpaceX);
+					_fEndPos += (dis - _itemSpaceX);
 					_nHeadIndex = (_nHeadIndex - _itemRows + _items.Length) % _items.Length;
 					_nBeginItemIndex -= _itemRows;
 					_nEndItemIndex -= _itemRows;
@@ -568,8 +574,8 @@ public class ScrollList : MonoBehaviour
 			{
 				if ((_nEndItemIndex + 1) <= _nTotalItem)
 				{
-					_fBeginPos += (dis + _itemSpaceY);
-					_fEndPos += (dis + _itemSpaceY);
+					_fBeginPos += (dis + _itemSpaceX);
+					_fEndPos += (dis + _itemSpaceX);
 					for (int i = 0; i < _itemRows; ++i)
 					{
 						int nIndex = (_nHeadIndex + i) % _items.Length;
