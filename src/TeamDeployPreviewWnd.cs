@@ -125,6 +125,11 @@ internal class TeamDeployPreviewWnd : WndBase
                     }
 
                     Debug.LogError(errorMsg + " , " + pcStr);
+
+                    sprite.atlas = null;
+                    sprite.spriteName = string.Empty;
+                    _sprite_Shadow[iconPos].enabled = false;
+                    return;
                 }
 
                 AssignUISpriteAtlas(pc.bigIconID, "Card", sprite, true);
