@@ -29,8 +29,8 @@ public class TweenRotation360 : UITweener
 
     void Start()
     {
-        // Base rotation is read once in Start; later changes to the starting rotation are not
-        // picked up.
+        // Base rotation is read in Start and in Begin; other later changes to the starting
+        // rotation are not picked up.
         OrgRotate = this.transform.localRotation.eulerAngles;
     }
 
@@ -52,9 +52,10 @@ public class TweenRotation360 : UITweener
 	static public TweenRotation360 Begin (GameObject go, float duration, Quaternion rot)
 	{
 		TweenRotation360 comp = UITweener.Begin<TweenRotation360>(go, duration);
-		// Sets the turn count from the current Euler angles in degrees, so a 90-degree pose gives
-		// 90 full turns; rot is not used.
-		comp.from = comp.rotation.eulerAngles;
+		// Sets the turn count from the current pose to rot, converting the degree difference into
+		// turns.
+		comp.OrgRotate = comp.rotation.eulerAngles;
+		comp.from = (rot.eulerAngles - comp.OrgRotate) / 360f;
 		
 		if (duration <= 0f)
 		{
