@@ -358,7 +358,7 @@ public class WndAchievement : WndBase
                     }
                 }
 
-                _AmountWnd.visible = false;
+                _AmountWnd.visible = true;
                 setAmountPageData();
                 break;
             case ProcAchievement.WindowType.SPECIALLIST:
@@ -459,7 +459,7 @@ public class WndAchievement : WndBase
                         }
                     }
 
-                    _AmountWnd.visible = false;
+                    _AmountWnd.visible = true;
                     setAmountPageData();
                     break;
                 }
