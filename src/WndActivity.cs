@@ -474,10 +474,9 @@ public class WndActivity : WndBase
 
 		for ( int i = 0; i < list.Count; ++i )
 		{
-			// Keys start at 1, following list order. The click handler passes the key to
-			// GetHitParadeData, so the keys only match when the visible list lines up with those
-			// IDs.
-			GameObject itemObject = _ViewZoneWindow.addItemWithKey( _hitParadeItem, i + 1, false );
+			// Each row is keyed by its contest ID. The click handler passes the key to
+			// GetHitParadeData.
+			GameObject itemObject = _ViewZoneWindow.addItemWithKey( _hitParadeItem, list[i].id, false );
 
 			if( draggableItemAmountFlag )
 			{
@@ -1329,6 +1328,7 @@ public class WndActivity : WndBase
 		public GameObject _rankBonus;
 		public UILabel _rBonusText;
 		public UISprite _rBonusMask;
+		private Vector3 _rBonusScale;
 
 		public ActivityTipWnd( ProcBase proc )
 							 : base( proc )
@@ -1349,6 +1349,7 @@ public class WndActivity : WndBase
 			_rankBonus			= _panelGameObj.transform.FindChild( "Label_Tip/rankBonus" ).gameObject;
 			_rBonusText			= _rankBonus.transform.FindChild( "timeText" ).gameObject.GetComponent<UILabel>();
 			_rBonusMask			= _rankBonus.transform.FindChild( "countDown" ).gameObject.GetComponent<UISprite>();
+			_rBonusScale		= _rankBonus.transform.localScale;
 	    }
 
         // ---------------------------
@@ -1379,6 +1380,7 @@ public class WndActivity : WndBase
 		public void AnimeBonusTick( float countDown, float totalTime )
 		{
 			_rankBonus.SetActive( true );
+			_rankBonus.transform.localScale = _rBonusScale;
 			// The mask fills as the bonus runs out. For example, with 30 seconds left of 120
 			// total, the fill is 1 - 30/120 = 0.75. A totalTime of zero gives a non-finite fill.
 			_rBonusMask.fillAmount = 1f - ( countDown / totalTime );
