@@ -96,7 +96,7 @@ public partial class WndFriend : WndBase
 			case ProcFriend.WindowType.FIGHT_FRIEND:
 				//因為戰友模式下所以不用顯示頁數以及放取Bean設置
 				_label_PageAmountObj.SetActive(false);
-				_friendAmountObj.SetActive(false);	
+				BeanAmountVisable(false);
 				
 				_friendAmount.text = DefConst.DefString.BattleFriend + " " + friendAmount;
 				break;
