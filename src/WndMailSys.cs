@@ -440,6 +440,7 @@ public class WndMailSys : WndBase
 
         if (haveNext)
         {
+            _maxPage = totalPage;
             _draggableCamera.enabled = false;
             _ChangePageOffsetDirection = "Right";
             if ((_nowPage != 0) && (_maxPage != 0) )
