@@ -307,7 +307,7 @@ public class WndShopPerformance : WndBase
         // event only, not across events.
         bool packetFlag = false;
 
-        if (e.eventType == NguiEventType.onPress)
+        if (e.eventType == NguiEventType.onPress && e.fromGameObj == _key)
         {
             if (e.value.Equals(true))
             {
