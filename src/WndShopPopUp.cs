@@ -499,6 +499,7 @@ public class WndShopPopUp : WndBase
                         if (item.type != 0)
                         {
                             info.icon.enabled = true;
+                            info.label_Cost.enabled = true;
                             AssignUISpriteAtlas(GetBtnIcon(item.type), "Icon", info.icon, true);
                             info.label_Cost.text = item.amount + "";
                             info.label_Event.text = DefConst.DefString.GetCard;
