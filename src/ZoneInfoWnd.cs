@@ -232,9 +232,10 @@ public class ZoneInfoWnd : WndBase
         SetZoneInfoSize();
         switch(WndType)
         {
-            // The adventure and activity views are only switched on here, never off, so a reused
-            // window keeps an earlier view active as well.
+            // Each case switches its own view on and the other view off, so a reused window shows
+            // only the view for the current type.
             case DefConst.ZoneInfoType.ZONE_INFO_TYPE_ADVENTRUE:
+                _activityZone.SetActive(false);
                 _adventureZone.SetActive(true);
                 StrZoneRow zoneStrData = DesignTableMgr.Instance.GetZoneStrData((uint)ZoneID);
                 _smalltitleLabel1.text = DefConst.DefString.ZoneName;
@@ -244,6 +245,7 @@ public class ZoneInfoWnd : WndBase
                 _zoneDescriptionLabel.text = zoneStrData.describe;
                 break;
             case DefConst.ZoneInfoType.SUBZONE_INFO_TYPE_ADVENTRUE:
+                _activityZone.SetActive(false);
                 _adventureZone.SetActive(true);
                 StrSubZoneRow subZoneStrData = DesignTableMgr.Instance.GetSubZoneStrData((uint)ZoneID);
                 _smalltitleLabel1.text = DefConst.DefString.SceneName;
@@ -253,6 +255,7 @@ public class ZoneInfoWnd : WndBase
                 _zoneDescriptionLabel.text = subZoneStrData.describe;
                 break;
             case DefConst.ZoneInfoType.ZONE_INFO_TYPE_ACTIVITY:
+                _adventureZone.SetActive(false);
                 _activityZone.SetActive(true);
                 EventRow eventData = Main.Instance.activityDataMgr.GetActivityMainData(ZoneID);
                 EventInfoRow eventInfoData = Main.Instance.activityDataMgr.GetActivityInfoData(eventData.eventInfoId);
