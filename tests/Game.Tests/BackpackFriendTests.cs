@@ -99,6 +99,14 @@ public class BackpackFriendTests : GameTest
 		Tap(TitleBar + "Button_Left");
 		Tap(TitleBar + "Button_Left");
 		Assert.Equal(new[] { "Draw Ticket", "Catnip Tea", "Fire Orb", "Treasure Chest", "Lucky Bag", "Star Fragment" }, Rows("NameText"));
+
+		// Using another item after it leaves the card collection as it was.
+		int met = PlayerData.instance.CardCollectionList.Count;
+		PlayerData.instance.ep = 0;
+		Tap(List + "A_Item1");
+		Tap(Box + "Button1");
+		Assert.Equal(30, PlayerData.instance.ep);
+		Assert.Equal(met, PlayerData.instance.CardCollectionList.Count);
 	}
 
 	[Fact]

@@ -97,6 +97,13 @@ public class ShopTests : GameTest
 		Assert.Single(Sent(455));
 		Assert.Single(Sent(417));
 		Assert.Equal(50, PlayerData.instance.ruby);
+		// a deposit that brings an item and no gems tells where the item went
+		string deposit = Path.Combine(System.AppContext.BaseDirectory, "replies", "455.json"), none = File.ReadAllText(deposit);
+		File.WriteAllText(deposit, "[{\"reply\": 456, \"status\": 0, \"data\": {\"gem\": 50, \"vipLevel\": 0, \"firstDepositIds\": {}, \"itemId\": 501, \"itemAmount\": 1, \"itemData\": {}, \"systemNoticeSent\": 1}}]");
+		try { Tap(Bar + "Button_Right"); }
+		finally { File.WriteAllText(deposit, none); }
+		Assert.Contains(DefConst.DefString.HasMovedToMail, Message);
+		Tap(Msg + "Button1");
 		Mark();
 		Tap(BuyGems);
 		Assert.Single(Sent(57));
@@ -157,6 +164,13 @@ public class ShopTests : GameTest
 		Tap(Perf + "action2/card_head/card_head_1");
 		Assert.Equal(eProcID.CardList_ViewCardInfo, MainBaseBehaviour.procMgr.curProcID);
 		Assert.Contains("CardInfo_Top_Name(Clone)/Ribbon_Panel/Label_CardName/Text \"Shadow\"", Screen);
+
+		// Only the key goes back to its place when let go: a tapped button stays where it is.
+		Tap(Bar + "Button_Left");
+		Transform again = GameObject.Find(Perf + "againBtn").transform;
+		Vector3 at = again.localPosition;
+		Tap(Perf + "againBtn");
+		Assert.Equal(at, again.localPosition);
 	}
 
 	[Fact]
