@@ -92,7 +92,6 @@ public class AdventureTests : GameTest
 		WaitForSettlement();
 	}
 
-	// J12
 	[Fact]
 	public void AdventureTabListsZonesSubZonesAndTheirInfo()
 	{
@@ -146,7 +145,6 @@ public class AdventureTests : GameTest
 		Assert.Equal(eProcID.Map, MainBaseBehaviour.procMgr.curProcID);
 	}
 
-	// J13
 	[Fact]
 	public void SubZoneListsFriendsAndPassersByAsHelpersSortable()
 	{
@@ -193,7 +191,6 @@ public class AdventureTests : GameTest
 		Assert.Equal(1, PlayerData.instance.battleFriendDataManager.GetBattleFriendData("100002").useTimes);
 	}
 
-	// J14
 	[Fact]
 	public void FightButtonSavesTheChangedTeamEntersTheSubZoneAndTakesTheEnergy()
 	{
@@ -219,7 +216,6 @@ public class AdventureTests : GameTest
 		Assert.True(MainBaseBehaviour.procMgr.fightWnd.visible);
 	}
 
-	// J15
 	[Fact]
 	public void WonWavePlaysTheScriptAndAsksForTheNextOne()
 	{
@@ -264,7 +260,6 @@ public class AdventureTests : GameTest
 		Assert.Equal(0, PlayerData.instance.receivedBeanCount);
 	}
 
-	// J16
 	[Fact]
 	public void LostFightRevivedWithBeansGoesOn()
 	{
@@ -321,7 +316,6 @@ public class AdventureTests : GameTest
 		Shows(List + "/A_Item0/name", "Boss Cat Den");
 	}
 
-	// J17
 	[Fact]
 	public void SettlementShowsResultLevelUpCardsAndHelperThenReturnsToSubZones()
 	{

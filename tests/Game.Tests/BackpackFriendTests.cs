@@ -70,7 +70,7 @@ public class BackpackFriendTests : GameTest
 		Tap(List + page);
 	}
 
-	// ---- J37 use an item ----
+	// ---- use an item ----
 
 	[Fact]
 	public void CardPackFromTheBackpackIsUsedAndItsCardRevealed()
@@ -188,7 +188,7 @@ public class BackpackFriendTests : GameTest
 		}
 	}
 
-	// ---- J38 equipment ----
+	// ---- equipment ----
 
 	[Fact]
 	public void EquipmentListShowsOwnersAndSellingAWornPieceTakesItOffFirst()
@@ -245,7 +245,7 @@ public class BackpackFriendTests : GameTest
 		Assert.Equal(2, PlayerData.instance.equipmentMgr.GetEquipmentList().Count);
 	}
 
-	// ---- J39 friend list ----
+	// ---- friend list ----
 
 	[Fact]
 	public void FriendListFromTheMainPageSortsAsChosenAndDeletesAfterAsking()
@@ -299,7 +299,7 @@ public class BackpackFriendTests : GameTest
 		Assert.Equal(new[] { "Rin", "Mika", "Tomo" }, Rows("Friend_Name/Text"));
 	}
 
-	// ---- J40 find and invite ----
+	// ---- find and invite ----
 
 	[Fact]
 	public void APlayerFoundByIdIsInvited()
@@ -341,7 +341,7 @@ public class BackpackFriendTests : GameTest
 		Assert.Empty(Sent(319));
 	}
 
-	// ---- J41 received invitations ----
+	// ---- received invitations ----
 
 	[Fact]
 	public void InvitationsAreAcceptedDeletedAndShowTheInvitersCard()

@@ -67,7 +67,6 @@ public class DeveloperTests : GameTest
 		return effects;
 	}
 
-	// J50
 	[Fact]
 	public void ConsoleSendsGmInstructionsAndShowdevShowsTheDevButtonAfterRestart()
 	{
@@ -132,7 +131,6 @@ public class DeveloperTests : GameTest
 		Assert.Equal(2, Sent(40).Count);
 	}
 
-	// J51
 	[Fact]
 	public void EffectTestPanelPlaysTheChosenSkillOnTheFightScreen()
 	{

@@ -71,7 +71,6 @@ public class HomeTests : GameTest, IDisposable
 		return m.Success ? m.Groups[1].Value : null;
 	}
 
-	// J09
 	[Fact]
 	public void MainPageShowsBannersAndHudWithEnergyTimer()
 	{
@@ -151,7 +150,6 @@ public class HomeTests : GameTest, IDisposable
 		Assert.Equal(DefConst.DefString.CatSay_NoMail, Label(Screen, CatSay + "/ChatFrame/Text"));
 	}
 
-	// J10
 	[Fact]
 	public void DueDrawOpensAndThePickedSlotGrantsItsReward()
 	{
@@ -204,7 +202,6 @@ public class HomeTests : GameTest, IDisposable
 		Assert.Equal("Draw a lot", Label(Screen, Lots + "/Title/Text"));
 	}
 
-	// J11
 	[Fact]
 	public void DailyRecordIsSentOnceWhenDueAndCountsTheLoginAchievement()
 	{
@@ -226,7 +223,6 @@ public class HomeTests : GameTest, IDisposable
 		Assert.Equal(2, PlayerData.instance.achievementMgr.GetAchievementCommon(6).currCount);
 	}
 
-	// J52
 	[Fact]
 	public void PushedPlayerMoneyAndCardUpdatesChangePlayerDataAndHud()
 	{
@@ -264,7 +260,6 @@ public class HomeTests : GameTest, IDisposable
 			+ " \"skill2Id\": \"0\", \"skill2Level\": \"0\", \"weaponId\": \"0\", \"armorId\": \"0\", \"accessoryId\": \"0\"}";
 	}
 
-	// J53
 	[Fact]
 	public void FirstErrorTheClientLogsIsSentToTheServerOnce()
 	{

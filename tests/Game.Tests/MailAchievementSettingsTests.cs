@@ -47,7 +47,6 @@ public class MailAchievementSettingsTests : GameTest
 		Mark();
 	}
 
-	// J42
 	[Fact]
 	public void MailOpensFromMainPageReadsClaimsAndDeletes()
 	{
@@ -101,7 +100,6 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Empty(Sent(421));
 	}
 
-	// J43
 	[Fact]
 	public void AchievementRewardIsClaimedWithItsGiftShown()
 	{
@@ -172,7 +170,6 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Empty(PlayerData.instance.achievementMgr.GetAchievementCompleteList());
 	}
 
-	// J44
 	[Fact]
 	public void SystemTabListsSettingsAndVipInfoShowsTheLevels()
 	{
@@ -199,7 +196,6 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.DoesNotContain("Next VIP level", screen);
 	}
 
-	// J45
 	[Fact]
 	public void SoundSwitchesAreKeptAndFollowedAfterARestart()
 	{
@@ -243,7 +239,6 @@ public class MailAchievementSettingsTests : GameTest
 		}
 	}
 
-	// J46
 	[Fact]
 	public void GuestBindsToFacebookWithTheSignInToken()
 	{
@@ -275,7 +270,6 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Equal("9", PlayerPrefsManager.GetPlayerPrefsData("_dev/loginType"));
 	}
 
-	// J47
 	[Fact]
 	public void CollectionBookListsTheCardsMetAndACardOpensItsInfo()
 	{
@@ -301,7 +295,6 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Contains("Label_CardAmount/Text \"1/3\"", Screen);
 	}
 
-	// J48
 	[Fact]
 	public void RedeemCodeGivesItsReward()
 	{
@@ -341,7 +334,6 @@ public class MailAchievementSettingsTests : GameTest
 		Assert.Equal(50, PlayerData.instance.ruby);
 	}
 
-	// J49
 	[Fact]
 	public void InviteCodeIsSentAndTheReferrerIsOfferedFriendship()
 	{

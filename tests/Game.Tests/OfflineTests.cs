@@ -5,7 +5,7 @@ using EldaTor;
 using UnityEngine;
 using Xunit;
 
-/// J04: single mode, on local data, with SimulateNetMgr answering in place of the server.
+/// Single mode, on local data, with SimulateNetMgr answering in place of the server.
 public class OfflineTests : GameTest
 {
 	const string ServerList = "/_GameEntry/2dGUIRoot/2dGUI_Anchor-Center/ServerList_Center_Main(Clone)";

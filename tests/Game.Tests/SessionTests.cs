@@ -52,7 +52,7 @@ public class SessionTests : GameTest
 		return server.Requests.Skip(skip).Where(r => r.GetProperty("cmd").GetInt32() == cmd).Select(r => r.GetProperty("data").GetRawText()).ToArray();
 	}
 
-	// ---- J03 server list and dev accounts ----
+	// ---- server list and dev accounts ----
 
 	[Fact]
 	public void DevButtonLogsInAsTheTypedAccountOnTheChosenServer()
@@ -105,7 +105,7 @@ public class SessionTests : GameTest
 		Assert.Equal("tester03", MainBaseBehaviour.netMgr.Session);
 	}
 
-	// ---- J05 language ----
+	// ---- language ----
 
 	[Fact]
 	public void ChoosingAnotherLanguageOnTheTitleShowsItsText()
@@ -135,7 +135,7 @@ public class SessionTests : GameTest
 		}
 	}
 
-	// ---- J06 errors and re-login ----
+	// ---- errors and re-login ----
 
 	[Fact]
 	public void FailedRequestShowsRetryBoxAndRetryResendsOnceTheServerIsBack()
@@ -205,7 +205,7 @@ public class SessionTests : GameTest
 		}
 	}
 
-	// ---- J07 battle reconnect ----
+	// ---- battle reconnect ----
 
 	[Fact]
 	public void LoginWithAnInterruptedBattleGoesOnWithThatFight()
@@ -237,7 +237,7 @@ public class SessionTests : GameTest
 		}
 	}
 
-	// ---- J08 tutorial ----
+	// ---- tutorial ----
 
 	static string BeginnerInfo(int status)
 	{

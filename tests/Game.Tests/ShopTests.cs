@@ -53,7 +53,6 @@ public class ShopTests : GameTest
 		Tap(Host.PathOf(Object.FindObjectsOfType<UILabel>().First(l => l.text == "Alley Gate").transform.parent));
 	}
 
-	// J21
 	[Fact]
 	public void ShopTabOpensTheStoreWithItemInfoAndBackReturnsHome()
 	{
@@ -84,7 +83,6 @@ public class ShopTests : GameTest
 		Assert.Equal(eProcID.Shop, MainBaseBehaviour.procMgr.curProcID);
 	}
 
-	// J22
 	[Fact]
 	public void WebDepositAndGemPackCancelledByTheStoreLeaveTheGems()
 	{
@@ -139,7 +137,6 @@ public class ShopTests : GameTest
 		Assert.Equal("Thank you for your first purchase! Your bonus gift was sent to your mail.", Message);
 	}
 
-	// J23
 	[Fact]
 	public void BeanDrawRevealsTheDrawnCardAndAddsItToTheCards()
 	{
@@ -191,7 +188,6 @@ public class ShopTests : GameTest
 		Assert.Equal(300, PlayerData.instance.bean);
 	}
 
-	// J24
 	[Fact]
 	public void HeldBonusCardIsBoughtWithGemsOrGivenUp()
 	{
@@ -254,7 +250,6 @@ public class ShopTests : GameTest
 		Assert.NotNull(PlayerData.instance.pcMgr.GetPC(102));
 	}
 
-	// J25
 	[Fact]
 	public void BuyingApWithBeansFillsItAndCountsTowardTheDailyLimit()
 	{
@@ -303,7 +298,6 @@ public class ShopTests : GameTest
 		Assert.Single(Sent(336));
 	}
 
-	// J26
 	[Fact]
 	public void CardEquipmentAndFriendSpaceGrowByFiveAndTakeThePrice()
 	{
