@@ -150,8 +150,8 @@ public class ProcCollectionBook : ProcBase
     {
         CardItem value = new CardItem();
         CardRow cardRow = null;
-        int num = 0;
-        uint num2 = 0u;
+        int itemID = 0;
+        uint cardID = 0;
         CardTable staticTable = StaticTableManager.GetStaticTable<CardTable>();
         List<uint> list = new List<uint>(staticTable.GetAllID());
         // The reload is skipped when the count of kept cards equals the count of all table IDs,
@@ -163,30 +163,29 @@ public class ProcCollectionBook : ProcBase
         this.CardList = new Dictionary<int, CardItem>();
         // startID must exist as an exact ID in the table, or nothing loads and the old list is
         // left empty.
-        int num3 = list.FindIndex((uint x) => (long)(ulong)x == (long)this.startID);
-        if (num3 < 0)
+        int startIndex = list.FindIndex((uint x) => x == this.startID);
+        if (startIndex < 0)
         {
             UnityEngine.Debug.LogError("startIndex is wrong");
             return;
         }
-        for (int i = num3; i < list.Count; i++)
+        for (int i = startIndex; i < list.Count; i++)
         {
-            num2 = list[i];
+            cardID = list[i];
             // Stops at the first ID above maxID, which assumes GetAllID returns IDs in ascending
             // order.
-            if ((long)(ulong)list[i] > (long)this.maxID)
+            if (list[i] > this.maxID)
             {
                 break;
             }
-            cardRow = staticTable.GetItem(num2);
+            cardRow = staticTable.GetItem(cardID);
             // Only rows with a nonzero bookShow appear in the book.
-            bool flag = Convert.ToBoolean(cardRow.bookShow);
-            if (flag)
+            if (Convert.ToBoolean(cardRow.bookShow))
             {
                 value = new CardItem();
-                // num is never incremented, so every entry gets ID 0.
-                value.ID = num;
-                value.cardID = (int)num2;
+                // itemID is never incremented, so every entry gets ID 0.
+                value.ID = itemID;
+                value.cardID = (int)cardID;
                 value.rarity = 1;
                 value.attack = cardRow.attack;
                 value.hp = cardRow.hp;
@@ -194,7 +193,7 @@ public class ProcCollectionBook : ProcBase
                 value.skill2 = cardRow.skill2;
                 value.has = false;
                 // Add throws if the table returns the same ID twice.
-                this.CardList.Add((int)num2, value);
+                this.CardList.Add((int)cardID, value);
             }
         }
         this.isLoaded = true;
@@ -223,25 +222,25 @@ public class ProcCollectionBook : ProcBase
         this.HaveList = PlayerData.instance.CardCollectionList;
         this.CurrentTypeHaveList.Clear();
         this.CurrentTypeHaveList.AddRange(this.HaveList);
-        List<int> list = new List<int>();
-        int num = 0;
+        List<int> notInBook = new List<int>();
+        int cardID = 0;
         for (int i = 0; i < this.HaveList.Count; i++)
         {
-            num = this.HaveList[i];
-            if (this.CardList.ContainsKey(num))
+            cardID = this.HaveList[i];
+            if (this.CardList.ContainsKey(cardID))
             {
-                this.CardList[num].has = true;
+                this.CardList[cardID].has = true;
             }
             else
             {
                 // Owned cards outside the current range are collected first and removed
                 // afterwards, leaving CurrentTypeHaveList with owned cards in this book only.
-                list.Add(num);
+                notInBook.Add(cardID);
             }
         }
-        for (int j = 0; j < list.Count; j++)
+        for (int j = 0; j < notInBook.Count; j++)
         {
-            this.CurrentTypeHaveList.Remove(list[j]);
+            this.CurrentTypeHaveList.Remove(notInBook[j]);
         }
     }
 
