@@ -102,96 +102,66 @@ public class CardInfoBottomButtonWnd : WndBase
 		if (e.eventType == NguiEventType.onClick && e.fromGameObj)
 		{
 			AudioMgr.Instance.Play2DSound(DefConst.GUI_Sound_OnClick);
-			bool flag = false;
+			bool upgradeEnable = false;
 			if (e.fromGameObj == this.btn01_LU)
 			{
-				flag = this.checkCardUpgradeEnable();
-				if (flag)
+				upgradeEnable = this.checkCardUpgradeEnable();
+				if (upgradeEnable)
 				{
 					this._parentProc.onClickUpgrade();
 				}
 				else
 				{
-					string[] labelString = new string[]
-					{
-						DefConst.DefString.Confirm
-					};
-					string msg = DefConst.DefString.CardNotUpgrade;
-					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, msg, labelString, null, null, 0);
+					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardNotUpgrade, new string[] { DefConst.DefString.Confirm }, null, null, 0);
 				}
 			}
 			else if (e.fromGameObj == this.btn02_EV)
 			{
-				flag = this.checkCardUpgradeEnable();
-				if (flag)
+				upgradeEnable = this.checkCardUpgradeEnable();
+				if (upgradeEnable)
 				{
 					// Evolution is refused once the current rarity reaches PlayerData.rarityMax,
 					// even when the card itself allows upgrades.
 					if (this.showData.nowRare >= PlayerData.instance.rarityMax)
 					{
-						string[] labelString2 = new string[]
-						{
-							DefConst.DefString.Confirm
-						};
-						string msg2 = DefConst.DefString.CardRarityFull;
-						EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, msg2, labelString2, null, null, 0);
+						EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardRarityFull, new string[] { DefConst.DefString.Confirm }, null, null, 0);
 					}
 					else
 					{
 						this._parentProc.onClickEvolve();
 					}
 				}
-				else if (!flag)
+				else if (!upgradeEnable)
 				{
-					string[] labelString3 = new string[]
-					{
-						DefConst.DefString.Confirm
-					};
-					string msg3 = DefConst.DefString.CardNotEvoluction;
-					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, msg3, labelString3, null, null, 0);
+					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardNotEvoluction, new string[] { DefConst.DefString.Confirm }, null, null, 0);
 				}
 			}
 			else if (e.fromGameObj == this.btn03_SL)
 			{
-				flag = this.checkCardUpgradeEnable();
-				if (flag)
+				upgradeEnable = this.checkCardUpgradeEnable();
+				if (upgradeEnable)
 				{
 					this._parentProc.onClickSkillLearn();
 				}
 				else
 				{
-					string[] labelString4 = new string[]
-					{
-						DefConst.DefString.Confirm
-					};
-					string msg4 = DefConst.DefString.CardNotSkillLearn;
-					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, msg4, labelString4, null, null, 0);
+					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardNotSkillLearn, new string[] { DefConst.DefString.Confirm }, null, null, 0);
 				}
 			}
 			else if (e.fromGameObj == this.btn04_SLU)
 			{
-				flag = this.checkCardUpgradeEnable();
-				if (flag)
+				upgradeEnable = this.checkCardUpgradeEnable();
+				if (upgradeEnable)
 				{
 					// With no second skill there is nothing to level up, so the player is asked
 					// whether to learn a skill instead; Yes leads to AfterClickSkillUpgrade.
 					if (this.showData.skill02 == 0)
 					{
-						string[] labelString5 = new string[]
-						{
-							DefConst.DefString.Yes,
-							DefConst.DefString.Not
-						};
-						EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardNoSpecialSkill, labelString5, new ProcMessageBox.CB_messageBoxBtn(this.AfterClickSkillUpgrade), null, 0);
+						EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardNoSpecialSkill, new string[] { DefConst.DefString.Yes, DefConst.DefString.Not }, new ProcMessageBox.CB_messageBoxBtn(this.AfterClickSkillUpgrade), null, 0);
 					}
 					else if (this.showData.skillLevel02 >= PlayerData.instance.rarityMax)
 					{
-						string[] labelString6 = new string[]
-						{
-							DefConst.DefString.Confirm
-						};
-						string msg5 = DefConst.DefString.CardSkillLevelFull;
-						EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, msg5, labelString6, null, null, 0);
+						EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardSkillLevelFull, new string[] { DefConst.DefString.Confirm }, null, null, 0);
 					}
 					else
 					{
@@ -200,12 +170,7 @@ public class CardInfoBottomButtonWnd : WndBase
 				}
 				else
 				{
-					string[] labelString7 = new string[]
-					{
-						DefConst.DefString.Confirm
-					};
-					string msg6 = DefConst.DefString.CardNotSkillEvoluction;
-					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, msg6, labelString7, null, null, 0);
+					EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DefConst.DefString.CardNotSkillEvoluction, new string[] { DefConst.DefString.Confirm }, null, null, 0);
 				}
 			}
 			else if (e.fromGameObj == this._decideBtn)
