@@ -35,8 +35,7 @@ public class ProcCodeInput : ProcBase
     {
         // The first parameter must be a boxed int holding a CodeInputType value; an empty list
         // throws here.
-        int num = (int)tmpParList[0];
-        this.wndType = (DefConst.CodeInputType)num;
+        this.wndType = (DefConst.CodeInputType)(int)tmpParList[0];
     }
 
     protected override void V_onNetReplySubjectNotify(UjSubject suject, eSubjectKind notifyKind, ArrayList args)
@@ -68,27 +67,27 @@ public class ProcCodeInput : ProcBase
                 JsonData jsonData = (JsonData)args[0];
                 // Status 0 means success; any other value picks an error text, and unlisted codes
                 // are shown with the number filled into a format string.
-                int num = (int)jsonData["status"];
-                if (num != 0)
+                int status = (int)jsonData["status"];
+                if (status != 0)
                 {
-                    string textstring3 = string.Empty;
-                    switch (num)
+                    string message = string.Empty;
+                    switch (status)
                     {
                         case 61001:
                         case 61002:
-                            textstring3 = DesignTableMgr.Instance.GetOthersStrData(0x112u).stringName;
+                            message = DesignTableMgr.Instance.GetOthersStrData(274u).stringName;
                             break;
                         case 61003:
-                            textstring3 = DesignTableMgr.Instance.GetOthersStrData(260u).stringName;
+                            message = DesignTableMgr.Instance.GetOthersStrData(260u).stringName;
                             break;
                         case 61004:
-                            textstring3 = DesignTableMgr.Instance.GetOthersStrData(261u).stringName;
+                            message = DesignTableMgr.Instance.GetOthersStrData(261u).stringName;
                             break;
                         default:
-                            textstring3 = string.Format(DesignTableMgr.Instance.GetOthersStrData(399u).stringName, num);
+                            message = string.Format(DesignTableMgr.Instance.GetOthersStrData(399u).stringName, status);
                             break;
                     }
-                    MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, textstring3, new string[]
+                    MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, message, new string[]
                     {
                         DefConst.DefString.Confirm
                     }, null, null, 0);
@@ -97,12 +96,12 @@ public class ProcCodeInput : ProcBase
                 {
                     // Each field is read as int and then cast to uint, so a negative value wraps
                     // to a large unsigned number.
-                    uint itemId = (uint)((int)jsonData["itemId"]);
-                    uint itemAmount = (uint)((int)jsonData["itemAmount"]);
-                    uint itemParam = (uint)((int)jsonData["itemParam1"]);
-                    uint itemParam2 = (uint)((int)jsonData["itemParam2"]);
+                    uint itemId = (uint)(int)jsonData["itemId"];
+                    uint itemAmount = (uint)(int)jsonData["itemAmount"];
+                    uint itemParam = (uint)(int)jsonData["itemParam1"];
+                    uint itemParam2 = (uint)(int)jsonData["itemParam2"];
                     JsonData itemData = jsonData["itemData"];
-                    uint systemNotice = (uint)((int)jsonData["systemNoticeSent"]);
+                    uint systemNotice = (uint)(int)jsonData["systemNoticeSent"];
                     Item item = ItemManager.CreateItem(itemId, itemAmount, itemParam, itemParam2, itemData);
                     string text = string.Empty;
                     string[] btnText = new string[]
@@ -113,8 +112,7 @@ public class ProcCodeInput : ProcBase
                     // only a notice is shown; any other value shows nothing.
                     if (systemNotice == 0u)
                     {
-                        bool flag = ItemManager.AddItem(item);
-                        if (flag)
+                        if (ItemManager.AddItem(item))
                         {
                             // Type 2 items show their star rarity, for example "Name(3★) * 1",
                             // taking only the first extraRarity entry.
@@ -290,7 +288,7 @@ public class ProcCodeInput : ProcBase
         {
             MainBaseBehaviour.procMgr.ShowMsgBox(string.Empty, DesignTableMgr.Instance.GetOthersStrData(133u).stringName, new string[]
             {
-                DesignTableMgr.Instance.GetOthersStrData(0xCFu).stringName,
+                DesignTableMgr.Instance.GetOthersStrData(207u).stringName,
                 DefConst.DefString.Cancel
             }, new ProcMessageBox.CB_messageBoxBtn(this.sendFriendInvite), null, 0);
         }
