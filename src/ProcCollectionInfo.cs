@@ -116,10 +116,9 @@ public class ProcCollectionInfo : ProcBase
             return;
         }
         this.tmpEndMousePos = Input.mousePosition;
-        float num = this.tmpEndMousePos.x - this.tmpSatrtMousePos.x;
-        float num2 = Mathf.Abs(num);
+        float dragX = this.tmpEndMousePos.x - this.tmpSatrtMousePos.x;
         // A horizontal drag shorter than 100 pixels is ignored.
-        if (num2 < 100f)
+        if (Mathf.Abs(dragX) < 100f)
         {
             return;
         }
@@ -154,9 +153,9 @@ public class ProcCollectionInfo : ProcBase
         this._CardInfoDataWnd.setCardBaseData(1, cardData.hp, cardData.hp, cardData.attack, cardData.attack);
         SkillRow skillData = DesignTableMgr.Instance.GetSkillData((uint)cardData.skill1);
         this._CardInfoDataWnd.setNSkillData(skillData.skillName, skillData.icon, skillData.description, 1, 0);
-        uint num = (uint)cardData.skill2;
+        uint skill2 = (uint)cardData.skill2;
         // A skill2 of 0 means no second skill, and that slot is cleared.
-        if (0u < num)
+        if (0u < skill2)
         {
             skillData = DesignTableMgr.Instance.GetSkillData((uint)cardData.skill2);
             this._CardInfoDataWnd.setSSkillData(skillData.skillName, skillData.icon, skillData.description, 1, 0);
