@@ -2,7 +2,6 @@ using LitJson;
 using EldaTor;
 using UnityEngine;
 using System;
-using System.Collections;
 
 /// <summary>
 /// Loads a battle script into the fight manager and enters the fight. On error it shows a box whose
@@ -76,8 +75,7 @@ public class BattleScriptReply : NetReplyBase
             Main.Instance.fightMgr.InitFightData();
         }
 
-        int cardSlotBound = KeyBound(cardData);
-        for (int iter = 0; iter < cardSlotBound; iter++)
+        for (int iter = 0, found = 0; found < cardData.Count; iter++)
         {
             cardId = 0;
             originalRarity = 0;
@@ -104,6 +102,7 @@ public class BattleScriptReply : NetReplyBase
             {
                 continue;
             }
+            found++;
 
             card = cardData[iter.ToString()];
 
@@ -237,13 +236,13 @@ public class BattleScriptReply : NetReplyBase
         int golds_Object = 0;
         int tings_Object = 0;
 
-        int waveRewardsBound = KeyBound(waveRewardsData);
-        for(int i = 0; i < waveRewardsBound; i++)
+        for(int i = 0, found = 0; found < waveRewardsData.Count; i++)
         {
             if(!waveRewardsData.Contains(i.ToString()))
             {
                 continue;
             }
+            found++;
 
             wave_Data = 0;
             golds_Data = 0;
@@ -300,23 +299,6 @@ public class BattleScriptReply : NetReplyBase
             Main.Instance.fightMgr.CreateFightObject();
             Main.Instance.StartCoroutine(Main.Instance.fightMgr.FightProcess());
         }
-    }
-
-    /// <summary>
-    /// Returns one more than the highest numeric key of the object, or 0 if it has none.
-    /// </summary>
-    private static int KeyBound(JsonData data)
-    {
-        int bound = 0;
-        foreach (object key in ((IDictionary)data).Keys)
-        {
-            int n;
-            if (int.TryParse(key as string, out n) && n + 1 > bound)
-            {
-                bound = n + 1;
-            }
-        }
-        return bound;
     }
 
     void cb_afterError( DefConst.MsgBoxBtnID id = DefConst.MsgBoxBtnID.BTN1 )
