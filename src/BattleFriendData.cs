@@ -27,11 +27,13 @@ public class BattleFriendData
 	}
 	
 	/// <summary>
-	/// Once used, the stored bean value is zeroed permanently, even if useTimes is later reset.
+	/// The beans the helper gives, as its list row shows them: 3 for a passer-by, closeness/20 + 5
+	/// up to 10 for a friend, and none once used.
 	/// </summary>
 	public int bean
 	{
 		get{				
+			this._bean = this.isFriend ? (int)System.Math.Min(this.closeness / 20 + 5, 10) : 3;
 			if (this.useTimes != 0){
 				this._bean = 0;
 			}

@@ -2622,7 +2622,7 @@ public class ProcShop : ProcBase
         //remove firstDepositID in PlayerData
         PlayerData.instance.storeDataManager.RemoveFirstDepositID(infoID);
 
-        StrFirstDepositRow strRow = DesignTableMgr.Instance.GetFirstDepositStrData((uint)infoID);
+        StrFirstDepositRow strRow = DesignTableMgr.Instance.GetFirstDepositStrData((uint)DesignTableMgr.Instance.GetFirstDepositData((uint)infoID).infoId);
 
         MainBaseBehaviour.procMgr.ShowMsgBox(null,
             strRow.afterDeposit,
@@ -2645,7 +2645,7 @@ public class ProcShop : ProcBase
             //remove firstDepositID in PlayerData
             PlayerData.instance.storeDataManager.RemoveFirstDepositID(infoID);
 
-            StrFirstDepositRow strRow = DesignTableMgr.Instance.GetFirstDepositStrData((uint)infoID);
+            StrFirstDepositRow strRow = DesignTableMgr.Instance.GetFirstDepositStrData((uint)DesignTableMgr.Instance.GetFirstDepositData((uint)infoID).infoId);
 
             MainBaseBehaviour.procMgr.ShowMsgBox(null,
                 strRow.afterDeposit,

@@ -96,6 +96,8 @@ public class UpdateActivityzoneInfoReply : NetReplyBase
 
 
         int NoticeCount = 0;        
+        // Notice zones are cleared too, so a refresh does not keep the last reply's notices.
+        PlayerData.instance.activityZoneMgr.ClearAllNoticeZone();
         Amount = obj["notice"].Count;
         for ( NoticeCount = 0 ; NoticeCount < Amount ; NoticeCount++ )
         {

@@ -165,6 +165,12 @@ public class AdventureTests : GameTest
 		Shows(List + "/A_Item3/Friend_Name/Text", "Kai");
 		Shows(List + "/A_Item3/Friend_Card_LevelHpAtk/Text", "680");
 		Shows(List + "/A_Item7/Friend_Name/Text", "Ren");
+		// The friends by the beans each gives: Rin 9, Mika 6, Tomo 5.
+		Tap(TitleBar + "/Button_Right");
+		Tap(Sort + "/SortGrp/Bean");
+		Tap(Sort + "/ConfirmBtn");
+		Shows(Rin + "/Friend_Name/Text", "Rin");
+		Shows(Mika + "/Friend_Name/Text", "Mika");
 
 		Tap(NoHelper);
 		Assert.Equal(eProcID.DevTeamDeploy, MainBaseBehaviour.procMgr.curProcID);

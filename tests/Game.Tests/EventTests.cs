@@ -127,6 +127,16 @@ public class EventTests : GameTest
 		Assert.Equal(before + 1, Sent(409));
 		Assert.Equal(eProcID.Activity, MainBaseBehaviour.procMgr.curProcID);
 		Assert.Contains(List + "A_Item0/Name \"Cat Cup\"", Screen);
+
+		// a refreshed list holds the announced events of the last reply alone
+		string notice = "{\"id\": 1, \"startTimestamp\": 1700000000, \"endTimestamp\": 2000000000}";
+		foreach (string notices in new[] { "\"0\": " + notice + ", \"1\": " + notice, "\"0\": " + notice })
+			using (Answer(409, "[{\"reply\": 410, \"status\": 0, \"active\": {}, \"notice\": {" + notices + "}}]"))
+			{
+				NetRequest.instance.requestUpdateActivity();
+				Host.Do("wait 1");
+			}
+		Assert.Equal(1, PlayerData.instance.activityZoneMgr.GetNoticeZoneLength());
 	}
 
 	[Fact]
